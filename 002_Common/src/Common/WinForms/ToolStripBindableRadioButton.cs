@@ -1,0 +1,62 @@
+using System.Windows.Forms;
+
+namespace Common.WinForms
+{
+    /// <summary>
+    /// Radio toolbar button that supports data binding, as a control would.
+    /// </summary>
+    public class ToolStripBindableRadioButton : ToolStripRadioButton, IBindableComponent
+    {
+        public ControlBindingsCollection DataBindings
+        {
+            get
+            {
+                // Bindings and context are created lazily on first access.
+                if (this.dataBindings == null)
+                {
+                    this.dataBindings = new ControlBindingsCollection(this);
+                }
+
+                return this.dataBindings;
+            }
+        }
+
+        public BindingContext BindingContext
+        {
+            get
+            {
+                if (this.bindingContext == null)
+                {
+                    this.bindingContext = new BindingContext();
+                }
+
+                return this.bindingContext;
+            }
+            set
+            {
+                this.bindingContext = value;
+            }
+        }
+
+
+        /// <summary>
+        /// Clears bindings after base disposal so they no longer hold the data source; both fields
+        /// are then released.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+
+            if (disposing && (this.dataBindings != null))
+            {
+                this.dataBindings.Clear();
+            }
+
+            this.dataBindings = null;
+            this.bindingContext = null;
+        }
+
+        private ControlBindingsCollection dataBindings;
+        private BindingContext bindingContext;
+    }
+}
