@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.ComponentModel.Composition.Primitives;
@@ -53,10 +54,12 @@ namespace Common.Plugins
                 catch (CompositionException ce)
                 {
                     // Reports the underlying errors when composition gives them, otherwise the
-                    // composition exception itself.
-                    if (ce.RootCauses?.Count > 0)
+                    // composition exception itself. Mono's MEF has no RootCauses, so the errors'
+                    // own exceptions are read.
+                    var rootCauses = ce.Errors.Select(x => x.Exception).Where(x => x != null).ToList();
+                    if (rootCauses.Count > 0)
                     {
-                        loadExceptions.AddRange(ce.RootCauses);
+                        loadExceptions.AddRange(rootCauses);
                     }
                     else
                     {

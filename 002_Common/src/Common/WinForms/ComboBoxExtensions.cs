@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Common.Utility;
-using IxriTo.System.Extensions;
+using TheBlackRoom.System.Extensions;
 
 namespace Common.WinForms
 {

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using IxriTo.WinForms.Controls;
+using TheBlackRoom.WinForms.Controls;
 
 namespace Common.WinForms
 {

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using IxriTo.WinForms.Extensions;
+using TheBlackRoom.WinForms.Extensions;
 
 namespace Common.WinForms
 {

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using IxriTo.System.Extensions;
+using TheBlackRoom.System.Extensions;
 
 namespace Common.WinForms.ActionMenuHelper
 {
