@@ -58,7 +58,7 @@ namespace CrossfireClientPluginIRC
             set { UpdateSetting(ref _ZoomFactor, value); }
         }
 
-        [DefaultValue("irc.libera.chat")]
+        [DefaultValue("127.0.0.1")]
         [SortedCategory("IRC", 4)]
         [DisplayName("IRC Server Address")]
         [Description("IRC Server IP Address or Hostname")]
@@ -67,7 +67,7 @@ namespace CrossfireClientPluginIRC
             get { return _IRCAddress; }
             set { UpdateSetting(ref _IRCAddress, value); }
         }
-        string _IRCAddress = "irc.libera.chat";
+        string _IRCAddress = "127.0.0.1";
 
         [DefaultValue(6667)]
         [SortedCategory("IRC", 4)]
