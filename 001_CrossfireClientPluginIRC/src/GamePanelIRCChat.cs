@@ -54,13 +54,13 @@ namespace CrossfireClientPluginIRC
         {
             switch (e.Type)
             {
-                case ChangeTypes.Add:
+                case ChangeTypes.Adding:
                     gsIRCChat = e.Instance.RequestSettingsPage<GameSettingsIRCChat>("ircchat");
                     gsIRCChat.SettingChanged += Settings_SettingsChanged;
                     break;
                 // Unsubscribing here stops the old settings page from keeping this panel alive and
                 // calling it.
-                case ChangeTypes.Remove:
+                case ChangeTypes.Removing:
                     gsIRCChat.SettingChanged -= Settings_SettingsChanged;
                     gsIRCChat = null;
                     break;
@@ -82,7 +82,7 @@ namespace CrossfireClientPluginIRC
         {
             get
             {
-                return GamePanelTypeFlags.Special;
+                return GamePanelTypeFlags.External;
             }
         }
 

@@ -225,14 +225,14 @@ namespace Crossfire.GamePanels.CharacterPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.Added:
+                case ChangeTypes.Adding:
                     e.Instance.ServerToClient.Stats += ServerToClient_Stats;
                     e.Instance.ServerToClient.BeginStats += ServerToClient_BeginStats;
                     e.Instance.ServerToClient.EndStats += ServerToClient_EndStats;
                     e.Instance.PlayerManager.DataChanged += PlayerManager_DataChanged;
                     e.Instance.ItemManager.DataChanged += ItemManager_DataChanged;
                     break;
-                case ChangeTypes.Removed:
+                case ChangeTypes.Removing:
                     e.Instance.ServerToClient.Stats -= ServerToClient_Stats;
                     e.Instance.ServerToClient.BeginStats -= ServerToClient_BeginStats;
                     e.Instance.ServerToClient.EndStats -= ServerToClient_EndStats;
@@ -246,13 +246,13 @@ namespace Crossfire.GamePanels.CharacterPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.Added:
+                case ChangeTypes.Adding:
                     // The character theme page is requested under the "charactertheme" key.
                     // UpdateStatDisplay needs it for the stat colours.
                     this.gsCharacterPanelTheme = e.Instance.RequestSettingsPage<GameSettingsCharacterPanelTheme>("charactertheme", null, null);
                     this.gsCharacterPanelTheme.SettingChanged += Settings_SettingsChanged;
                     break;
-                case ChangeTypes.Removed:
+                case ChangeTypes.Removing:
                     this.gsCharacterPanelTheme.SettingChanged -= Settings_SettingsChanged;
                     this.gsCharacterPanelTheme = null;
                     break;

@@ -111,7 +111,7 @@ namespace Crossfire.GamePanels.CommandPanel
         {
             get
             {
-                return GamePanelTypeFlags.General;
+                return GamePanelTypeFlags.None;
             }
         }
 
@@ -149,15 +149,14 @@ namespace Crossfire.GamePanels.CommandPanel
 
         private void GamePanel_GameInstanceChanged(object sender, InstanceChangedEventArgs<GameInstance> e)
         {
-            // Only a Change of game instance fills the tree; every other change type leaves the
-            // nodes as they are.
-            if (e.Type != ChangeTypes.Change)
+            // Only Adding a game instance fills the tree; Removing leaves the nodes as they are.
+            if (e.Type != ChangeTypes.Adding)
             {
                 return;
             }
 
             // Only single-word commands are listed; any command whose string contains a space is
-            // skipped. Nodes are appended, not cleared first, so each Change event adds the full
+            // skipped. Nodes are appended, not cleared first, so each Adding event adds the full
             // list again.
             foreach (var gc in GameDataLoader.GameData.Commands.Where(x => !x.CommandString.Contains(' ')).OrderBy(x => x.CommandString).ToList())
             {

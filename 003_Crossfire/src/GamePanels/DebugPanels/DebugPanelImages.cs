@@ -32,15 +32,15 @@ namespace Crossfire.GamePanels.DebugPanels
 
         private void GamePanel_GameInstanceChanged(object sender, InstanceChangedEventArgs<GameInstance> e)
         {
-            // Handlers are attached on Connect and removed on Disconnect, so each instance is
+            // Handlers are attached on Adding and removed on Removing, so each instance is
             // subscribed at most once and the old connection stops feeding the list.
             switch (e.Type)
             {
-                case InstanceChangedEventArgs<GameInstance>.ChangeTypes.Connect:
+                case ChangeTypes.Adding:
                     e.Instance.ServerToClient.Image2 += ServerToClient_Image2;
                     e.Instance.Connection.OnStatusChanged += Connection_OnStatusChanged;
                     break;
-                case InstanceChangedEventArgs<GameInstance>.ChangeTypes.Disconnect:
+                case ChangeTypes.Removing:
                     e.Instance.ServerToClient.Image2 -= ServerToClient_Image2;
                     e.Instance.Connection.OnStatusChanged -= Connection_OnStatusChanged;
                     break;

@@ -17,6 +17,7 @@ using System.Drawing.Drawing2D;
 
 namespace Crossfire.GamePanels.DebugPanels
 {
+	[System.ComponentModel.Composition.Export(typeof(GamePanelBase))]
 	public partial class DebugPanelPerformanceMonitor : GamePanelBase
 	{
         readonly GameSettingsThemeListViewThemeHelper listViewThemeHelper;

@@ -21,7 +21,7 @@ namespace Crossfire.GamePanels.DebugPanels
 			this.GameInstanceChanged += GamePanel_GameInstanceChanged;
 			}
 
-		public override GamePanelTypeFlags GamePanelType => GamePanelTypeFlags.InfoPanel;
+		public override GamePanelTypeFlags GamePanelType => GamePanelTypeFlags.Debug;
 
 		public override System.Windows.Forms.ToolStripItemDisplayStyle ToolBarDisplayStyle => System.Windows.Forms.ToolStripItemDisplayStyle.None;
 
@@ -31,13 +31,13 @@ namespace Crossfire.GamePanels.DebugPanels
 				{
 				// Each game instance subscribes on add and unsubscribes on remove, so a removed
 				// instance stops feeding this panel.
-				case ChangeTypes.Added:
+				case ChangeTypes.Adding:
 					{
 					e.Instance.ServerToClient.Stats += ServerToClient_Stats;
 
 					break;
 					}
-				case ChangeTypes.Removed:
+				case ChangeTypes.Removing:
 					{
 					e.Instance.ServerToClient.Stats -= ServerToClient_Stats;
 

@@ -133,7 +133,7 @@ namespace Crossfire.GamePanels.HotkeyPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.Added:
+                case ChangeTypes.Adding:
                     this.gsHotkeyDisplay = e.Instance.RequestSettingsPage<GameSettingsHotkeyDisplay>(id: "hotkeydisplay");
                     // Subscribed before the buttons are built so layout setting changes after this
                     // point are handled.

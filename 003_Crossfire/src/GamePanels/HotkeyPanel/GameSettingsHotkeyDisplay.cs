@@ -53,7 +53,7 @@ namespace Crossfire.GamePanels.HotkeyPanel
         private int m_ButtonsPerRow = 6;
 
         [TypeConverter(typeof(EnumDescriptionConverter))]
-        [DefaultValue(GameSettings.RowDisplayHeights.x32)]
+        [DefaultValue(GameSettings.RowDisplayHeights._32)]
         [SortedCategory("Experimental", 9)]
         [DisplayName("Image Size")]
         [Description("Image Size of faces within Hotkey button")]
@@ -63,6 +63,6 @@ namespace Crossfire.GamePanels.HotkeyPanel
             // The enum value is used as the pixel size of the toolbar images.
             set { UpdateSetting(ref this.m_ImageSize, value, "ImageSize"); }
         }
-        private RowDisplayHeights m_ImageSize = RowDisplayHeights.x32;
+        private RowDisplayHeights m_ImageSize = RowDisplayHeights._32;
     }
 }

@@ -28,7 +28,7 @@ namespace Crossfire.GamePanels.InventoryPanel
 
         public override ToolStripItemDisplayStyle ToolBarDisplayStyle { get { return ToolStripItemDisplayStyle.Image; } }
 
-        public override CrossfireClientCore.GamePanels.GamePanelTypeFlags GamePanelType { get { return CrossfireClientCore.GamePanels.GamePanelTypeFlags.Inventory; } }
+        public override CrossfireClientCore.GamePanels.GamePanelTypeFlags GamePanelType { get { return CrossfireClientCore.GamePanels.GamePanelTypeFlags.None; } }
 
         protected override ToolbarSettingsPage CustomToolbarSettingsPage
         {

@@ -58,11 +58,11 @@ namespace Crossfire.GamePanels.InventoryPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.SetValue:
+                case ChangeTypes.Adding:
                     e.Instance.UserCommandManager.OnUserCommand += new EventHandler<UserCommandEventArgs>(UserCommandManager_OnUserCommand);
                     break;
 
-                case ChangeTypes.UnsetValue:
+                case ChangeTypes.Removing:
                     // Removal works with a new delegate because delegates to the same method on
                     // the same target compare equal.
                     e.Instance.UserCommandManager.OnUserCommand -= new EventHandler<UserCommandEventArgs>(UserCommandManager_OnUserCommand);

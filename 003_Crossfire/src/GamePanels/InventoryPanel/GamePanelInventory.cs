@@ -26,11 +26,11 @@ namespace Crossfire.GamePanels.InventoryPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.SetValue:
+                case ChangeTypes.Adding:
                     e.Instance.UserCommandManager.OnUserCommand += new EventHandler<UserCommandEventArgs>(UserCommandManager_OnUserCommand);
                     break;
 
-                case ChangeTypes.UnsetValue:
+                case ChangeTypes.Removing:
                     e.Instance.UserCommandManager.OnUserCommand -= new EventHandler<UserCommandEventArgs>(UserCommandManager_OnUserCommand);
                     break;
             }

@@ -31,9 +31,9 @@ namespace Crossfire.GamePanels.InventoryPanel
         public override ToolStripItemDisplayStyle ToolBarDisplayStyle { get { return ToolStripItemDisplayStyle.None; } }
 
         /// <summary>
-        /// Marked FixedInventory, unlike the other panels.
+        /// Marked Secondary, unlike the other panels.
         /// </summary>
-        public override CrossfireClientCore.GamePanels.GamePanelTypeFlags GamePanelType { get { return CrossfireClientCore.GamePanels.GamePanelTypeFlags.FixedInventory; } }
+        public override CrossfireClientCore.GamePanels.GamePanelTypeFlags GamePanelType { get { return CrossfireClientCore.GamePanels.GamePanelTypeFlags.Secondary; } }
 
         public override Int32 ManualLayoutPriority
         {

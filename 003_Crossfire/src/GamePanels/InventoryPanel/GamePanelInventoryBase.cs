@@ -154,14 +154,14 @@ namespace Crossfire.GamePanels.InventoryPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.New:
+                case ChangeTypes.Adding:
                     // Register with events
                     e.Instance.PlayerManager.DataChanged += this.PlayerManager_DataChanged;
                     e.Instance.ItemManager.DataChanged += ItemManager_DataChanged;
                     e.Instance.ItemManager.ContainerChanged += ItemManager_ContainerChanged;
                     break;
 
-                case ChangeTypes.Remove:
+                case ChangeTypes.Removing:
                     // Unregister with events
                     e.Instance.PlayerManager.DataChanged -= PlayerManager_DataChanged;
                     e.Instance.ItemManager.DataChanged -= ItemManager_DataChanged;
@@ -1802,14 +1802,14 @@ namespace Crossfire.GamePanels.InventoryPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.New:
+                case ChangeTypes.Adding:
                     // Register to the setting changed event on the settings we require
                     gsInventoryDisplay = e.Instance.RequestSettingsPage<GameSettingsInventoryDisplay>("inventorydisplay");
                     gsInventoryDisplay.SettingChanged += Settings_SettingsChanged;
                     gsInventoryItems = e.Instance.RequestSettingsPage<GameSettingsInventoryItems>("inventoryitems");
                     gsInventoryItems.SettingChanged += Settings_SettingsChanged;
                     break;
-                case ChangeTypes.Remove:
+                case ChangeTypes.Removing:
                     // Unregister with events
                     gsInventoryDisplay.SettingChanged -= Settings_SettingsChanged;
                     gsInventoryDisplay = null;
@@ -1822,13 +1822,13 @@ namespace Crossfire.GamePanels.InventoryPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.New:
+                case ChangeTypes.Adding:
                     // Register to the setting changed event on the settings we require
                     gsInventoryItemTheme = e.Instance.RequestSettingsPage<GameSettingsInventoryThemeItems>("inventoryitemtheme");
                     gsInventoryItemTheme.SettingChanged += Settings_SettingsChanged;
                     break;
 
-                case ChangeTypes.Remove:
+                case ChangeTypes.Removing:
                     // Unregister with events
                     gsInventoryItemTheme.SettingChanged -= Settings_SettingsChanged;
                     gsInventoryItemTheme = null;

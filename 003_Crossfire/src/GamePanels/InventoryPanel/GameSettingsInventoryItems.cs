@@ -14,7 +14,7 @@ namespace Crossfire.GamePanels.InventoryPanel
     [DefaultProperty("DisplaySize")]
     public class GameSettingsInventoryItems : SettingsPage
     {
-        private GameSettings.RowDisplayHeights _DisplaySize = GameSettings.RowDisplayHeights.Medium;
+        private GameSettings.RowDisplayHeights _DisplaySize = GameSettings.RowDisplayHeights._32;
         private Boolean _DisplayWeight = true;
         private Boolean _DisplayFlags = true;
         /// <summary>
@@ -31,7 +31,7 @@ namespace Crossfire.GamePanels.InventoryPanel
         public override String SettingsDefaultDisplayName { get { return "Item Display"; } }
 
         [TypeConverter(typeof(EnumDescriptionConverter))]
-        [DefaultValue(GameSettings.RowDisplayHeights.Medium)]
+        [DefaultValue(GameSettings.RowDisplayHeights._32)]
         [SortedCategory("Item Display", 3), DisplayName("Item Display Size")]
         [Description("Size of inventory item rows and images")]
         public GameSettings.RowDisplayHeights DisplaySize { get { return _DisplaySize; } set { UpdateSetting(ref _DisplaySize, value); } }

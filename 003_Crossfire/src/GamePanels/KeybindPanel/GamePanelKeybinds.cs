@@ -55,12 +55,12 @@ namespace Crossfire.GamePanels.KeybindPanel
                 // Subscribes and registers only for a non-null instance. The release case reverses
                 // both steps so a replaced instance stops updating this panel and stops routing
                 // the "bind" command here.
-                case (InstanceChangedEventArgs<GameInstance>.ChangeTypes.AssignedNotNull):
+                case (ChangeTypes.Adding):
                     e.Instance.KeybindManager.KeybindsChanged += KeybindManager_KeybindsChanged;
                     e.Instance.UserCommandManager.RegisterLocalCommand(LocalCommand_Bind, LocalCommandHandler, "Adds a keybind");
                     break;
 
-                case (InstanceChangedEventArgs<GameInstance>.ChangeTypes.ReleasingNotNull):
+                case (ChangeTypes.Removing):
                     e.Instance.KeybindManager.KeybindsChanged -= KeybindManager_KeybindsChanged;
                     e.Instance.UserCommandManager.UnregisterLocalCommand(LocalCommand_Bind);
                     break;

@@ -79,11 +79,11 @@ namespace Crossfire.GamePanels.KnowledgePanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.Create:
+                case ChangeTypes.Adding:
                     e.Instance.KnowledgeManager.DataChanged += KnowledgeManager_DataChanged;
                     e.Instance.InfoManager.InfoAvailable += InfoManager_InfoAvailable;
                     break;
-                case ChangeTypes.Destroy:
+                case ChangeTypes.Removing:
                     e.Instance.KnowledgeManager.DataChanged -= KnowledgeManager_DataChanged;
                     e.Instance.InfoManager.InfoAvailable -= InfoManager_InfoAvailable;
                     break;
@@ -390,11 +390,11 @@ namespace Crossfire.GamePanels.KnowledgePanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.Create:
+                case ChangeTypes.Adding:
                     gsKnowledgeDisplay = e.Instance.RequestSettingsPage<GameSettingsKnowledgeDisplay>("knowledgedisplay");
                     gsKnowledgeDisplay.SettingChanged += Settings_SettingsChanged;
                     break;
-                case ChangeTypes.Destroy:
+                case ChangeTypes.Removing:
                     gsKnowledgeDisplay.SettingChanged -= Settings_SettingsChanged;
                     gsKnowledgeDisplay = null;
                     break;

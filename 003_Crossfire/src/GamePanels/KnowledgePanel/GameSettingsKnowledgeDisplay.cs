@@ -36,11 +36,11 @@ namespace Crossfire.GamePanels.KnowledgePanel
         private ListBoxMouseWheelScrollAmounts _MouseWheelScrollAmount = ListBoxMouseWheelScrollAmounts.OneItem;
         
         [TypeConverter(typeof(EnumDescriptionConverter))]
-        [DefaultValue(GameSettings.RowDisplayHeights.Normal)]
+        [DefaultValue(GameSettings.RowDisplayHeights._32)]
         [SortedCategory("Display", 1)]
         [DisplayName("Display Size")]
         public GameSettings.RowDisplayHeights DisplaySize { get { return _DisplaySize; } set { UpdateSetting(ref _DisplaySize, value); } }
-        private GameSettings.RowDisplayHeights _DisplaySize = GameSettings.RowDisplayHeights.Normal;
+        private GameSettings.RowDisplayHeights _DisplaySize = GameSettings.RowDisplayHeights._32;
 
         /// <summary>
         /// SortedCategory order 0, 1, 2 places Mouse Behaviour, Display, then Behaviour in the grid

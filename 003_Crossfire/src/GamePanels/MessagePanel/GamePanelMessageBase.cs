@@ -71,7 +71,7 @@ namespace Crossfire.GamePanels.MessagePanel
         {
             switch ( e.Type )
             {
-                case ChangeTypes.Added:
+                case ChangeTypes.Adding:
                     e.Instance.MessageManager.Message += MessageManager_Message;
                     e.Instance.UserCommandManager.RegisterLocalCommand( LocalCommand_ClearMessages, LocalCommandHandler, "Clears the message panel" );
                     e.Instance.UserCommandManager.RegisterLocalCommand( LocalCommand_History, LocalCommandHandler, "Show previous commands" );
@@ -90,7 +90,7 @@ namespace Crossfire.GamePanels.MessagePanel
                                                             .Distinct()
                                                             .ToList();
                     break;
-                case ChangeTypes.Removed:
+                case ChangeTypes.Removing:
                     e.Instance.MessageManager.Message -= MessageManager_Message;
                     e.Instance.UserCommandManager.UnregisterLocalCommand( LocalCommand_ClearMessages );
                     e.Instance.UserCommandManager.UnregisterLocalCommand( LocalCommand_History );
@@ -830,7 +830,7 @@ namespace Crossfire.GamePanels.MessagePanel
         {
             switch ( e.Type )
             {
-                case ChangeTypes.Added:
+                case ChangeTypes.Adding:
                     // Removal assumes these pages were added earlier. The filter page may be null,
                     // and a null filter means every message is shown.
                     gsMessagePanel = e.Instance.RequestSettingsPage<GameSettingsMessagePanel>( "messagepanel" );
@@ -841,7 +841,7 @@ namespace Crossfire.GamePanels.MessagePanel
                         gsMessageFilter.SettingChanged += Settings_SettingsChanged;
                     }
                     break;
-                case ChangeTypes.Removed:
+                case ChangeTypes.Removing:
                     gsMessagePanel.SettingChanged -= Settings_SettingsChanged;
                     gsMessagePanel = null;
                     if ( gsMessageFilter != null )
@@ -858,11 +858,11 @@ namespace Crossfire.GamePanels.MessagePanel
         {
             switch ( e.Type )
             {
-                case ChangeTypes.Added:
+                case ChangeTypes.Adding:
                     gsThemeMessages = e.Instance.RequestSettingsPage<GameSettingsMessagesTheme>( "thememessage" );
                     gsThemeMessages.SettingChanged += Settings_SettingsChanged;
                     break;
-                case ChangeTypes.Removed:
+                case ChangeTypes.Removing:
                     gsThemeMessages.SettingChanged -= Settings_SettingsChanged;
                     gsThemeMessages = null;
                     break;

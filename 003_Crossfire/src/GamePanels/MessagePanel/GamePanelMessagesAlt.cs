@@ -24,7 +24,7 @@ namespace Crossfire.GamePanels.MessagePanel
 
         public override ToolStripItemDisplayStyle ToolBarDisplayStyle => ToolStripItemDisplayStyle.None;
 
-        public override GamePanelTypeFlags GamePanelType { get => GamePanelTypeFlags.TypeMiscellaneous; }
+        public override GamePanelTypeFlags GamePanelType { get => GamePanelTypeFlags.Secondary; }
 
         public override Image ToolMenuImage => Properties.Resources.MessageType;
 

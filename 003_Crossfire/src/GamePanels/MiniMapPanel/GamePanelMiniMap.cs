@@ -197,7 +197,7 @@ namespace Crossfire.GamePanels.MiniMapPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.Added:
+                case ChangeTypes.Adding:
                     e.Instance.MapManager.BeforeMapClear += MapManager_BeforeMapClear;
                     e.Instance.MapManager.DataChanged += MapManager_DataChanged;
                     e.Instance.MapManager.MapUpdated += MapManager_MapUpdated;
@@ -212,7 +212,7 @@ namespace Crossfire.GamePanels.MiniMapPanel
                     }
                     break;
 
-                case ChangeTypes.Removed:
+                case ChangeTypes.Removing:
                     e.Instance.MapManager.BeforeMapClear -= MapManager_BeforeMapClear;
                     e.Instance.MapManager.DataChanged -= MapManager_DataChanged;
                     e.Instance.MapManager.MapUpdated -= MapManager_MapUpdated;
@@ -364,14 +364,14 @@ namespace Crossfire.GamePanels.MiniMapPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.Added:
+                case ChangeTypes.Adding:
                     gsMiniMapDisplay = e.Instance.RequestSettingsPage<GameSettingsMiniMapDisplay>("minimapdisplay");
                     gsMiniMapDisplay.SettingChanged += Settings_SettingsChanged;
 
                     gsMiniMapDisplay.BindSetting(tsbToggleMapList, nameof(ToolStripButton.Checked), nameof(GameSettingsMiniMapDisplay.ShowSavedMaps));
                     break;
 
-                case ChangeTypes.Removed:
+                case ChangeTypes.Removing:
                     gsMiniMapDisplay.UnbindSetting(tsbToggleMapList, nameof(ToolStripButton.Checked), nameof(GameSettingsMiniMapDisplay.ShowSavedMaps));
 
                     gsMiniMapDisplay.SettingChanged -= Settings_SettingsChanged;

@@ -126,12 +126,12 @@ namespace Crossfire.GamePanels.NotesPanel
 		{
 			switch (e.Type)
 			{
-				case ChangeTypes.Added:
+				case ChangeTypes.Adding:
 					e.Instance.PlayerManager.DataChanged += PlayerManager_DataChanged;
 					e.Instance.UserCommandManager.RegisterLocalCommand(LocalCommand_AddNote, LocalCommandHandler, "Appends a note to the note panel");
 					break;
 
-				case ChangeTypes.Removed:
+				case ChangeTypes.Removing:
 					e.Instance.PlayerManager.DataChanged -= PlayerManager_DataChanged;
 					e.Instance.UserCommandManager.UnregisterLocalCommand(LocalCommand_AddNote);
 					break;
@@ -282,12 +282,12 @@ namespace Crossfire.GamePanels.NotesPanel
 		{
 			switch (e.Type)
 			{
-				case ChangeTypes.Added:
+				case ChangeTypes.Adding:
 					gsNotesDisplay = e.Instance.RequestSettingsPage<GameSettingsNotesDisplay>("notesdisplay");
 					gsNotesDisplay.SettingChanged += Settings_SettingsChanged;
 					break;
 
-				case ChangeTypes.Removed:
+				case ChangeTypes.Removing:
 					gsNotesDisplay.SettingChanged -= Settings_SettingsChanged;
 					gsNotesDisplay = null;
 					break;

@@ -147,10 +147,10 @@ namespace Crossfire.GamePanels.PickupPanel
         {
             switch (e.Type)
             {
-                case InstanceChangedEventArgs<GameInstance>.ChangeTypes.Add:
+                case ChangeTypes.Adding:
                     e.Instance.ServerToClient.Pickup += ServerToClient_Pickup;
                     break;
-                case InstanceChangedEventArgs<GameInstance>.ChangeTypes.Remove:
+                case ChangeTypes.Removing:
                     e.Instance.ServerToClient.Pickup -= ServerToClient_Pickup;
                     break;
                 default:

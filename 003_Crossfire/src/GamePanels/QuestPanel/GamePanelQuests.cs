@@ -88,11 +88,11 @@ namespace Crossfire.GamePanels.QuestPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.Changed:
+                case ChangeTypes.Adding:
                     e.Instance.QuestManager.DataChanged += this.QuestManager_DataChanged;
                     break;
 
-                case ChangeTypes.Remove:
+                case ChangeTypes.Removing:
                     e.Instance.QuestManager.DataChanged -= this.QuestManager_DataChanged;
                     break;
             }
@@ -389,13 +389,13 @@ namespace Crossfire.GamePanels.QuestPanel
             Rectangle textRect, textRect2;
             switch(gsQuestDisplay.DisplaySize)
             {
-                case RowDisplayHeights.Compact:
-                case RowDisplayHeights.Normal:
+                case RowDisplayHeights._24:
+                case RowDisplayHeights._32:
                     textRect = rect;
                     textRect2 = Rectangle.Empty;
                     break;
 
-                case RowDisplayHeights.Tall:
+                case RowDisplayHeights._64:
                     textRect = rect.SliceTopPercent(0.25f, out textRect2);
                     break;
 
@@ -460,12 +460,12 @@ namespace Crossfire.GamePanels.QuestPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.Changed:
+                case ChangeTypes.Adding:
                     gsQuestDisplay = e.Instance.RequestSettingsPage<GameSettingsQuestDisplay>("questdisplay");
                     gsQuestDisplay.SettingChanged += Settings_SettingsChanged;
                     break;
 
-                case ChangeTypes.Remove:
+                case ChangeTypes.Removing:
                     gsQuestDisplay.SettingChanged -= Settings_SettingsChanged;
                     gsQuestDisplay = null;
                     break;

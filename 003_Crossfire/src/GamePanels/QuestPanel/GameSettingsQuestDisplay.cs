@@ -23,7 +23,7 @@ namespace Crossfire.GamePanels.QuestPanel
         #region Public Properties
 
         [TypeConverter(typeof(EnumDescriptionConverter))]
-        [DefaultValue(GameSettings.RowDisplayHeights.Normal)]
+        [DefaultValue(GameSettings.RowDisplayHeights._32)]
         [SortedCategory("Display", 1)]
         [DisplayName("Display Size")]
         public GameSettings.RowDisplayHeights DisplaySize
@@ -35,7 +35,7 @@ namespace Crossfire.GamePanels.QuestPanel
         /// The field initializer must match the DefaultValue attribute, otherwise the grid shows
         /// the untouched default as changed.
         /// </summary>
-        private GameSettings.RowDisplayHeights _DisplaySize = GameSettings.RowDisplayHeights.Normal;
+        private GameSettings.RowDisplayHeights _DisplaySize = GameSettings.RowDisplayHeights._32;
 
         #endregion
 

@@ -97,7 +97,7 @@ namespace Crossfire.GamePanels.ResistancePanel
 		{
 			switch (e.Type)
 			{
-				case Common.ChangeTypes.Added:
+				case ChangeTypes.Adding:
 					// Handlers are attached per game instance. The Removed case must detach
 					// exactly the same three handlers, or a dropped instance keeps updating this
 					// panel.
@@ -106,7 +106,7 @@ namespace Crossfire.GamePanels.ResistancePanel
 					e.Instance.ServerToClient.EndStats += ServerToClient_EndStats;
 					break;
 
-				case Common.ChangeTypes.Removed:
+				case ChangeTypes.Removing:
 					e.Instance.ServerToClient.Stats -= ServerToClient_Stats;
 					e.Instance.ServerToClient.BeginStats -= ServerToClient_BeginStats;
 					e.Instance.ServerToClient.EndStats -= ServerToClient_EndStats;
@@ -384,7 +384,7 @@ namespace Crossfire.GamePanels.ResistancePanel
 		{
 			switch (e.Type)
 			{
-				case Common.ChangeTypes.Added:
+				case ChangeTypes.Adding:
 					// The page name "resistancedisplay" is the key under which these settings are
 					// stored. SettingsPages yields this same instance.
 					gsResistanceDisplay = e.Instance.RequestSettingsPage<GameSettingsResistanceDisplay>("resistancedisplay");
@@ -392,7 +392,7 @@ namespace Crossfire.GamePanels.ResistancePanel
 					gsResistanceDisplay.SettingChanged += Settings_SettingsChanged;
 					break;
 
-				case Common.ChangeTypes.Removed:
+				case ChangeTypes.Removing:
 					// The handler is detached from the old page before the reference is dropped,
 					// so stale pages stop calling DisplayResistances.
 					gsResistanceDisplay.SettingChanged -= Settings_SettingsChanged;

@@ -173,12 +173,12 @@ namespace Crossfire.GamePanels.SkillPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.Instance:
+                case ChangeTypes.Adding:
                     // The handler is paired here so that only the current game instance feeds this
                     // panel.
                     e.Instance.SkillManager.DataChanged += SkillManager_DataChanged;
                     break;
-                case ChangeTypes.Null:
+                case ChangeTypes.Removing:
                     e.Instance.SkillManager.DataChanged -= SkillManager_DataChanged;
                     break;
             }
@@ -615,12 +615,12 @@ namespace Crossfire.GamePanels.SkillPanel
         {
             switch (e.Type)
             {
-                case ChangeTypes.Instance:
+                case ChangeTypes.Adding:
                     // The "skilldisplay" key selects the settings page whose flags turn the
                     // increase and decrease messages on or off.
                     this.gsSkillDisplay = e.Instance.RequestSettingsPage<GameSettingsSkillDisplay>("skilldisplay");
                     break;
-                case ChangeTypes.Null:
+                case ChangeTypes.Removing:
                     this.gsSkillDisplay = null;
                     break;
             }

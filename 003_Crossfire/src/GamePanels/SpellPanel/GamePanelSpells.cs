@@ -88,11 +88,11 @@ namespace Crossfire.GamePanels.SpellPanel
 		{
 			switch (e.Type)
 			{
-				case ChangeTypes.Added:
+				case ChangeTypes.Adding:
 					e.Instance.SpellManager.DataChanged += this.SpellManager_DataChanged;
 					e.Instance.PlayerManager.DataChanged += this.PlayerManager_DataChanged;
 					break;
-				case ChangeTypes.Removed:
+				case ChangeTypes.Removing:
 					e.Instance.SpellManager.DataChanged -= this.SpellManager_DataChanged;
 					e.Instance.PlayerManager.DataChanged -= this.PlayerManager_DataChanged;
 					break;
@@ -122,11 +122,11 @@ namespace Crossfire.GamePanels.SpellPanel
 		{
 			switch (e.Type)
 			{
-				case ChangeTypes.Added:
+				case ChangeTypes.Adding:
 					this.gsSpellPanelTheme = e.Instance.RequestSettingsPage<GameSettingsSpellPanelTheme>("spelltheme");
 					this.gsSpellPanelTheme.SettingChanged += Settings_SettingsChanged;
 					break;
-				case ChangeTypes.Removed:
+				case ChangeTypes.Removing:
 					this.gsSpellPanelTheme.SettingChanged -= Settings_SettingsChanged;
 					this.gsSpellPanelTheme = null;
 					break;
