@@ -2,7 +2,7 @@ using Common.WinForms;
 using Common.Settings;
 using System.ComponentModel;
 using System.Windows.Forms;
-using IxriTo.WinForms.Helpers;
+using RichTextBoxHelpers = TheBlackRoom.WinForms.Helpers.RichTextBoxHelpers;
 
 namespace CrossfireClientPluginIRC
 {

@@ -61,7 +61,7 @@ namespace Crossfire.Forms
             this.resetDefaultLayoutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.resetCharacterLayoutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem8 = new System.Windows.Forms.ToolStripSeparator();
-            this.lockDockingToolStripMenuItem = new IxriTo.WinForms.Controls.BindableToolStripMenuItem();
+            this.lockDockingToolStripMenuItem = new TheBlackRoom.WinForms.Controls.BindableToolStripMenuItem();
             this.tsmExtra = new System.Windows.Forms.ToolStripMenuItem();
             this.tsmOptions = new System.Windows.Forms.ToolStripMenuItem();
             this.settingsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -89,8 +89,8 @@ namespace Crossfire.Forms
             this.tsmiEditQuickKey = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem3 = new System.Windows.Forms.ToolStripSeparator();
             this.tsmiClearQuickKey = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripQuickKeys = new IxriTo.WinForms.Controls.ExtendedToolStrip();
-            this.toolStripMain = new IxriTo.WinForms.Controls.ExtendedToolStrip();
+            this.toolStripQuickKeys = new TheBlackRoom.WinForms.Controls.ExtendedToolStrip();
+            this.toolStripMain = new TheBlackRoom.WinForms.Controls.ExtendedToolStrip();
             this.statusStrip1.SuspendLayout();
             this.mainMenuStrip.SuspendLayout();
             this.cmsQuickKey.SuspendLayout();
@@ -619,14 +619,14 @@ namespace Crossfire.Forms
         private ToolStripSeparator toolStripMenuItem1;
         private ToolStripMenuItem disconnectToolStripMenuItem;
         private ToolStripStatusLabel slblPlayer;
-        private IxriTo.WinForms.Controls.ExtendedToolStrip toolStripMain;
+        private TheBlackRoom.WinForms.Controls.ExtendedToolStrip toolStripMain;
         private ToolStripMenuItem tsmOptions;
         private ToolStripMenuItem connectToolStripMenuItem;
         private WeifenLuo.WinFormsUI.Docking.VS2015DarkTheme vS2015DarkTheme1;
         private WeifenLuo.WinFormsUI.Docking.VS2015BlueTheme vS2015BlueTheme1;
         private ToolStripMenuItem tsmLayout;
         private ToolStripStatusLabel slblMessages;
-        private IxriTo.WinForms.Controls.BindableToolStripMenuItem lockDockingToolStripMenuItem;
+        private TheBlackRoom.WinForms.Controls.BindableToolStripMenuItem lockDockingToolStripMenuItem;
         private ToolStripMenuItem helpToolStripMenuItem;
         private ToolStripMenuItem aboutToolStripMenuItem;
         private ToolStripMenuItem crossfireWebsiteToolStripMenuItem;
@@ -639,7 +639,7 @@ namespace Crossfire.Forms
         private ToolStripSeparator toolStripMenuItem6;
         private ToolStripSeparator toolStripMenuItem8;
         private ToolStripSeparator toolStripMenuItem2;
-        private IxriTo.WinForms.Controls.ExtendedToolStrip toolStripQuickKeys;
+        private TheBlackRoom.WinForms.Controls.ExtendedToolStrip toolStripQuickKeys;
         private ContextMenuStrip cmsQuickKey;
         private ToolStripMenuItem tsmiEditQuickKey;
         private ToolStripSeparator toolStripMenuItem3;

@@ -23,7 +23,7 @@ using Crossfire.GamePlugins;
 using Crossfire.Utility;
 using Crossfire.Utility.Forms;
 
-using IxriTo.WinForms.Extensions;
+using TheBlackRoom.WinForms.Extensions;
 using Common.Utility;
 using Common.Docking;
 using WeifenLuo.WinFormsUI.Docking;

@@ -1,4 +1,3 @@
-using Common.Components.Settings;
 using Common.Settings;
 using System.ComponentModel;
 

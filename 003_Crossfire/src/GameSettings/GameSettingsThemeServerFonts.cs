@@ -5,7 +5,6 @@ using System.Drawing.Design;
 using System.Xml.Serialization;
 using Common.Settings;
 using Common.WinForms;
-using Common.WinForms.SettingsDialog;
 using WeifenLuo.WinFormsUI.Docking;
 
 namespace Crossfire.GameSettings

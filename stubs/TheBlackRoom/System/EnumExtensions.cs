@@ -7,17 +7,16 @@ namespace TheBlackRoom.System.Extensions
     public static class EnumExtensions
     {
         /// <summary>
-        /// The text of the member's [Description], or the member's name when it has none.
+        /// The text of the member's [Description], or the member's name when it has none; a
+        /// combination of flags gives the texts of its members joined by ", ".
         /// </summary>
         public static string GetDescription(this global::System.Enum value)
         {
-            var member = value.GetType().GetField(value.ToString());
-
-            var description = member?.GetCustomAttributes(typeof(DescriptionAttribute), false)
-                .OfType<DescriptionAttribute>()
-                .FirstOrDefault();
-
-            return description?.Description ?? value.ToString();
+            return string.Join(", ", value.ToString().Split(new[] { ", " }, global::System.StringSplitOptions.None)
+                .Select(name => value.GetType().GetField(name)?
+                    .GetCustomAttributes(typeof(DescriptionAttribute), false)
+                    .OfType<DescriptionAttribute>()
+                    .FirstOrDefault()?.Description ?? name));
         }
     }
 }

@@ -21,7 +21,7 @@ namespace Common.Docking
             Content.DockHandler.Pane = DockPanel.Theme.Extender.DockPaneFactory.CreateDockPane(Content,
                 visibleState, show);
         }
-        public static void DockTo(this IDockContent Content, DockPanel DockPanel, DockPane previousPane, DockAlignment alignment, double proportion, bool show)
+        public static void DockTo(this IDockContent Content, DockPanel DockPanel, DockPane previousPane, DockAlignment alignment, double proportion, bool show = false)
         {
             Content.DockHandler.Pane = DockPanel.Theme.Extender.DockPaneFactory.CreateDockPane(Content,
                 previousPane, alignment, proportion, show);
@@ -42,7 +42,7 @@ namespace Common.Docking
             dockPanel.DockWindows[DockState.Document].SuspendLayout();
         }
 
-        public static void ResumeDockLayout(this DockPanel dockPanel, bool performLayout, bool allWindows)
+        public static void ResumeDockLayout(this DockPanel dockPanel, bool performLayout, bool allWindows = true)
         {
             dockPanel.DockWindows[DockState.DockLeft].ResumeLayout(performLayout);
             dockPanel.DockWindows[DockState.DockRight].ResumeLayout(performLayout);

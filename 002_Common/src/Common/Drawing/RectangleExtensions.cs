@@ -85,5 +85,70 @@ namespace Common.Drawing
         {
             return Rectangle.Round(((RectangleF)SrcRect).AlignInside(Bounds, Alignmment));
         }
+
+        /// <summary>
+        /// Moves the rectangle's edges inwards: all four by one amount, left/right and top/bottom
+        /// by two, or each by its own.
+        /// </summary>
+        public static void Shrink(ref this Rectangle rect, int all)
+        {
+            rect.Shrink(all, all, all, all);
+        }
+
+        public static void Shrink(ref this Rectangle rect, int horizontal, int vertical)
+        {
+            rect.Shrink(horizontal, vertical, horizontal, vertical);
+        }
+
+        public static void Shrink(ref this Rectangle rect, int left, int top, int right, int bottom)
+        {
+            rect = Rectangle.FromLTRB(rect.Left + left, rect.Top + top, rect.Right - right, rect.Bottom - bottom);
+        }
+
+        /// <summary>
+        /// Each Slice returns the named part of the rectangle (a width, or a share of the height
+        /// from 0 to 1) and gives the rest back in remainder.
+        /// </summary>
+        public static Rectangle SliceLeft(this Rectangle rect, int width, out Rectangle remainder)
+        {
+            remainder = Rectangle.FromLTRB(rect.Left + width, rect.Top, rect.Right, rect.Bottom);
+            return new Rectangle(rect.Left, rect.Top, width, rect.Height);
+        }
+
+        public static Rectangle SliceRight(this Rectangle rect, int width, out Rectangle remainder)
+        {
+            remainder = Rectangle.FromLTRB(rect.Left, rect.Top, rect.Right - width, rect.Bottom);
+            return Rectangle.FromLTRB(rect.Right - width, rect.Top, rect.Right, rect.Bottom);
+        }
+
+        public static Rectangle SliceTopPercent(this Rectangle rect, float percent, out Rectangle remainder)
+        {
+            int height = (int)Math.Round(rect.Height * percent);
+            remainder = Rectangle.FromLTRB(rect.Left, rect.Top + height, rect.Right, rect.Bottom);
+            return new Rectangle(rect.Left, rect.Top, rect.Width, height);
+        }
+
+        public static Rectangle SliceBottomPercent(this Rectangle rect, float percent, out Rectangle remainder)
+        {
+            int height = (int)Math.Round(rect.Height * percent);
+            remainder = Rectangle.FromLTRB(rect.Left, rect.Top, rect.Right, rect.Bottom - height);
+            return Rectangle.FromLTRB(rect.Left, rect.Bottom - height, rect.Right, rect.Bottom);
+        }
+    }
+
+    /// <summary>
+    /// The older ref forms of the Slice methods (an out and a ref overload cannot share a class).
+    /// </summary>
+    public static class RectangleRefSliceExtensions
+    {
+        public static Rectangle SliceLeft(this Rectangle rect, int width, ref Rectangle remainder)
+        {
+            return rect.SliceLeft(width, out remainder);
+        }
+
+        public static Rectangle SliceTopPercent(this Rectangle rect, float percent, ref Rectangle remainder)
+        {
+            return rect.SliceTopPercent(percent, out remainder);
+        }
     }
 }

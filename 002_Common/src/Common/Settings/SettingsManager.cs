@@ -272,7 +272,7 @@ namespace Common.Settings
 			return settingsPage;
 		}
 
-		public void ManuallyTriggerSettingChanged(bool OnlyIfDifferent)
+		public void ManuallyTriggerSettingChanged(bool OnlyIfDifferent = false)
 		{
 			foreach (var settingsPage in this._Settings.SettingPages)
 				settingsPage.ManuallyTriggerSettingChanged(OnlyIfDifferent);

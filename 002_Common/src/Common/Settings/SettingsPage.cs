@@ -3,6 +3,7 @@ using System.Xml.Serialization;
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 
 namespace Common.Settings
@@ -185,7 +186,7 @@ namespace Common.Settings
 			OnSettingChanged(SettingName, DefaultValue, CurrentValue, true);
 		}
 
-		public void ManuallyTriggerSettingChanged(bool OnlyIfDifferent)
+		public void ManuallyTriggerSettingChanged(bool OnlyIfDifferent = false)
 		{
 			PropertyInfo[] PropertyList = this.GetType().GetProperties();
 			if (PropertyList == null)
@@ -198,6 +199,24 @@ namespace Common.Settings
 
 				ManuallyTriggerSettingChanged(property.Name, OnlyIfDifferent);
 			}
+		}
+
+		/// <summary>
+		/// Binds a property of the component to a setting of this page, so the component shows the
+		/// setting; with UpdateSetting a change of the component's property is saved back too.
+		/// </summary>
+		public void BindSetting(IBindableComponent Component, string PropertyName, string SettingName, bool UpdateSetting = true)
+		{
+			Component.DataBindings.Add(PropertyName, this, SettingName, false,
+				UpdateSetting ? DataSourceUpdateMode.OnPropertyChanged : DataSourceUpdateMode.Never);
+		}
+
+		public void UnbindSetting(IBindableComponent Component, string PropertyName, string SettingName)
+		{
+			var binding = Component.DataBindings.Cast<Binding>().FirstOrDefault(x => x.DataSource == this &&
+				x.PropertyName == PropertyName && x.BindingMemberInfo.BindingMember == SettingName);
+			if (binding != null)
+				Component.DataBindings.Remove(binding);
 		}
 	}
 

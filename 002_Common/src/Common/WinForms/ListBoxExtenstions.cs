@@ -123,4 +123,24 @@ namespace Common.WinForms
             e.DrawFocusRectangle();
         }
     }
+
+    /// <summary>
+    /// DrawString under the parameter names of other callers (two classes, as the signatures are
+    /// the same).
+    /// </summary>
+    public static class ListBoxDrawStringFormatExtensions
+    {
+        public static void DrawString(this DrawItemEventArgs e, string text, Rectangle bounds, Color foreColour, StringFormat format)
+        {
+            ListBoxExtenstions.DrawString(e, text, bounds, null, foreColour, format);
+        }
+    }
+
+    public static class ListBoxDrawStringClipExtensions
+    {
+        public static void DrawString(this DrawItemEventArgs e, string text, Rectangle clipRectangle, Color foreColour, StringFormat stringFormat)
+        {
+            ListBoxExtenstions.DrawString(e, text, clipRectangle, null, foreColour, stringFormat);
+        }
+    }
 }

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using CrossfireData;
 using CrossfireResources;
 using CrossfireClientCore.Properties;
-using IxriTo.WinForms.Controls;
+using TheBlackRoom.WinForms.Controls;
 
 namespace Crossfire.GamePanelDataBuilder
 {

@@ -17,7 +17,7 @@ namespace Crossfire.GamePanelDataBuilder
         {
             // Grip hidden and a one-pixel padding on each side, so the strip cannot be dragged by
             // its grip.
-            return new IxriTo.WinForms.Controls.ExtendedToolStrip { GripStyle = ToolStripGripStyle.Hidden, Padding = new Padding(1, 1, 1, 1) };
+            return new TheBlackRoom.WinForms.Controls.ExtendedToolStrip { GripStyle = ToolStripGripStyle.Hidden, Padding = new Padding(1, 1, 1, 1) };
         }
 
         protected override ToolStripItem CreateCommandControl(GameCommand command, Component parent)

@@ -10,9 +10,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using IxriTo.System;
-using IxriTo.System.Extensions;
-using IxriTo.WinForms.Controls;
+using TheBlackRoom.System;
+using TheBlackRoom.System.Extensions;
+using TheBlackRoom.WinForms.Controls;
 using WeifenLuo.WinFormsUI.Docking;
 
 namespace Crossfire.GamePanels
@@ -598,7 +598,7 @@ namespace Crossfire.GamePanels
             this.flpToolBar = new System.Windows.Forms.FlowLayoutPanel();
             this.cmsToolbar = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.tsmiConfigureToolbar = new System.Windows.Forms.ToolStripMenuItem();
-            this.tsSettings = new IxriTo.WinForms.Controls.ExtendedToolStrip();
+            this.tsSettings = new TheBlackRoom.WinForms.Controls.ExtendedToolStrip();
             this.tsbSettings = new System.Windows.Forms.ToolStripButton();
             this.tsbTheme = new System.Windows.Forms.ToolStripButton();
             this.flpToolBar.SuspendLayout();

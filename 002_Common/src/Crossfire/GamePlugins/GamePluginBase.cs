@@ -6,7 +6,7 @@ using Crossfire.GamePanels;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using IxriTo.WinForms.Extensions;
+using TheBlackRoom.WinForms.Extensions;
 
 namespace Crossfire.GamePlugins
 {

@@ -1,5 +1,5 @@
 using Common.WinForms.ActionMenuHelper;
-using IxriTo.WinForms.Controls;
+using TheBlackRoom.WinForms.Controls;
 
 namespace Crossfire.GamePanels.CommandPanel
 {
@@ -33,7 +33,7 @@ namespace Crossfire.GamePanels.CommandPanel
         /// </summary>
         private void InitializeComponent()
         {
-            this.tvCommands = new IxriTo.WinForms.Controls.ExtendedTreeView();
+            this.tvCommands = new TheBlackRoom.WinForms.Controls.ExtendedTreeView();
             this.gwContent.SuspendLayout();
             this.SuspendLayout();
             // 

@@ -7,14 +7,13 @@ using System.Drawing;
 using System.Drawing.Text;
 using WeifenLuo.WinFormsUI.Docking;
 
-using IxriTo.System.Extensions;
+using TheBlackRoom.System.Extensions;
 
 using CrossfireCore;
 using CrossfireCore.Game;
 using CrossfireClientCore.GamePanels;
 
 using Common.Drawing;
-using Common.Drawing.Style;
 using Common.WinForms;
 using Common.WinForms.ActionMenuHelper;
 
@@ -70,7 +69,7 @@ namespace Crossfire.GamePanels.CommandPanel
                     base.gameInstance.MessageManager.AddClientMessage("# " + command.CommandString, MsgSubTypeClient.Notice);
 
                     base.gameInstance.UserCommandManager.SendUserCommand(command.CommandString, 0);
-                }, ActionShortcuts.Enter | ActionShortcuts.DoubleClick, "Tag");
+                }, ActionShortcuts.Enter | ActionShortcuts.FlagMouseDoubleClick, "Tag");
 
             // Uses the same Enter and DoubleClick shortcuts and the same Tag binding as Send
             // Command, so both actions answer to the same input.
@@ -80,7 +79,7 @@ namespace Crossfire.GamePanels.CommandPanel
                     base.gameInstance.MessageManager.AddClientMessage("# help " + command.CommandString, MsgSubTypeClient.Notice);
 
                     base.gameInstance.UserCommandManager.SendUserCommand("help " + command.CommandString, 0);
-                }, ActionShortcuts.Enter | ActionShortcuts.DoubleClick, "Tag");
+                }, ActionShortcuts.Enter | ActionShortcuts.FlagMouseDoubleClick, "Tag");
 
             _treeViewActionHelper.AddAction("Show Description", null,
                 (node) =>
@@ -88,7 +87,7 @@ namespace Crossfire.GamePanels.CommandPanel
                     // Reads the selected node rather than the node passed in, and uses its tooltip
                     // text, which holds the command's ParameteredToolTip.
                     FormFormattedMessageBox.Show(this, this.tvCommands.SelectedNode.ToolTipText, this.tvCommands.SelectedNode.Text);
-                }, ActionShortcuts.ShowDescription);
+                }, ActionShortcuts.D);
         }
 
         public override System.Drawing.Image ToolMenuImage

@@ -6,7 +6,7 @@ using System.ComponentModel.Composition;
 
 using System.Drawing;
 using Common.Drawing;
-using IxriTo.WinForms.Extensions;
+using TheBlackRoom.WinForms.Extensions;
 
 
 

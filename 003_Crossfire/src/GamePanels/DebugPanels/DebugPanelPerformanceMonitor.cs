@@ -9,8 +9,8 @@ using CrossfireClientCore.GamePanels;
 using Crossfire.GameSettings;
 
 using Common.WinForms;
-using IxriTo.WinForms.Extensions;
-using IxriTo.System.Extensions;
+using TheBlackRoom.WinForms.Extensions;
+using TheBlackRoom.System.Extensions;
 using static System.Windows.Forms.ListViewItem;
 using System.Reflection.Emit;
 using System.Drawing.Drawing2D;

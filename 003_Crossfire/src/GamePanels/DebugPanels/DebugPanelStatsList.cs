@@ -1,8 +1,8 @@
 using CrossfireCore.ServerInterface.MessageHandler;
 using System.ComponentModel.Composition;
-using IxriTo.WinForms.Extensions;
+using TheBlackRoom.WinForms.Extensions;
 using System.Windows.Forms;
-using IxriTo.System.Extensions;
+using TheBlackRoom.System.Extensions;
 using CrossfireClientCore.GamePanels;
 using System;
 using System.Linq;

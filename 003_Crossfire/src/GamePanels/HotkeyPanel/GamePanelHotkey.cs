@@ -12,7 +12,7 @@ using System.ComponentModel.Composition;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using IxriTo.System.Extensions;
+using TheBlackRoom.System.Extensions;
 using WeifenLuo.WinFormsUI.Docking;
 
 namespace Crossfire.GamePanels.HotkeyPanel
@@ -134,7 +134,7 @@ namespace Crossfire.GamePanels.HotkeyPanel
             switch (e.Type)
             {
                 case ChangeTypes.Added:
-                    this.gsHotkeyDisplay = e.Instance.RequestSettingsPage<GameSettingsHotkeyDisplay>(id: "hotkeydisplay");
+                    this.gsHotkeyDisplay = e.Instance.RequestSettingsPage<GameSettingsHotkeyDisplay>(SettingsID: "hotkeydisplay");
                     // Subscribed before the buttons are built so layout setting changes after this
                     // point are handled.
                     this.gsHotkeyDisplay.SettingChanged += new EventHandler<SettingChangedEventArgs>(this.Settings_SettingsChanged);
@@ -285,7 +285,7 @@ namespace Crossfire.GamePanels.HotkeyPanel
         }
 
         private System.ComponentModel.IContainer components;
-        private IxriTo.WinForms.Controls.ExtendedToolStrip tsHotkey;
+        private TheBlackRoom.WinForms.Controls.ExtendedToolStrip tsHotkey;
         private System.Windows.Forms.ContextMenuStrip cmsHotKey;
         private System.Windows.Forms.ToolStripMenuItem tsmiEditQuickKey;
         private System.Windows.Forms.ToolStripSeparator toolStripMenuItem3;
@@ -294,7 +294,7 @@ namespace Crossfire.GamePanels.HotkeyPanel
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.tsHotkey = new IxriTo.WinForms.Controls.ExtendedToolStrip();
+            this.tsHotkey = new TheBlackRoom.WinForms.Controls.ExtendedToolStrip();
             this.cmsHotKey = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.tsmiEditQuickKey = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem3 = new System.Windows.Forms.ToolStripSeparator();

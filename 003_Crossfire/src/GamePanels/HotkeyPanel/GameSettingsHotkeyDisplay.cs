@@ -9,7 +9,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using IxriTo.System.Extensions;
+using TheBlackRoom.System.Extensions;
 
 namespace Crossfire.GamePanels.HotkeyPanel
 {

@@ -7,7 +7,7 @@ using System.ComponentModel;
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Windows.Forms;
-using IxriTo.WinForms.Helpers;
+using ListBoxHelpers = TheBlackRoom.WinForms.Helpers.ListBoxHelpers;
 
 namespace Crossfire.GamePanels.InventoryPanel
 {

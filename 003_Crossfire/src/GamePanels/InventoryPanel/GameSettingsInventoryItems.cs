@@ -2,7 +2,7 @@ using Common.Settings;
 using Crossfire;
 using System;
 using System.ComponentModel;
-using IxriTo.WinForms.Helpers;
+using TheBlackRoom.WinForms.Helpers;
 using Common.WinForms;
 using Crossfire.Properties;
 

@@ -8,8 +8,8 @@ using System.ComponentModel.Composition;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using IxriTo.System.Extensions;
-using IxriTo.WinForms.Extensions;
+using TheBlackRoom.System.Extensions;
+using TheBlackRoom.WinForms.Extensions;
 
 namespace Crossfire.GamePanels.KeybindPanel
 {

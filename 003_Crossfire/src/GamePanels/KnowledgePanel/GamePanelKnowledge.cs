@@ -1,16 +1,8 @@
 using Common.Settings;
-using Common.Settings.Converters;
-using Common.Settings.TypeConverters;
-using Common.Settings.UITypeEditors;
 using Common.Utility;
-using Common.Windows;
 using Common.WinForms.ActionMenuHelper;
-using Common.WinForms.Dialogs;
-using Common.WinForms.Menus;
 using Crossfire;
 using Crossfire.GameSettings;
-using Common.GlobalHotkeys;
-using Common.GlobalHotkeys.Typeconverters;
 using CrossfireCore.Game;
 using CrossfireCore.Managers;
 using CrossfireCore.Managers.FaceManagement;

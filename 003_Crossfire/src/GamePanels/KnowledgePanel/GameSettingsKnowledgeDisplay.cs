@@ -2,12 +2,10 @@ using System.ComponentModel;
 using System.Drawing.Design;
 
 using Common.Settings;
-using Common.Settings.TypeEditors;
 using Common.WinForms;
 
 using TheBlackRoom.WinForms.Helpers.ListBoxHelpers;
 
-using static TheBlackRoom.WinForms.Helpers.ListBoxHelpers.ListBoxHelperFunctions;
 
 namespace Crossfire.GamePanels.KnowledgePanel
 {

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using IxriTo.WinForms.Helpers.RichTextBoxHelpers;
+using TheBlackRoom.WinForms.Helpers.RichTextBoxHelpers;
 
 namespace Crossfire.GamePanels.MessagePanel
 {

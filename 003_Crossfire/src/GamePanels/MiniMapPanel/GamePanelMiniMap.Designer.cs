@@ -14,10 +14,10 @@ namespace Crossfire.GamePanels.MiniMapPanel
 
         private SelectableControl mapControl1;
         private ListBox lbSavedMaps;
-        private IxriTo.WinForms.Controls.ExtendedToolStrip tsMiniMap;
+        private TheBlackRoom.WinForms.Controls.ExtendedToolStrip tsMiniMap;
         private ToolStripButton tsbClearSavedMaps;
         private ToolStripSeparator toolStripSeparator1;
-        private IxriTo.WinForms.Controls.BindableToolStripButton tsbToggleMapList;
+        private TheBlackRoom.WinForms.Controls.BindableToolStripButton tsbToggleMapList;
         private ToolStripButton tsbRenameMap;
         private ToolStripSeparator toolStripSeparator2;
         private ToolStripButton tsbDeleteMap;
@@ -52,9 +52,9 @@ namespace Crossfire.GamePanels.MiniMapPanel
                 ItemHeight = 40
             };
 
-            tsMiniMap = new IxriTo.WinForms.Controls.ExtendedToolStrip();
+            tsMiniMap = new TheBlackRoom.WinForms.Controls.ExtendedToolStrip();
 
-            tsbToggleMapList = new IxriTo.WinForms.Controls.BindableToolStripButton
+            tsbToggleMapList = new TheBlackRoom.WinForms.Controls.BindableToolStripButton
             {
                 CheckOnClick = true,
                 DisplayStyle = ToolStripItemDisplayStyle.Image,

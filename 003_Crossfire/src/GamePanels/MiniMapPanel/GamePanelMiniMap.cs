@@ -19,8 +19,8 @@ namespace Crossfire.GamePanels.MiniMapPanel
     using System.Drawing.Drawing2D;
     using System.Diagnostics;
     using System.Windows.Forms;
-    using IxriTo.System.Extensions;
-    using IxriTo.WinForms.Extensions;
+    using TheBlackRoom.System.Extensions;
+    using TheBlackRoom.WinForms.Extensions;
 
     [Export(typeof(GamePanelBase))]
     public partial class GamePanelMiniMap : GamePanel
@@ -808,7 +808,7 @@ namespace Crossfire.GamePanels.MiniMapPanel
                 map.Name = newName.Trim();
                 lbSavedMaps.Invalidate();
             },
-            ActionShortcuts.Rename);
+            ActionShortcuts.F2);
 
             _listBoxActionHelper.AddSeparator();
 

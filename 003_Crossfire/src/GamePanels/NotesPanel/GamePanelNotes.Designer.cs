@@ -28,12 +28,12 @@ namespace Crossfire.GamePanels.NotesPanel
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.tsNotes = new IxriTo.WinForms.Controls.ExtendedToolStrip();
+			this.tsNotes = new TheBlackRoom.WinForms.Controls.ExtendedToolStrip();
 			this.saveToolStripButton = new System.Windows.Forms.ToolStripButton();
 			this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
 			this.tsbZoomIn = new System.Windows.Forms.ToolStripButton();
 			this.tsbZoomOut = new System.Windows.Forms.ToolStripButton();
-			this.rtbNotes = new IxriTo.WinForms.Controls.ExtendedRichTextBox();
+			this.rtbNotes = new TheBlackRoom.WinForms.Controls.ExtendedRichTextBox();
 			this.gwContent.SuspendLayout();
 			this.tsNotes.SuspendLayout();
 			this.SuspendLayout();
@@ -130,9 +130,9 @@ namespace Crossfire.GamePanels.NotesPanel
 
 		#endregion
 
-		private IxriTo.WinForms.Controls.ExtendedToolStrip tsNotes;
+		private TheBlackRoom.WinForms.Controls.ExtendedToolStrip tsNotes;
 		private System.Windows.Forms.ToolStripButton saveToolStripButton;
-		private IxriTo.WinForms.Controls.ExtendedRichTextBox rtbNotes;
+		private TheBlackRoom.WinForms.Controls.ExtendedRichTextBox rtbNotes;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
 		private System.Windows.Forms.ToolStripButton tsbZoomIn;
 		private System.Windows.Forms.ToolStripButton tsbZoomOut;

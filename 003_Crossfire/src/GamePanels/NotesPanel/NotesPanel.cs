@@ -11,9 +11,9 @@ using System.ComponentModel.Composition;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using IxriTo.System.Extensions;
-using IxriTo.WinForms.Extensions;
-using IxriTo.WinForms.Helpers.RichTextBoxHelpers;
+using TheBlackRoom.System.Extensions;
+using TheBlackRoom.WinForms.Extensions;
+using TheBlackRoom.WinForms.Helpers.RichTextBoxHelpers;
 using WeifenLuo.WinFormsUI.Docking;
 using static CrossfireCore.ServerConfig.NewClient;
 

@@ -6,8 +6,7 @@ using System.Drawing;
 using System.Drawing.Text;
 using System.Linq;
 using System.Windows.Forms;
-using IxriTo.Core;
-using IxriTo.WinForms.Extensions;
+using TheBlackRoom.WinForms.Extensions;
 
 using Common.WinForms;
 using Common.Drawing;
@@ -19,7 +18,7 @@ using Crossfire.Utility.Forms;
 using Common.WinForms.ActionMenuHelper;
 using Crossfire.GameSettings;
 
-using IxriTo.System.Extensions;
+using TheBlackRoom.System.Extensions;
 
 using static Crossfire.GameInstance;
 
@@ -442,14 +441,14 @@ namespace Crossfire.GamePanels.QuestPanel
             _treeViewActionHelper.AddAction<Quest>("Quest Info", null, delegate (Quest quest)
             {
                 gameInstance.UserCommandManager.SendUserCommand("quest info_c {0}", quest.QuestID);
-            }, ActionShortcuts.Action1, "Tag");
+            }, ActionShortcuts.Enter | ActionShortcuts.FlagMouseDoubleClick, "Tag");
 
             // Uses SelectedNode rather than the node passed in, so the action relies on the
             // selected node being the one acted on.
             _treeViewActionHelper.AddAction("Show Description", null, delegate(TreeNode node)
             {
                 FormFormattedMessageBox.Show(this, tvQuests.SelectedNode.ToolTipText, tvQuests.SelectedNode.Text);
-            }, ActionShortcuts.Action2);
+            }, ActionShortcuts.D);
         }
 
         /// <summary>
@@ -533,9 +532,9 @@ namespace Crossfire.GamePanels.QuestPanel
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.tvQuests = new IxriTo.WinForms.Controls.ExtendedTreeView();
+            this.tvQuests = new TheBlackRoom.WinForms.Controls.ExtendedTreeView();
             this.imageList = new System.Windows.Forms.ImageList(this.components);
-            this.tsQuests = new IxriTo.WinForms.Controls.ExtendedToolStrip();
+            this.tsQuests = new TheBlackRoom.WinForms.Controls.ExtendedToolStrip();
             this.tsrbActive = new Common.WinForms.ToolStripRadioButton();
             this.tsrbCompleted = new Common.WinForms.ToolStripRadioButton();
             this.tsrbAll = new Common.WinForms.ToolStripRadioButton();
@@ -667,9 +666,9 @@ namespace Crossfire.GamePanels.QuestPanel
         }
 
         // Layout controls
-        private IxriTo.WinForms.Controls.ExtendedTreeView tvQuests;
+        private TheBlackRoom.WinForms.Controls.ExtendedTreeView tvQuests;
         private System.Windows.Forms.ImageList imageList;
-        private IxriTo.WinForms.Controls.ExtendedToolStrip tsQuests;
+        private TheBlackRoom.WinForms.Controls.ExtendedToolStrip tsQuests;
         private Common.WinForms.ToolStripRadioButton tsrbAll;
         private Common.WinForms.ToolStripRadioButton tsrbActive;
         private Common.WinForms.ToolStripRadioButton tsrbCompleted;

@@ -2,8 +2,8 @@ using Common.WinForms.ListViewDisplayHelper;
 using System.Linq;
 using Common.WinForms;
 using CrossfireCore.ServerConfig.NewClient;
-using IxriTo.System.Extensions;
-using IxriTo.WinForms.Extensions;
+using TheBlackRoom.System.Extensions;
+using TheBlackRoom.WinForms.Extensions;
 
 namespace Crossfire.GamePanels.ResistancePanel
 {
@@ -182,7 +182,7 @@ namespace Crossfire.GamePanels.ResistancePanel
 		#endregion
 
 		#region Resistance Events
-		private void LvResistances_ViewChanged(object sender, IxriTo.WinForms.Controls.ViewEventArgs e)
+		private void LvResistances_ViewChanged(object sender, TheBlackRoom.WinForms.Controls.ViewEventArgs e)
 		{
 			if (e.View == System.Windows.Forms.View.Details)
 			{
@@ -376,7 +376,7 @@ namespace Crossfire.GamePanels.ResistancePanel
 							Crossfire.Utility.Forms.FormFormattedMessageBox.Show(this, lvi.ToolTipText, lvi.Text);
 						}
 					},
-					Common.WinForms.ActionMenuHelper.ActionShortcuts.EnterKey | Common.WinForms.ActionMenuHelper.ActionShortcuts.DoubleClick
+					Common.WinForms.ActionMenuHelper.ActionShortcuts.Enter | Common.WinForms.ActionMenuHelper.ActionShortcuts.FlagMouseDoubleClick
 				);
 		}
 
@@ -521,7 +521,7 @@ namespace Crossfire.GamePanels.ResistancePanel
 			columnHeader2 = new System.Windows.Forms.ColumnHeader();
 			ilLarge = new System.Windows.Forms.ImageList(components);
 			ilSmall = new System.Windows.Forms.ImageList(components);
-			tsView = new IxriTo.WinForms.Controls.ExtendedToolStrip();
+			tsView = new TheBlackRoom.WinForms.Controls.ExtendedToolStrip();
 			tssbView = new System.Windows.Forms.ToolStripSplitButton();
 			tsddbSort = new System.Windows.Forms.ToolStripDropDownButton();
 			tsddbGroup = new System.Windows.Forms.ToolStripDropDownButton();
@@ -640,7 +640,7 @@ namespace Crossfire.GamePanels.ResistancePanel
 		private Common.WinForms.ListViewExHeaderClick lvResistances;
 		private System.Windows.Forms.ColumnHeader columnHeader1;
 		private System.Windows.Forms.ColumnHeader columnHeader2;
-		private IxriTo.WinForms.Controls.ExtendedToolStrip tsView;
+		private TheBlackRoom.WinForms.Controls.ExtendedToolStrip tsView;
 		private System.Windows.Forms.ToolStripSplitButton tssbView;
 		private System.Windows.Forms.ToolStripDropDownButton tsddbSort;
 		private System.Windows.Forms.ToolStripDropDownButton tsddbGroup;

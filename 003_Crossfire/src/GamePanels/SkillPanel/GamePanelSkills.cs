@@ -18,10 +18,9 @@ using System.ComponentModel.Composition;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using IxriTo.System.Extensions;
-using IxriTo.WinForms.Controls;
-using IxriTo.WinForms.Extensions;
-using IxriTo.WinForms.ListViewExClasses;
+using TheBlackRoom.System.Extensions;
+using TheBlackRoom.WinForms.Controls;
+using TheBlackRoom.WinForms.Extensions;
 using WeifenLuo.WinFormsUI.Docking;
 using SkillInfo = CrossfireCore.Managers.InfoManagement.InfoManager.SkillInfo;
 
@@ -548,7 +547,7 @@ namespace Crossfire.GamePanels.SkillPanel
                 {
                     this.gameInstance.UserCommandManager.SendUseSkill(skillInfo.Name);
                 }
-            }, ActionShortcuts.Alt | ActionShortcuts.Enter);
+            }, ActionShortcuts.FlagAltKey | ActionShortcuts.Enter);
 
             this.listViewActions.AddAction<Skill>("Ready Skill", null, delegate (Skill skill)
             {
@@ -556,7 +555,7 @@ namespace Crossfire.GamePanels.SkillPanel
                 {
                     this.gameInstance.UserCommandManager.SendReadySkill(skillInfo.Name);
                 }
-            }, ActionShortcuts.Control | ActionShortcuts.Alt | ActionShortcuts.Enter);
+            }, ActionShortcuts.FlagControlKey | ActionShortcuts.FlagAltKey | ActionShortcuts.Enter);
 
             this.listViewActions.AddSeparator();
 

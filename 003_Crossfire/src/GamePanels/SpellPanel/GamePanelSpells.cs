@@ -459,7 +459,7 @@ namespace Crossfire.GamePanels.SpellPanel
 			this.listViewActions.AddAction("Cast Spell", null, delegate (Spell spell)
 			{
 				this.gameInstance.UserCommandManager.SendCastSpell(spell.SpellTag);
-			}, ActionShortcuts.Enter | ActionShortcuts.DoubleClick);
+			}, ActionShortcuts.Enter | ActionShortcuts.FlagMouseDoubleClick);
 			this.listViewActions.AddAction("Invoke Spell", null, delegate (Spell spell)
 			{
 				string spellArg = GetSpellArgument(spell);
@@ -470,7 +470,7 @@ namespace Crossfire.GamePanels.SpellPanel
 					this.gameInstance.UserCommandManager.SendInvokeSpell(spell.SpellTag);
 				else
 					this.gameInstance.UserCommandManager.SendInvokeSpell(spell.SpellTag, spellArg);
-			}, ActionShortcuts.Enter | ActionShortcuts.DoubleClick | ActionShortcuts.Shift);
+			}, ActionShortcuts.Enter | ActionShortcuts.FlagMouseDoubleClick | ActionShortcuts.FlagShiftKey);
 			// Unlike "Invoke Spell", this one ignores spell.Usage and always prompts; a blank
 			// entry sends the spell with no argument, and only a cancel aborts.
 			this.listViewActions.AddAction("Invoke Spell with Freeform Argument", null, delegate (Spell spell)

@@ -3,12 +3,9 @@ using System.Xml.Serialization;
 using System.Windows.Forms;
 
 using Crossfire;
-using Crossfire.Common;
-using Crossfire.Common.Settings;
-using Crossfire.Common.Drawing;
+using Common.Settings;
+using Common.Drawing;
 using System.ComponentModel;
-using Crossfire.Common.Drawing.Theme;
-using Crossfire.Client.Util.Drawing.Theme;
 
 namespace Crossfire.GamePanels.SpellPanel
 {

@@ -7,8 +7,8 @@ using TheBlackRoom.System.Extensions;
 namespace Common.WinForms.ActionMenuHelper
 {
     /// <summary>
-    /// Builds a context menu of actions on the selected item of a control and runs them from mouse
-    /// and modifier shortcuts.
+    /// Builds a context menu of actions on the selected item of a control and runs them from mouse,
+    /// key and modifier shortcuts.
     /// </summary>
     public abstract class ActionMenuHelper<T> where T : class
     {
@@ -35,7 +35,30 @@ namespace Common.WinForms.ActionMenuHelper
             return ActionMenu.Items
                 .OfType<ToolStripItem>()
                 .ToList()
-                .FindIndex(x => x.Tag != null && (ActionShortcuts)x.Tag == shortcut);
+                .FindIndex(x => x.Tag != null && ShortcutMatches((ActionShortcuts)x.Tag, shortcut));
+        }
+
+        /// <summary>
+        /// The modifier keys must be the same; a key runs the action when it is one of the bound
+        /// keys, a click when it equals the bound click. A double click bound without a button is
+        /// a left double click.
+        /// </summary>
+        private static bool ShortcutMatches(ActionShortcuts bound, ActionShortcuts shortcut)
+        {
+            const ActionShortcuts modifiers = ActionShortcuts.FlagShiftKey | ActionShortcuts.FlagControlKey | ActionShortcuts.FlagAltKey;
+            const ActionShortcuts buttons = ActionShortcuts.LeftMouseClick | ActionShortcuts.RightMouseClick | ActionShortcuts.MiddleMouseClick;
+            const ActionShortcuts mouse = buttons | ActionShortcuts.FlagMouseDoubleClick;
+
+            if (bound.HasFlag(ActionShortcuts.FlagMouseDoubleClick) && (bound & buttons) == 0)
+            {
+                bound |= ActionShortcuts.LeftMouseClick;
+            }
+            if ((bound & modifiers) != (shortcut & modifiers))
+            {
+                return false;
+            }
+            var keys = shortcut & ~(modifiers | mouse);
+            return keys != 0 ? (bound & keys) == keys : (bound & mouse) == (shortcut & mouse);
         }
 
         public bool SetShortcut(int actionID, ActionShortcuts shortcut)
@@ -249,6 +272,44 @@ namespace Common.WinForms.ActionMenuHelper
                 shortcut |= ActionShortcuts.FlagMouseDoubleClick;
             }
             return shortcut;
+        }
+
+        /// <summary>
+        /// Combines the current modifier keys with the pressed key; None for a key that no
+        /// shortcut names.
+        /// </summary>
+        public static ActionShortcuts BuildShortcut(KeyEventArgs e)
+        {
+            ActionShortcuts key;
+            switch (e.KeyCode)
+            {
+                case Keys.Enter: key = ActionShortcuts.Enter; break;
+                case Keys.Delete: key = ActionShortcuts.Delete; break;
+                case Keys.F1: key = ActionShortcuts.F1; break;
+                case Keys.F2: key = ActionShortcuts.F2; break;
+                case Keys.D2: key = ActionShortcuts.D2; break;
+                case Keys.D: key = ActionShortcuts.D; break;
+                case Keys.E: key = ActionShortcuts.E; break;
+                case Keys.G: key = ActionShortcuts.G; break;
+                case Keys.I: key = ActionShortcuts.I; break;
+                case Keys.M: key = ActionShortcuts.M; break;
+                case Keys.T: key = ActionShortcuts.T; break;
+                case Keys.X: key = ActionShortcuts.X; break;
+                case Keys.Z: key = ActionShortcuts.Z; break;
+                default: return ActionShortcuts.None;
+            }
+            return GetModifierKeys() | key;
+        }
+
+        /// <summary>
+        /// KeyDown handler of the helped control: runs the action bound to the key.
+        /// </summary>
+        protected void Control_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (PerformAction(BuildShortcut(e)))
+            {
+                e.Handled = true;
+            }
         }
 
         public static ActionShortcuts GetModifierKeys()

@@ -11,6 +11,7 @@ namespace Common.WinForms.ActionMenuHelper
             _listBox = listBox ?? throw new System.ArgumentNullException(nameof(listBox));
             listBox.MouseDoubleClick += ListBox_MouseDoubleClick;
             listBox.MouseDown += ListBox_MouseDown;
+            listBox.KeyDown += Control_KeyDown;
         }
 
         /// <summary>

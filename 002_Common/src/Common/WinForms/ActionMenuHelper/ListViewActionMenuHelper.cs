@@ -14,6 +14,7 @@ namespace Common.WinForms.ActionMenuHelper
             _listView = listView ?? throw new System.ArgumentNullException(nameof(listView));
             listView.MouseDoubleClick += ListView_MouseDoubleClick;
             listView.MouseDown += ListView_MouseDown;
+            listView.KeyDown += Control_KeyDown;
         }
 
         protected override bool IsItemSelected => _listView.SelectedItems.Count == 1;

@@ -15,6 +15,7 @@ namespace Common.WinForms.ActionMenuHelper
             treeView.MouseDown += TreeView_MouseDown;
             treeView.NodeMouseClick += TreeView_NodeMouseClick;
             treeView.NodeMouseDoubleClick += TreeView_NodeMouseDoubleClick;
+            treeView.KeyDown += Control_KeyDown;
         }
 
         protected override bool IsItemSelected => _treeView.SelectedNode != null;

@@ -13,8 +13,8 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
-using IxriTo.System;
-using IxriTo.System.Extensions;
+using TheBlackRoom.System;
+using TheBlackRoom.System.Extensions;
 
 namespace Crossfire.GamePanels.Settings
 {

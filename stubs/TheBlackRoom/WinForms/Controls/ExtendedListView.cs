@@ -6,13 +6,49 @@ using System.Windows.Forms;
 namespace TheBlackRoom.WinForms.Controls
 {
     /// <summary>
-    /// ListView that also reports a right click on a column header.
+    /// ListView that also reports a right click on a column header and a change of its View.
     /// </summary>
     public class ExtendedListView : ListView
     {
         const int WM_CONTEXTMENU = 0x007B;
+        const int LVM_SETICONSPACING = 0x1000 + 53;
 
         public event ColumnClickEventHandler ColumnRightClick;
+        public event EventHandler<ViewEventArgs> ViewChanged;
+
+        public new View View
+        {
+            get => base.View;
+            set
+            {
+                if (base.View == value)
+                    return;
+
+                base.View = value;
+                ViewChanged?.Invoke(this, new ViewEventArgs(value));
+            }
+        }
+
+        /// <summary>
+        /// Adds the image to the small and the large image list and returns its index.
+        /// </summary>
+        public int AddListViewImage(Image image)
+        {
+            SmallImageList?.Images.Add(image);
+            LargeImageList?.Images.Add(image);
+
+            return (LargeImageList ?? SmallImageList).Images.Count - 1;
+        }
+
+        /// <summary>
+        /// Sets the distance between icons in the large icon view (Windows only; Mono lays the
+        /// icons out by their size).
+        /// </summary>
+        public void SetIconSpacing(int width, int height)
+        {
+            var m = Message.Create(Handle, LVM_SETICONSPACING, IntPtr.Zero, (IntPtr)((height << 16) | (width & 0xFFFF)));
+            DefWndProc(ref m);
+        }
 
         protected virtual void OnColumnRightClick(ColumnClickEventArgs e)
         {
