@@ -1,0 +1,35 @@
+namespace Common.Drawing
+{
+    /// <summary>
+    /// Colour matrices for ImageAttributes.SetColorMatrix.
+    /// </summary>
+    public static class ColorMatrixHelper
+    {
+        /// <summary>
+        /// Turns colours into grey by their luminance, keeping alpha.
+        /// </summary>
+        public static float[][] GrayscaleMatrix => new float[][]
+        {
+            new float[] { 0.299f, 0.299f, 0.299f, 0, 0 },
+            new float[] { 0.587f, 0.587f, 0.587f, 0, 0 },
+            new float[] { 0.114f, 0.114f, 0.114f, 0, 0 },
+            new float[] { 0, 0, 0, 1, 0 },
+            new float[] { 0, 0, 0, 0, 1 },
+        };
+
+        /// <summary>
+        /// Adds brightness (-1 to 1) to the red, green and blue channels; a negative value darkens.
+        /// </summary>
+        public static float[][] CreateBrightnessMatrix(float brightness)
+        {
+            return new float[][]
+            {
+                new float[] { 1, 0, 0, 0, 0 },
+                new float[] { 0, 1, 0, 0, 0 },
+                new float[] { 0, 0, 1, 0, 0 },
+                new float[] { 0, 0, 0, 1, 0 },
+                new float[] { brightness, brightness, brightness, 0, 1 },
+            };
+        }
+    }
+}
