@@ -269,6 +269,17 @@ namespace WeifenLuo.WinFormsUI.Docking
 
             protected override int MeasureHeight() => Font.Height + 8;
 
+            /// <summary>
+            /// The strip spans the whole panel and leaves the dock windows to its clip region,
+            /// which Mono does not honour; at the back it lies under them, the tabs at the edges
+            /// uncovered.
+            /// </summary>
+            protected override void OnLayout(LayoutEventArgs e)
+            {
+                base.OnLayout(e);
+                SendToBack();
+            }
+
             Rectangle[] Layout(DockState state, out IDockContent[] contents)
             {
                 contents = GetPanes(state).SelectMany(pane => pane.AutoHideTabs.Select(tab => tab.Content)).ToArray();

@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Xml.Serialization;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -40,6 +41,9 @@ namespace Common.Settings
 		protected void OnPropertyChanged(string SettingName)
 		{
 			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(SettingName));
+			// Mono's bindings do not follow PropertyChanged, so the bound components are told here.
+			foreach (var binding in _Bindings.Where(x => x.BindingMemberInfo.BindingMember == SettingName).ToList())
+				binding.ReadValue();
 		}
 
 		public event EventHandler<SettingChangedEventArgs> SettingChanged;
@@ -207,17 +211,22 @@ namespace Common.Settings
 		/// </summary>
 		public void BindSetting(IBindableComponent Component, string PropertyName, string SettingName, bool UpdateSetting = true)
 		{
-			Component.DataBindings.Add(PropertyName, this, SettingName, false,
-				UpdateSetting ? DataSourceUpdateMode.OnPropertyChanged : DataSourceUpdateMode.Never);
+			_Bindings.Add(Component.DataBindings.Add(PropertyName, this, SettingName, false,
+				UpdateSetting ? DataSourceUpdateMode.OnPropertyChanged : DataSourceUpdateMode.Never));
 		}
 
 		public void UnbindSetting(IBindableComponent Component, string PropertyName, string SettingName)
 		{
-			var binding = Component.DataBindings.Cast<Binding>().FirstOrDefault(x => x.DataSource == this &&
+			var binding = _Bindings.FirstOrDefault(x => x.BindableComponent == Component &&
 				x.PropertyName == PropertyName && x.BindingMemberInfo.BindingMember == SettingName);
-			if (binding != null)
-				Component.DataBindings.Remove(binding);
+			if (binding == null)
+				return;
+
+			_Bindings.Remove(binding);
+			Component.DataBindings.Remove(binding);
 		}
+
+		private readonly List<Binding> _Bindings = new List<Binding>();
 	}
 
 	public class SettingChangedEventArgs : EventArgs
