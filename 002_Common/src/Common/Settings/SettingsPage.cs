@@ -1,8 +1,10 @@
 using System.ComponentModel;
 using System.Xml.Serialization;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 
 namespace Common.Settings
@@ -39,6 +41,9 @@ namespace Common.Settings
 		protected void OnPropertyChanged(string SettingName)
 		{
 			PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(SettingName));
+			// Mono's bindings do not follow PropertyChanged, so the bound components are told here.
+			foreach (var binding in _Bindings.Where(x => x.BindingMemberInfo.BindingMember == SettingName).ToList())
+				binding.ReadValue();
 		}
 
 		public event EventHandler<SettingChangedEventArgs> SettingChanged;
@@ -185,7 +190,7 @@ namespace Common.Settings
 			OnSettingChanged(SettingName, DefaultValue, CurrentValue, true);
 		}
 
-		public void ManuallyTriggerSettingChanged(bool OnlyIfDifferent)
+		public void ManuallyTriggerSettingChanged(bool OnlyIfDifferent = false)
 		{
 			PropertyInfo[] PropertyList = this.GetType().GetProperties();
 			if (PropertyList == null)
@@ -199,6 +204,29 @@ namespace Common.Settings
 				ManuallyTriggerSettingChanged(property.Name, OnlyIfDifferent);
 			}
 		}
+
+		/// <summary>
+		/// Binds a property of the component to a setting of this page, so the component shows the
+		/// setting; with UpdateSetting a change of the component's property is saved back too.
+		/// </summary>
+		public void BindSetting(IBindableComponent Component, string PropertyName, string SettingName, bool UpdateSetting = true)
+		{
+			_Bindings.Add(Component.DataBindings.Add(PropertyName, this, SettingName, false,
+				UpdateSetting ? DataSourceUpdateMode.OnPropertyChanged : DataSourceUpdateMode.Never));
+		}
+
+		public void UnbindSetting(IBindableComponent Component, string PropertyName, string SettingName)
+		{
+			var binding = _Bindings.FirstOrDefault(x => x.BindableComponent == Component &&
+				x.PropertyName == PropertyName && x.BindingMemberInfo.BindingMember == SettingName);
+			if (binding == null)
+				return;
+
+			_Bindings.Remove(binding);
+			Component.DataBindings.Remove(binding);
+		}
+
+		private readonly List<Binding> _Bindings = new List<Binding>();
 	}
 
 	public class SettingChangedEventArgs : EventArgs
