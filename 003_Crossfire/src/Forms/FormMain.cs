@@ -1615,7 +1615,7 @@ namespace Crossfire.Forms
         private void PlayerManager_DataChanged(object sender, CrossfireCore.Managers.DataUpdatedEventArgs<Player> e)
         {
             // Only updates that changed StatFlags rewrite the run/fire label.
-            if ((e.Modification == CrossfireCore.Managers.DataModificationTypes.Updated) &&
+            if ((e.Modification == CrossfireCore.Managers.DataModificationTypes.Update) &&
                 (e.WasUpdated(nameof(Player.StatFlags))))
             {
                 statusStrip1.UIThread(() => slblRunFire.Text = e.Data.StatFlags.GetDescriptions(", "));

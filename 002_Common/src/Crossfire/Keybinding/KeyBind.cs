@@ -7,7 +7,7 @@ namespace Crossfire.Keybinding
     using System.Windows.Forms;
     using System.Xml.Serialization;
 
-    using IxriTo.System.Extensions;
+    using TheBlackRoom.System.Extensions;
 
     /// <summary>
     /// Maps one key plus a modifier combination to a command. The public parameterless constructor

@@ -322,7 +322,7 @@ namespace Crossfire.GamePanels.CharacterPanel
 
         private void PlayerManager_DataChanged(object sender, DataUpdatedEventArgs<Player> e)
         {
-            if (e.Modification == DataModificationTypes.Updated)
+            if (e.Modification == DataModificationTypes.Update)
             {
                 Player p = e.Data;
 
@@ -1233,7 +1233,7 @@ namespace Crossfire.GamePanels.CharacterPanel
             switch (e.Modification)
             {
                 // Only applied items belong in the equipment list.
-                case DataModificationTypes.Added:
+                case DataModificationTypes.Add:
                     // only applied items are shown
                     if (!e.Data.IsApplied)
                         break;
@@ -1243,7 +1243,7 @@ namespace Crossfire.GamePanels.CharacterPanel
                         AddSortedItem(e.Data);
                     });
                     break;
-                case DataModificationTypes.Removed:
+                case DataModificationTypes.Remove:
                     // Ground and container items never enter this list, so their removal is
                     // ignored.
                     if (e.Data.IsOnGround)
@@ -1260,7 +1260,7 @@ namespace Crossfire.GamePanels.CharacterPanel
                         lbEquipment.Items.RemoveAt(removeIndex);
                     });
                     break;
-                case DataModificationTypes.Updated:
+                case DataModificationTypes.Update:
                     // add or remove the item when its applied state changes
                     bool itemVisible = e.Data.IsApplied;
                     // A change to Flags or Location can change the applied state. The item is
@@ -1296,18 +1296,18 @@ namespace Crossfire.GamePanels.CharacterPanel
                         break;
                     lbEquipment.Invalidate();
                     break;
-                case DataModificationTypes.Reset:
+                case DataModificationTypes.Clear:
                     this.lbEquipment.UIThread(delegate
                     {
                         lbEquipment.Items.Clear();
                     });
                     break;
-                // BeginBatch and EndBatch must stay paired so the equipment updater's update
+                // BeginUpdate and EndUpdate must stay paired so the equipment updater's update
                 // bracket closes.
-                case DataModificationTypes.BeginBatch:
+                case DataModificationTypes.BeginUpdate:
                     lbEquipmentUpdater.BeginUpdate();
                     break;
-                case DataModificationTypes.EndBatch:
+                case DataModificationTypes.EndUpdate:
                     lbEquipmentUpdater.EndUpdate();
                     break;
             }

@@ -588,11 +588,11 @@ namespace Crossfire.GamePanels.InventoryPanel
                 case DataModificationTypes.Clear:
                     lbItems.UIThread(() => lbItems.Items.Clear());
                     break;
-                case DataModificationTypes.BeginLoading:
+                case DataModificationTypes.BeginUpdate:
                     lbItemsUpdater.BeginUpdate();
                     break;
 
-                case DataModificationTypes.EndLoading:
+                case DataModificationTypes.EndUpdate:
                     lbItemsUpdater.EndUpdate();
                     break;
             }

@@ -229,7 +229,7 @@ namespace Crossfire.GamePanels.MiniMapPanel
             switch(e.Modification)
             {
                 // Damage or Update MapTile
-                case Managers.DataModificationTypes.Delete:
+                case Managers.DataModificationTypes.Remove:
                 case Managers.DataModificationTypes.Add:
                 case Managers.DataModificationTypes.Replace:
                     break;

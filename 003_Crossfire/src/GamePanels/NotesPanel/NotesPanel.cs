@@ -199,7 +199,7 @@ namespace Crossfire.GamePanels.NotesPanel
 		/// </summary>
 		private void PlayerManager_DataChanged(object sender, DataUpdatedEventArgs<Player> e)
 		{
-			if ((e.Modification == DataModificationTypes.PropertiesChanged) && e.WasUpdated(nameof(Player.Properties.Name)))
+			if ((e.Modification == DataModificationTypes.Update) && e.WasUpdated(nameof(Player.Name)))
 			{
 				SaveNotes(true);
 

@@ -329,12 +329,12 @@ namespace Crossfire.GamePanels.QuestPanel
                         tvQuests.Nodes.Clear();
                         break;
 
-                    // AddRange and AddRangeEnd bracket a batch so the tree repaints once. Each Add
+                    // BeginUpdate and EndUpdate bracket a batch so the tree repaints once. Each Add
                     // in between still arrives as its own event.
-                    case DataModificationTypes.AddRange:
+                    case DataModificationTypes.BeginUpdate:
                         tvQuests.BeginUpdate(); break;
 
-                    case DataModificationTypes.AddRangeEnd:
+                    case DataModificationTypes.EndUpdate:
                         tvQuests.EndUpdate(); break;
                 }
             });

@@ -198,7 +198,7 @@ namespace Crossfire.GamePanels.SkillPanel
             {
                 switch (e.Modification)
                 {
-                    case DataModificationTypes.New:
+                    case DataModificationTypes.Add:
                         
                         // The numeric skill id is the fallback name when the info manager has no
                         // entry for this skill.
@@ -292,7 +292,7 @@ namespace Crossfire.GamePanels.SkillPanel
 
                         break;
 
-                    case DataModificationTypes.Updated:
+                    case DataModificationTypes.Update:
 
                         // Items are matched by the SkillID of the Skill kept in Tag, not by
                         // position or text, because sorting and grouping reorder the list.
@@ -403,7 +403,7 @@ namespace Crossfire.GamePanels.SkillPanel
 
                         break;
 
-                    case DataModificationTypes.Deleted:
+                    case DataModificationTypes.Remove:
 
                         ListViewItem lviDeleted = this.lvSkill.Items.OfType<ListViewItem>().FirstOrDefault(x => (x.Tag as Skill)?.SkillID == e.Data.SkillID);
 
@@ -415,7 +415,7 @@ namespace Crossfire.GamePanels.SkillPanel
 
                         break;
 
-                    case DataModificationTypes.Cleared:
+                    case DataModificationTypes.Clear:
 
                         // The images and the face cache are kept, so icons can be reused when
                         // skills are added again.

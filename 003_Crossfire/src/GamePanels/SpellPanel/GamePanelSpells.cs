@@ -327,7 +327,7 @@ namespace Crossfire.GamePanels.SpellPanel
 						this.lvSpell.Items.Remove(lvi3);
 						this.AdjustView();
 						break;
-					case DataModificationTypes.Reset:
+					case DataModificationTypes.Clear:
 						this.lvSpell.Items.Clear();
 						break;
 					// BeginUpdate and EndUpdate from the spell manager are passed straight to the
