@@ -55,6 +55,12 @@ namespace Crossfire.Tests
 
             Assert.True(game.Connection.Connect("127.0.0.1", 13327));
             Assert.True(login.Wait(TimeSpan.FromSeconds(20)));
+
+            // A command waits for its id until comc reports it done.
+            var id = game.UserCommandManager.SendUserCommand("who");
+            Assert.True(game.UserCommandManager.WaitingForCommand(id));
+            Feed(game, Packet("comc", id, 0u));
+            Assert.False(game.UserCommandManager.WaitingForCommand(id));
             game.Connection.Disconnect();
 
             Assert.Equal(2, method);
