@@ -52,6 +52,16 @@ namespace CrossfireCore.ServerInterface
             _Buffer.AddRange(Encoding.UTF8.GetBytes(text));
         }
 
+        /// <summary>
+        /// A UTF-8 string led by its 1-byte length.
+        /// </summary>
+        public void AddString8(String text)
+        {
+            var bytes = Encoding.UTF8.GetBytes(text);
+            AddByte((Byte)bytes.Length);
+            AddBytes(bytes);
+        }
+
         public void AddByte(Byte value)
         {
             _Buffer.Add(value);
