@@ -1,3 +1,4 @@
+using CrossfireCore.ServerConfig.NewClient;
 using System;
 using System.Collections.Generic;
 
@@ -168,29 +169,29 @@ namespace CrossfireCore.ServerInterface
         {
             var args = new UpdateItemEventArgs()
             {
-                UpdateFlags = (UpdateItemTypes)BufferTokenizer.GetByte(packet, ref offset),
+                UpdateFlags = (UpdateTypes)BufferTokenizer.GetByte(packet, ref offset),
                 Tag = BufferTokenizer.GetUInt32(packet, ref offset),
             };
 
-            if (args.UpdateFlags.HasFlag(UpdateItemTypes.Location))
+            if (args.UpdateFlags.HasFlag(UpdateTypes.Location))
                 args.Location = BufferTokenizer.GetUInt32(packet, ref offset);
-            if (args.UpdateFlags.HasFlag(UpdateItemTypes.Flags))
+            if (args.UpdateFlags.HasFlag(UpdateTypes.Flags))
                 args.Flags = BufferTokenizer.GetUInt32(packet, ref offset);
-            if (args.UpdateFlags.HasFlag(UpdateItemTypes.Weight))
+            if (args.UpdateFlags.HasFlag(UpdateTypes.Weight))
                 args.Weight = BufferTokenizer.GetInt32(packet, ref offset);
-            if (args.UpdateFlags.HasFlag(UpdateItemTypes.Face))
+            if (args.UpdateFlags.HasFlag(UpdateTypes.Face))
                 args.Face = BufferTokenizer.GetUInt32(packet, ref offset);
-            if (args.UpdateFlags.HasFlag(UpdateItemTypes.Name))
+            if (args.UpdateFlags.HasFlag(UpdateTypes.Name))
             {
                 GetItemName(packet, ref offset, out var name, out var namePlural);
                 args.Name = name;
                 args.NamePlural = namePlural;
             }
-            if (args.UpdateFlags.HasFlag(UpdateItemTypes.Animation))
+            if (args.UpdateFlags.HasFlag(UpdateTypes.Animation))
                 args.Animation = BufferTokenizer.GetUInt16(packet, ref offset);
-            if (args.UpdateFlags.HasFlag(UpdateItemTypes.AnimationSpeed))
+            if (args.UpdateFlags.HasFlag(UpdateTypes.AnimationSpeed))
                 args.AnimationSpeed = BufferTokenizer.GetByte(packet, ref offset);
-            if (args.UpdateFlags.HasFlag(UpdateItemTypes.NumberOf))
+            if (args.UpdateFlags.HasFlag(UpdateTypes.NumberOf))
                 args.NumberOf = BufferTokenizer.GetUInt32(packet, ref offset);
 
             UpdateItem?.Invoke(this, args);
@@ -247,15 +248,15 @@ namespace CrossfireCore.ServerInterface
         {
             var args = new UpdateSpellEventArgs()
             {
-                UpdateFlags = (UpdateSpellTypes)BufferTokenizer.GetByte(packet, ref offset),
+                UpdateFlags = (SpellUpdateTypes)BufferTokenizer.GetByte(packet, ref offset),
                 SpellTag = BufferTokenizer.GetUInt32(packet, ref offset),
             };
 
-            if (args.UpdateFlags.HasFlag(UpdateSpellTypes.Mana))
+            if (args.UpdateFlags.HasFlag(SpellUpdateTypes.Mana))
                 args.Mana = BufferTokenizer.GetInt16(packet, ref offset);
-            if (args.UpdateFlags.HasFlag(UpdateSpellTypes.Grace))
+            if (args.UpdateFlags.HasFlag(SpellUpdateTypes.Grace))
                 args.Grace = BufferTokenizer.GetInt16(packet, ref offset);
-            if (args.UpdateFlags.HasFlag(UpdateSpellTypes.Damage))
+            if (args.UpdateFlags.HasFlag(SpellUpdateTypes.Damage))
                 args.Damage = BufferTokenizer.GetInt16(packet, ref offset);
 
             UpdateSpell?.Invoke(this, args);
@@ -473,27 +474,11 @@ namespace CrossfireCore.ServerInterface
         }
 
         /// <summary>
-        /// The UPD_ flags of upditem.
-        /// </summary>
-        [Flags]
-        public enum UpdateItemTypes
-        {
-            Location = 0x01,
-            Flags = 0x02,
-            Weight = 0x04,
-            Face = 0x08,
-            Name = 0x10,
-            Animation = 0x20,
-            AnimationSpeed = 0x40,
-            NumberOf = 0x80,
-        }
-
-        /// <summary>
         /// Only the fields named in UpdateFlags carry values.
         /// </summary>
         public class UpdateItemEventArgs : Item2EventArgs
         {
-            public UpdateItemTypes UpdateFlags { get; set; }
+            public UpdateTypes UpdateFlags { get; set; }
         }
 
         public class DeleteItemEventArgs : EventArgs
@@ -523,20 +508,9 @@ namespace CrossfireCore.ServerInterface
             public String Requirements { get; set; } = String.Empty;
         }
 
-        /// <summary>
-        /// The UPD_SP_ flags of updspell.
-        /// </summary>
-        [Flags]
-        public enum UpdateSpellTypes
-        {
-            Mana = 0x01,
-            Grace = 0x02,
-            Damage = 0x04,
-        }
-
         public class UpdateSpellEventArgs : EventArgs
         {
-            public UpdateSpellTypes UpdateFlags { get; set; }
+            public SpellUpdateTypes UpdateFlags { get; set; }
             public UInt32 SpellTag { get; set; }
             public Int16 Mana { get; set; }
             public Int16 Grace { get; set; }

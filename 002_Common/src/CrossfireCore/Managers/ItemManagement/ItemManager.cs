@@ -70,7 +70,7 @@ namespace CrossfireCore.Managers.ItemManagement
         private void Handler_Item2(Object sender, MessageHandler.Item2EventArgs e)
         {
             var item = GetItemByTag(e.Tag);
-            var all = (MessageHandler.UpdateItemTypes)0xff;
+            var all = (UpdateTypes)0xff;
 
             if (item == null)
             {
@@ -93,7 +93,7 @@ namespace CrossfireCore.Managers.ItemManagement
             }
         }
 
-        private void UpdateItem(Item item, MessageHandler.Item2EventArgs e, MessageHandler.UpdateItemTypes fields)
+        private void UpdateItem(Item item, MessageHandler.Item2EventArgs e, UpdateTypes fields)
         {
             var updated = new List<String>();
             ApplyValues(item, e, fields, updated);
@@ -107,9 +107,9 @@ namespace CrossfireCore.Managers.ItemManagement
         /// <summary>
         /// Copies the given fields and lists the properties that changed.
         /// </summary>
-        private void ApplyValues(Item item, MessageHandler.Item2EventArgs e, MessageHandler.UpdateItemTypes fields, List<String> updated)
+        private void ApplyValues(Item item, MessageHandler.Item2EventArgs e, UpdateTypes fields, List<String> updated)
         {
-            if (fields.HasFlag(MessageHandler.UpdateItemTypes.Location))
+            if (fields.HasFlag(UpdateTypes.Location))
             {
                 item.IsHeldByPlayer = e.Location != 0 && e.Location == _PlayerTag;
                 var location = e.Location == 0 ? ItemLocations.Ground : item.IsHeldByPlayer ? ItemLocations.Inventory : GetItemByTag(e.Location)?.Location ?? ItemLocations.Container;
@@ -120,38 +120,38 @@ namespace CrossfireCore.Managers.ItemManagement
                     updated.Add(nameof(Item.Location));
                 }
             }
-            if (fields.HasFlag(MessageHandler.UpdateItemTypes.Flags) && item.Flags != (ItemFlags)e.Flags)
+            if (fields.HasFlag(UpdateTypes.Flags) && item.Flags != (ItemFlags)e.Flags)
             {
                 item.Flags = (ItemFlags)e.Flags;
                 updated.Add(nameof(Item.Flags));
             }
-            if (fields.HasFlag(MessageHandler.UpdateItemTypes.Weight) && item.RawWeight != e.Weight)
+            if (fields.HasFlag(UpdateTypes.Weight) && item.RawWeight != e.Weight)
             {
                 item.RawWeight = e.Weight;
                 updated.Add(nameof(Item.Weight));
             }
-            if (fields.HasFlag(MessageHandler.UpdateItemTypes.Face) && item.Face != e.Face)
+            if (fields.HasFlag(UpdateTypes.Face) && item.Face != e.Face)
             {
                 item.Face = e.Face;
                 updated.Add(nameof(Item.Face));
             }
-            if (fields.HasFlag(MessageHandler.UpdateItemTypes.Name) && (item.Name != e.Name || item.NamePlural != e.NamePlural))
+            if (fields.HasFlag(UpdateTypes.Name) && (item.Name != e.Name || item.NamePlural != e.NamePlural))
             {
                 item.Name = e.Name;
                 item.NamePlural = e.NamePlural;
                 updated.Add(nameof(Item.Name));
             }
-            if (fields.HasFlag(MessageHandler.UpdateItemTypes.Animation) && item.Animation != e.Animation)
+            if (fields.HasFlag(UpdateTypes.Animation) && item.Animation != e.Animation)
             {
                 item.Animation = e.Animation;
                 updated.Add(nameof(Item.Animation));
             }
-            if (fields.HasFlag(MessageHandler.UpdateItemTypes.AnimationSpeed) && item.AnimationSpeed != e.AnimationSpeed)
+            if (fields.HasFlag(UpdateTypes.AnimationSpeed) && item.AnimationSpeed != e.AnimationSpeed)
             {
                 item.AnimationSpeed = e.AnimationSpeed;
                 updated.Add(nameof(Item.AnimationSpeed));
             }
-            if (fields.HasFlag(MessageHandler.UpdateItemTypes.NumberOf) && item.NumberOf != e.NumberOf)
+            if (fields.HasFlag(UpdateTypes.NumberOf) && item.NumberOf != e.NumberOf)
             {
                 item.NumberOf = e.NumberOf;
                 updated.Add(nameof(Item.NumberOf));

@@ -1,3 +1,4 @@
+using CrossfireCore.ServerConfig.NewClient;
 using CrossfireCore.ServerInterface;
 using System;
 using System.Collections.Generic;
@@ -64,17 +65,17 @@ namespace CrossfireCore.Managers.SpellManagement
             }
 
             var updated = new List<String>();
-            if (e.UpdateFlags.HasFlag(MessageHandler.UpdateSpellTypes.Mana))
+            if (e.UpdateFlags.HasFlag(SpellUpdateTypes.Mana))
             {
                 spell.Mana = e.Mana;
                 updated.Add(nameof(Spell.Mana));
             }
-            if (e.UpdateFlags.HasFlag(MessageHandler.UpdateSpellTypes.Grace))
+            if (e.UpdateFlags.HasFlag(SpellUpdateTypes.Grace))
             {
                 spell.Grace = e.Grace;
                 updated.Add(nameof(Spell.Grace));
             }
-            if (e.UpdateFlags.HasFlag(MessageHandler.UpdateSpellTypes.Damage))
+            if (e.UpdateFlags.HasFlag(SpellUpdateTypes.Damage))
             {
                 spell.Damage = e.Damage;
                 updated.Add(nameof(Spell.Damage));
