@@ -412,7 +412,7 @@ namespace Crossfire.GamePanels
                     if (tsb.DisplayStyle != (ToolStripItemDisplayStyle)currentStyle)
                         tsb.DisplayStyle = (ToolStripItemDisplayStyle)currentStyle;
                 // Hide is the lowest style; any value above it shows the toolbar.
-                var show = currentStyle > ToolbarSettingsPage.ToolbarDisplayStyles.Hide;
+                var show = currentStyle > ToolbarSettingsPage.ToolbarDisplayStyles.Hidden;
                 toolStrip.Visible = show;
             }
             return true;
@@ -470,7 +470,7 @@ namespace Crossfire.GamePanels
                             foreach (var tsb in toolbar.Items.OfType<ToolStripItem>())
                                 if (tsb.DisplayStyle != (ToolStripItemDisplayStyle)ds)
                                     tsb.DisplayStyle = (ToolStripItemDisplayStyle)ds;
-                            var show = ds > ToolbarSettingsPage.ToolbarDisplayStyles.Hide;
+                            var show = ds > ToolbarSettingsPage.ToolbarDisplayStyles.Hidden;
                             if (toolbar.Visible != show)
                                 toolbar.Visible = show;
                         }

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using Crossfire.Settings;
 
 namespace Crossfire.GameSettings
 {

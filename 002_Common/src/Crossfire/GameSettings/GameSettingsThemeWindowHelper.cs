@@ -31,12 +31,12 @@ namespace Crossfire.GameSettings
 
                 switch (theme.SelectionStyle)
                 {
-                    case GameSettingsThemeWindow.SelectionStyles.Highlight:
+                    case GameSettingsThemeWindow.SelectionStyles.Fill:
                         drawItemEventArgs.DrawBackground(theme.SelectionBackgroundColour);
                         break;
-                    case GameSettingsThemeWindow.SelectionStyles.ThinBorder:
-                    case GameSettingsThemeWindow.SelectionStyles.ThickBorder:
-                    case GameSettingsThemeWindow.SelectionStyles.ExtraThickBorder:
+                    case GameSettingsThemeWindow.SelectionStyles.ThinOutline:
+                    case GameSettingsThemeWindow.SelectionStyles.Outline:
+                    case GameSettingsThemeWindow.SelectionStyles.ThickOutline:
                         // Rectangle is a struct, so the border is sized on a copy and the event's
                         // Bounds stay as given.
                         bounds = drawItemEventArgs.Bounds;
@@ -111,12 +111,12 @@ namespace Crossfire.GameSettings
 
                 switch (theme.SelectionStyle)
                 {
-                    case GameSettingsThemeWindow.SelectionStyles.Highlight:
+                    case GameSettingsThemeWindow.SelectionStyles.Fill:
                         drawTreeNodeEventArgs.DrawBackground(theme.SelectionBackgroundColour);
                         break;
-                    case GameSettingsThemeWindow.SelectionStyles.ThinBorder:
-                    case GameSettingsThemeWindow.SelectionStyles.ThickBorder:
-                    case GameSettingsThemeWindow.SelectionStyles.ExtraThickBorder:
+                    case GameSettingsThemeWindow.SelectionStyles.ThinOutline:
+                    case GameSettingsThemeWindow.SelectionStyles.Outline:
+                    case GameSettingsThemeWindow.SelectionStyles.ThickOutline:
                         bounds = drawTreeNodeEventArgs.Bounds;
                         bounds.Shrink(0, 0, 1, 1);
 
@@ -177,15 +177,15 @@ namespace Crossfire.GameSettings
 
                     switch (theme.SelectionStyle)
                     {
-                        case GameSettingsThemeWindow.SelectionStyles.Highlight:
+                        case GameSettingsThemeWindow.SelectionStyles.Fill:
                             using (SolidBrush selectionBrush = new SolidBrush(theme.SelectionBackgroundColour))
                             {
                                 drawListViewItemEventArgs.Graphics.FillRectangle(selectionBrush, drawListViewItemEventArgs.Bounds);
                             }
                             break;
-                        case GameSettingsThemeWindow.SelectionStyles.ThinBorder:
-                        case GameSettingsThemeWindow.SelectionStyles.ThickBorder:
-                        case GameSettingsThemeWindow.SelectionStyles.ExtraThickBorder:
+                        case GameSettingsThemeWindow.SelectionStyles.ThinOutline:
+                        case GameSettingsThemeWindow.SelectionStyles.Outline:
+                        case GameSettingsThemeWindow.SelectionStyles.ThickOutline:
                             bounds = drawListViewItemEventArgs.Bounds;
                             bounds.Shrink(0, 0, 1, 1);
 
@@ -245,15 +245,15 @@ namespace Crossfire.GameSettings
 
                         switch (theme.SelectionStyle)
                         {
-                            case GameSettingsThemeWindow.SelectionStyles.Highlight:
+                            case GameSettingsThemeWindow.SelectionStyles.Fill:
                                 using (SolidBrush selectionBrush = new SolidBrush(theme.SelectionBackgroundColour))
                                 {
                                     drawListViewSubItemEventArgs.Graphics.FillRectangle(selectionBrush, drawListViewSubItemEventArgs.Bounds);
                                 }
                                 break;
-                            case GameSettingsThemeWindow.SelectionStyles.ThinBorder:
-                            case GameSettingsThemeWindow.SelectionStyles.ThickBorder:
-                            case GameSettingsThemeWindow.SelectionStyles.ExtraThickBorder:
+                            case GameSettingsThemeWindow.SelectionStyles.ThinOutline:
+                            case GameSettingsThemeWindow.SelectionStyles.Outline:
+                            case GameSettingsThemeWindow.SelectionStyles.ThickOutline:
                                 bounds = drawListViewSubItemEventArgs.Bounds;
                                 bounds.Shrink(0, 0, 1, 1);
                                 // The cell is filled with its normal colour first, so a border

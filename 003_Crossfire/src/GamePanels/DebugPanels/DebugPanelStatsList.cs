@@ -1,4 +1,4 @@
-using CrossfireCore.ServerInterface.MessageHandler;
+using static CrossfireCore.ServerInterface.MessageHandler;
 using System.ComponentModel.Composition;
 using TheBlackRoom.WinForms.Extensions;
 using System.Windows.Forms;

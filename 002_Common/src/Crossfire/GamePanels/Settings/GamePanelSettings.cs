@@ -22,7 +22,7 @@ namespace Crossfire.GamePanels.Settings
     /// Exported through MEF as a GamePanelBase so the host can find and create this panel.
     /// </summary>
     [Export(typeof(GamePanelBase))]
-    public class GamePanelSettings : GamePanelBase
+    public partial class GamePanelSettings : GamePanelBase
     {
         #region Private Members
         GameSettingsThemeListViewThemeHelper listViewThemeHelper;
