@@ -32,8 +32,8 @@ namespace Crossfire.Tests
                 switch (field)
                 {
                     case byte b: bytes.Add(b); break;
-                    case ushort s: bytes.AddRange(BitConverter.GetBytes(s).Reverse()); break;
-                    case uint i: bytes.AddRange(BitConverter.GetBytes(i).Reverse()); break;
+                    case ushort s: bytes.AddRange(Enumerable.Reverse(BitConverter.GetBytes(s))); break;
+                    case uint i: bytes.AddRange(Enumerable.Reverse(BitConverter.GetBytes(i))); break;
                     case string t: bytes.Add((byte)t.Length); bytes.AddRange(Encoding.ASCII.GetBytes(t)); break;
                 }
             }
