@@ -1,5 +1,6 @@
 using Common;
 using CrossfireCore;
+using ServerConfig = CrossfireCore.ServerConfig;
 using CrossfireCore.ServerInterface;
 using Crossfire.Keybinding;
 using System;
@@ -148,7 +149,7 @@ namespace Crossfire
         {
             // Clears the key debounce state and stored credentials so nothing carries over into
             // the next connection.
-            if (e.Status == SocketConnection.ConnectionStatus.Disconnected)
+            if (e.Status == ConnectionStatuses.Disconnected)
             {
                 this.WaitingForCommandID = 0;
                 this.DebounceKey = Keys.None;

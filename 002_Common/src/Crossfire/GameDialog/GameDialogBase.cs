@@ -174,7 +174,7 @@ namespace Crossfire.GameDialog
         private void Connection_OnStatusChanged(object sender, CrossfireCore.ServerInterface.ConnectionStatusEventArgs e)
         {
             // Only Disconnected reaches the dialog; every other status change is ignored here.
-            if (e.Status == CrossfireCore.ServerInterface.ConnectionStatus.Disconnected)
+            if (e.Status == CrossfireCore.ServerInterface.ConnectionStatuses.Disconnected)
             {
                 OnDisconnected();
             }

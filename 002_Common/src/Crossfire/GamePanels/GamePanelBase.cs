@@ -1,7 +1,7 @@
 using Common.Settings;
 using CrossfireCore.ServerConfig.NewClient;
 using CrossfireCore.ServerInterface;
-using CrossfireCore.ServerInterface.MessageHandler;
+using static CrossfireCore.ServerInterface.MessageHandler;
 using CrossfireData;
 using Crossfire;
 using Crossfire.GamePanelDataBuilder;
@@ -587,7 +587,7 @@ namespace Crossfire.GamePanels
             switch (e.Status)
             {
                 // Other connection statuses leave the panel untouched.
-                case ConnectionStatus.Disconnected:
+                case ConnectionStatuses.Disconnected:
                     this.UIThread(() =>
                 {
                     ClearGamePanel(ClearTypeFlags.Server | ClearTypeFlags.Player);

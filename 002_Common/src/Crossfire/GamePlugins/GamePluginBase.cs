@@ -1,6 +1,6 @@
 using Common.Settings;
 using CrossfireCore.ServerInterface;
-using CrossfireCore.ServerInterface.MessageHandler;
+using static CrossfireCore.ServerInterface.MessageHandler;
 using Crossfire;
 using Crossfire.GamePanels;
 using System;

@@ -40,6 +40,193 @@ namespace CrossfireCore.ServerInterface
 
         partial void AddProtocolParsers()
         {
+            AddCommandParser("version", ParseVersion);
+            AddCommandParser("setup", ParseSetup);
+            AddCommandParser("goodbye", (packet, offset, end) => Goodbye?.Invoke(this, EventArgs.Empty));
+            AddCommandParser("addme_success", (packet, offset, end) => AddMeSuccess?.Invoke(this, EventArgs.Empty));
+            AddCommandParser("addme_failed", (packet, offset, end) => AddMeFailed?.Invoke(this, EventArgs.Empty));
+            AddCommandParser("player", ParsePlayer);
+            AddCommandParser("failure", ParseFailure);
+            AddCommandParser("accountplayers", ParseAccountPlayers);
+            AddCommandParser("query", ParseQuery);
+            AddCommandParser("newmap", (packet, offset, end) => NewMap?.Invoke(this, EventArgs.Empty));
+            AddCommandParser("sound2", ParseSound2);
+            AddCommandParser("music", (packet, offset, end) => Music?.Invoke(this, new MusicEventArgs() { Song = BufferTokenizer.GetRemainingString(packet, ref offset, end) }));
+            AddCommandParser("stats", ParseStats);
+            AddCommandParser("image2", ParseImage2);
+            AddCommandParser("pickup", (packet, offset, end) => Pickup?.Invoke(this, new PickupEventArgs() { Flags = BufferTokenizer.GetUInt32(packet, ref offset) }));
+        }
+
+        private void ParseVersion(byte[] packet, int offset, int end)
+        {
+            var args = new VersionEventArgs()
+            {
+                ClientToServerProtocolVersion = BufferTokenizer.GetTokenAsInt(packet, ref offset, end),
+                ServerToClientProtocolVersion = BufferTokenizer.GetTokenAsInt(packet, ref offset, end),
+                ClientVersionString = BufferTokenizer.GetRemainingString(packet, ref offset, end),
+            };
+
+            ServerProtocolVersion = args.ServerToClientProtocolVersion;
+            Version?.Invoke(this, args);
+        }
+
+        private void ParseSetup(byte[] packet, int offset, int end)
+        {
+            while (offset < end)
+            {
+                Setup?.Invoke(this, new SetupEventArgs()
+                {
+                    SetupCommand = BufferTokenizer.GetToken(packet, ref offset, end),
+                    SetupValue = BufferTokenizer.GetToken(packet, ref offset, end),
+                });
+            }
+        }
+
+        private void ParsePlayer(byte[] packet, int offset, int end)
+        {
+            Player?.Invoke(this, new PlayerEventArgs()
+            {
+                tag = BufferTokenizer.GetUInt32(packet, ref offset),
+                weight = BufferTokenizer.GetUInt32(packet, ref offset),
+                face = BufferTokenizer.GetUInt32(packet, ref offset),
+                PlayerName = BufferTokenizer.GetString8(packet, ref offset),
+            });
+        }
+
+        private void ParseFailure(byte[] packet, int offset, int end)
+        {
+            Failure?.Invoke(this, new FailureEventArgs()
+            {
+                ProtocolCommand = BufferTokenizer.GetToken(packet, ref offset, end),
+                FailureString = BufferTokenizer.GetRemainingString(packet, ref offset, end),
+            });
+        }
+
+        private void ParseAccountPlayers(byte[] packet, int offset, int end)
+        {
+            var count = BufferTokenizer.GetByte(packet, ref offset);
+            AccountPlayer?.Invoke(this, new AccountPlayerEventArgs() { PlayerCount = count });
+
+            for (var number = 1; number <= count; number++)
+            {
+                var args = new AccountPlayerEventArgs() { PlayerCount = count, PlayerNumber = number };
+
+                // <len><type><value> fields up to a zero length (ACL_* types)
+                for (var length = BufferTokenizer.GetByte(packet, ref offset); length != 0; length = BufferTokenizer.GetByte(packet, ref offset))
+                {
+                    var next = offset + length;
+                    var type = BufferTokenizer.GetByte(packet, ref offset);
+                    switch (type)
+                    {
+                        case 1: args.Name = BufferTokenizer.GetString(packet, ref offset, next - offset); break;
+                        case 2: args.Class = BufferTokenizer.GetString(packet, ref offset, next - offset); break;
+                        case 3: args.Race = BufferTokenizer.GetString(packet, ref offset, next - offset); break;
+                        case 4: args.Level = BufferTokenizer.GetUInt16(packet, ref offset); break;
+                        case 5: args.Face = BufferTokenizer.GetString(packet, ref offset, next - offset); break;
+                        case 6: args.Party = BufferTokenizer.GetString(packet, ref offset, next - offset); break;
+                        case 7: args.Map = BufferTokenizer.GetString(packet, ref offset, next - offset); break;
+                        case 8: args.FaceNumber = BufferTokenizer.GetUInt16(packet, ref offset); break;
+                    }
+                    offset = next;
+                }
+
+                AccountPlayer?.Invoke(this, args);
+            }
+        }
+
+        private void ParseQuery(byte[] packet, int offset, int end)
+        {
+            Query?.Invoke(this, new QueryEventArgs()
+            {
+                Flags = BufferTokenizer.GetTokenAsInt(packet, ref offset, end),
+                QueryText = BufferTokenizer.GetRemainingString(packet, ref offset, end),
+            });
+        }
+
+        private void ParseSound2(byte[] packet, int offset, int end)
+        {
+            Sound?.Invoke(this, new SoundEventArgs()
+            {
+                X = (sbyte)BufferTokenizer.GetByte(packet, ref offset),
+                Y = (sbyte)BufferTokenizer.GetByte(packet, ref offset),
+                Direction = BufferTokenizer.GetByte(packet, ref offset),
+                Volume = BufferTokenizer.GetByte(packet, ref offset),
+                Type = BufferTokenizer.GetByte(packet, ref offset),
+                Action = BufferTokenizer.GetString8(packet, ref offset),
+                Name = BufferTokenizer.GetString8(packet, ref offset),
+            });
+        }
+
+        private void ParseStats(byte[] packet, int offset, int end)
+        {
+            BeginStats?.Invoke(this, EventArgs.Empty);
+
+            while (offset < end)
+            {
+                var args = new StatEventArgs() { Stat = (CharacterStats)BufferTokenizer.GetByte(packet, ref offset) };
+
+                switch (args.Stat)
+                {
+                    case CharacterStats.RANGE:
+                    case CharacterStats.TITLE:
+                    case CharacterStats.GOD:
+                        args.ValueAsString = BufferTokenizer.GetString8(packet, ref offset);
+                        break;
+
+                    case CharacterStats.SPEED:
+                    case CharacterStats.WEAP_SP:
+                    case CharacterStats.OVERLOAD:
+                        args.Value = BufferTokenizer.GetInt32(packet, ref offset);
+                        args.ValueFloat = args.Value / FloatMulti;
+                        args.ValueAsString = args.ValueFloat.ToString();
+                        break;
+
+                    case CharacterStats.EXP:
+                    case CharacterStats.WEIGHT_LIM:
+                    case CharacterStats.SPELL_ATTUNE:
+                    case CharacterStats.SPELL_REPEL:
+                    case CharacterStats.SPELL_DENY:
+                    case CharacterStats.CHARACTER_FLAGS:
+                        args.Value = BufferTokenizer.GetUInt32(packet, ref offset);
+                        break;
+
+                    case CharacterStats.EXP64:
+                        args.Value = BufferTokenizer.GetInt64(packet, ref offset);
+                        break;
+
+                    case var skill when skill >= CharacterStats.SKILLINFO && skill < CharacterStats.SKILLINFO + NumSkills:
+                        args.SkillLevel = BufferTokenizer.GetByte(packet, ref offset);
+                        args.SkillExperience = BufferTokenizer.GetUInt64(packet, ref offset);
+                        args.Value = (Int64)args.SkillExperience;
+                        break;
+
+                    default:
+                        args.Value = BufferTokenizer.GetInt16(packet, ref offset);
+                        break;
+                }
+
+                if (args.ValueAsString == null)
+                {
+                    args.ValueAsString = args.Value.ToString();
+                    args.ValueFloat = args.Value;
+                }
+
+                Stats?.Invoke(this, args);
+            }
+
+            EndStats?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void ParseImage2(byte[] packet, int offset, int end)
+        {
+            var args = new Image2EventArgs()
+            {
+                ImageFace = BufferTokenizer.GetUInt32(packet, ref offset),
+                ImageFaceSet = BufferTokenizer.GetByte(packet, ref offset),
+            };
+            args.ImageData = BufferTokenizer.GetBytes(packet, ref offset, BufferTokenizer.GetInt32(packet, ref offset));
+
+            Image2?.Invoke(this, args);
         }
 
         public class VersionEventArgs : EventArgs

@@ -835,10 +835,10 @@ namespace Crossfire.GamePanels.CharacterPanel
                 case CharacterStats.TOTAL_ITEM_POWER:
                     return StatTypes.Equipment;
 
-                case CharacterStats.RESIST_IMPACT:
-                case CharacterStats.RESIST_SLASH:
-                case CharacterStats.RESIST_CLEAVE:
-                case CharacterStats.RESIST_PIERCE:
+                case CharacterStats.RESIST_PHYSICAL:
+                case CharacterStats.RESIST_MAGIC:
+                case CharacterStats.RESIST_CONFUSION:
+                case CharacterStats.RESIST_GHOSTHIT:
                 case CharacterStats.RESIST_COLD:
                 case CharacterStats.RESIST_FIRE:
                 case CharacterStats.RESIST_ELECTRICITY:
@@ -849,10 +849,10 @@ namespace Crossfire.GamePanels.CharacterPanel
                 case CharacterStats.RESIST_HOLYWORD:
                 case CharacterStats.RESIST_ACID:
                 case CharacterStats.RESIST_DRAIN:
-                case CharacterStats.RESIST_WEAPONMAGIC:
-                case CharacterStats.RESIST_ABRAHADABRA:
-                case CharacterStats.DRAIN_REGEN:
-                case CharacterStats.POISON_REGEN:
+                case CharacterStats.RESIST_SLOW:
+                case CharacterStats.RESIST_PARALYZE:
+                case CharacterStats.RESIST_TURN_UNDEAD:
+                case CharacterStats.RESIST_BLIND:
                     return StatTypes.Resistances;
 
                 case CharacterStats.SPELL_ATTUNE:

@@ -10,7 +10,6 @@ using WeifenLuo.WinFormsUI.Docking;
 using IxriTo.System.Extensions;
 
 using CrossfireCore;
-using CrossfireCore.Game;
 using CrossfireClientCore.GamePanels;
 
 using Common.Drawing;
@@ -24,7 +23,6 @@ using Crossfire.GameSettings;
 
 using CrossfireData;
 
-using CrossfireCore.Game.Data;
 using CrossfireCore.ServerConfig;
 using CrossfireCore.ServerConfig.NewClient;
 

@@ -51,7 +51,7 @@ namespace Crossfire.GamePanels.DebugPanels
         {
             // The list is cleared when a new connection starts rather than on disconnect, so the
             // last session's images stay visible until a reconnect.
-            if (e.Status == ConnectionStatuses.WaitingToConnect)
+            if (e.Status == ConnectionStatuses.Connecting)
                 this.lbImages.UIThread(()=>this.lbImages.Items.Clear());
         }
 

@@ -1,4 +1,4 @@
-using CrossfireCore.ServerInterface.MessageHandler;
+using static CrossfireCore.ServerInterface.MessageHandler;
 using System.ComponentModel.Composition;
 using IxriTo.WinForms.Extensions;
 using System.Windows.Forms;
@@ -75,23 +75,23 @@ namespace Crossfire.GamePanels.DebugPanels
 
 			switch (e.Stat)
 				{
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_HP:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_MAXHP:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_SP:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_MAXSP:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_SPEED:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_FOOD:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_TITLE:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_GRACE:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_MAXGRACE:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_WEIGHT_LIM:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_EXP64:
+				case ServerConfig.NewClient.CharacterStats.HP:
+				case ServerConfig.NewClient.CharacterStats.MAXHP:
+				case ServerConfig.NewClient.CharacterStats.SP:
+				case ServerConfig.NewClient.CharacterStats.MAXSP:
+				case ServerConfig.NewClient.CharacterStats.SPEED:
+				case ServerConfig.NewClient.CharacterStats.FOOD:
+				case ServerConfig.NewClient.CharacterStats.TITLE:
+				case ServerConfig.NewClient.CharacterStats.GRACE:
+				case ServerConfig.NewClient.CharacterStats.MAXGRACE:
+				case ServerConfig.NewClient.CharacterStats.WEIGHT_LIM:
+				case ServerConfig.NewClient.CharacterStats.EXP64:
 					{
 					Group = "Character";
 
 					break;
 					}
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_LEVEL:
+				case ServerConfig.NewClient.CharacterStats.LEVEL:
 					{
 					Group = "Character";
 
@@ -112,32 +112,32 @@ namespace Crossfire.GamePanels.DebugPanels
 
 					break;
 					}
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_STR:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_INT:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_WIS:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_DEX:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_CON:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_CHA:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_POW:
+				case ServerConfig.NewClient.CharacterStats.STR:
+				case ServerConfig.NewClient.CharacterStats.INT:
+				case ServerConfig.NewClient.CharacterStats.WIS:
+				case ServerConfig.NewClient.CharacterStats.DEX:
+				case ServerConfig.NewClient.CharacterStats.CON:
+				case ServerConfig.NewClient.CharacterStats.CHA:
+				case ServerConfig.NewClient.CharacterStats.POW:
 					{
 					Group = "Ability Scores";
 
 					break;
 					}
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_WC:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_AC:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_DAM:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_ARMOUR:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_WEAP_SP:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_RANGE:
+				case ServerConfig.NewClient.CharacterStats.WC:
+				case ServerConfig.NewClient.CharacterStats.AC:
+				case ServerConfig.NewClient.CharacterStats.DAM:
+				case ServerConfig.NewClient.CharacterStats.ARMOUR:
+				case ServerConfig.NewClient.CharacterStats.WEAP_SP:
+				case ServerConfig.NewClient.CharacterStats.RANGE:
 					{
 					Group = "Equipment";
 
 					break;
 					}
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_SPELL_ATTUNE:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_SPELL_REPEL:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_SPELL_DENY:
+				case ServerConfig.NewClient.CharacterStats.SPELL_ATTUNE:
+				case ServerConfig.NewClient.CharacterStats.SPELL_REPEL:
+				case ServerConfig.NewClient.CharacterStats.SPELL_DENY:
 					{
 					Group = "Spellcasting";
 
@@ -147,16 +147,16 @@ namespace Crossfire.GamePanels.DebugPanels
 
 					break;
 					}
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_EXP:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_FLAGS:
-				case ServerConfig.NewClient.CharacterStats.CS_STAT_UNUSED:
+				case ServerConfig.NewClient.CharacterStats.EXP:
+				case ServerConfig.NewClient.CharacterStats.FLAGS:
+				case ServerConfig.NewClient.CharacterStats.UNUSED:
 					{
 					// NOT IN USE ANYMORE
 					break;
 					}
 				// Relational pattern covering every resistance code between the two bounds,
 				// inclusive.
-				case >= ServerConfig.NewClient.CharacterStats.CS_STAT_RESIST_START and <= ServerConfig.NewClient.CharacterStats.CS_STAT_RESIST_END:
+				case >= ServerConfig.NewClient.CharacterStats.RESIST_PHYSICAL and <= ServerConfig.NewClient.CharacterStats.RESIST_BLIND:
 					{
 					Group = "Resistances";
 

@@ -11,7 +11,6 @@ using Crossfire;
 using Crossfire.GameSettings;
 using Common.GlobalHotkeys;
 using Common.GlobalHotkeys.Typeconverters;
-using CrossfireCore.Game;
 using CrossfireCore.Managers;
 using CrossfireCore.Managers.FaceManagement;
 using CrossfireCore.Managers.InfoManagement;

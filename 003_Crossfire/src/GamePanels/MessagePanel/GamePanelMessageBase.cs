@@ -249,14 +249,14 @@ namespace Crossfire.GamePanels.MessagePanel
                     case CrossfireCore.ServerConfig.NewClient.MsgTypes.Sign:
                         switch ( (CrossfireCore.ServerConfig.NewClient.MsgSubTypeSign)e.SubType )
                         {
-                            case CrossfireCore.ServerConfig.NewClient.MsgSubTypeSign.Wall:
-                            case CrossfireCore.ServerConfig.NewClient.MsgSubTypeSign.Floor:
-                            case CrossfireCore.ServerConfig.NewClient.MsgSubTypeSign.Altar:
-                            case CrossfireCore.ServerConfig.NewClient.MsgSubTypeSign.Monument:
+                            case CrossfireCore.ServerConfig.NewClient.MsgSubTypeSign.Basic:
+                            case CrossfireCore.ServerConfig.NewClient.MsgSubTypeSign.DirLeft:
+                            case CrossfireCore.ServerConfig.NewClient.MsgSubTypeSign.DirRight:
+                            case CrossfireCore.ServerConfig.NewClient.MsgSubTypeSign.DirBoth:
                                 loc = gsMessagePanel.MessageLocationSigns;
                                 additionalInformation = "Signs";
                                 break;
-                            case CrossfireCore.ServerConfig.NewClient.MsgSubTypeSign.Gravestone:
+                            case CrossfireCore.ServerConfig.NewClient.MsgSubTypeSign.MagicMouth:
                             default:
                                 break;
                         }

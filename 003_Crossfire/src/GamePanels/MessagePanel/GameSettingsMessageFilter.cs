@@ -113,10 +113,8 @@ namespace Crossfire.GamePanels.MessagePanel
         [Description("Shows or hides administrative messages from the message panel")]
         public FilterType MessageTypeAdmin
         {
-            // The property name and the message type differ here, so search by
-            // MsgTypes.Administration when tracing where this filter is applied.
-            get => GetFilterType(MsgTypes.Administration);
-            set => UpdateFilterType(MsgTypes.Administration, value, nameof(MessageTypeAdmin));
+            get => GetFilterType(MsgTypes.Admin);
+            set => UpdateFilterType(MsgTypes.Admin, value, nameof(MessageTypeAdmin));
         }
 
         [DefaultValue(FilterType.Show)]
@@ -165,10 +163,8 @@ namespace Crossfire.GamePanels.MessagePanel
         [Description("Shows or hides apply result messages from the message panel")]
         public FilterType MessageTypeApply
         {
-            // Property says Apply but the store key is MsgTypes.Applied; renaming either one does
-            // not rename the other.
-            get => GetFilterType(MsgTypes.Applied);
-            set => UpdateFilterType(MsgTypes.Applied, value, nameof(MessageTypeApply));
+            get => GetFilterType(MsgTypes.Apply);
+            set => UpdateFilterType(MsgTypes.Apply, value, nameof(MessageTypeApply));
         }
 
         [DefaultValue(FilterType.Show)]
@@ -217,10 +213,8 @@ namespace Crossfire.GamePanels.MessagePanel
         [Description("Shows or hides miscellaneous messages from the message panel")]
         public FilterType MessageTypeMisc
         {
-            // Miscellaneous maps to MsgTypes.Unknown, so messages of any type the client does not
-            // recognise are shown or hidden by this single entry.
-            get => GetFilterType(MsgTypes.Unknown);
-            set => UpdateFilterType(MsgTypes.Unknown, value, nameof(MessageTypeMisc));
+            get => GetFilterType(MsgTypes.Misc);
+            set => UpdateFilterType(MsgTypes.Misc, value, nameof(MessageTypeMisc));
         }
 
         [DefaultValue(FilterType.Show)]

@@ -15,7 +15,7 @@ using IxriTo.System.Extensions;
 using IxriTo.WinForms.Extensions;
 using IxriTo.WinForms.Helpers.RichTextBoxHelpers;
 using WeifenLuo.WinFormsUI.Docking;
-using static CrossfireCore.ServerConfig.NewClient;
+using CrossfireCore.ServerConfig.NewClient;
 
 namespace Crossfire.GamePanels.NotesPanel
 {
@@ -319,7 +319,7 @@ namespace Crossfire.GamePanels.NotesPanel
 				}
 				else
 				{
-					gameInstance.MessageManager.AddClientMessage("Usage: note <data to add to note>", MsgSubTypeClient.ErrorResponse);
+					gameInstance.MessageManager.AddClientMessage("Usage: note <data to add to note>", MsgSubTypeClient.Error);
 				}
 			}
 		}

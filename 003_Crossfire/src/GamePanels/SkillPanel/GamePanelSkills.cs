@@ -8,6 +8,7 @@ using Crossfire;
 using Crossfire.GameSettings;
 using Crossfire.Utility.Forms;
 using CrossfireCore;
+using ServerConfig = CrossfireCore.ServerConfig;
 using CrossfireCore.Managers;
 using CrossfireCore.Managers.InfoManagement;
 using CrossfireCore.Managers.SkillManagement;
