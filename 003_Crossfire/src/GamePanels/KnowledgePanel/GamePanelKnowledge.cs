@@ -3,7 +3,6 @@ using Common.Utility;
 using Common.WinForms.ActionMenuHelper;
 using Crossfire;
 using Crossfire.GameSettings;
-using CrossfireCore.Game;
 using CrossfireCore.Managers;
 using CrossfireCore.Managers.FaceManagement;
 using CrossfireCore.Managers.InfoManagement;
