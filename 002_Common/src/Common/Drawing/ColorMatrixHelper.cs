@@ -18,6 +18,18 @@ namespace Common.Drawing
         };
 
         /// <summary>
+        /// Turns colours into sepia tones, keeping alpha.
+        /// </summary>
+        public static float[][] SepiaMatrix => new float[][]
+        {
+            new float[] { 0.393f, 0.349f, 0.272f, 0, 0 },
+            new float[] { 0.769f, 0.686f, 0.534f, 0, 0 },
+            new float[] { 0.189f, 0.168f, 0.131f, 0, 0 },
+            new float[] { 0, 0, 0, 1, 0 },
+            new float[] { 0, 0, 0, 0, 1 },
+        };
+
+        /// <summary>
         /// Adds brightness (-1 to 1) to the red, green and blue channels; a negative value darkens.
         /// </summary>
         public static float[][] CreateBrightnessMatrix(float brightness)

@@ -1,43 +1,61 @@
 using Common.Drawing;
 using Crossfire.Managers;
+using CrossfireCore.Managers.AnimationManagement;
 using CrossfireCore.Managers.MapManagement;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 
-namespace Crossfire.GamePanels.MiniMapPanel {
-	public static class MapObjectDrawer {
+namespace Crossfire.MapObjectUtility {
+	public class MapObjectDrawer {
 		#region Customization
 		/// <summary>
-		/// Add Fog-Of-War dimming
+		/// Draw Fog-Of-War cells (<see cref="MapCell.Visible"/> false), coloured by <see cref="FogOfWarColourMatrix"/>
 		/// </summary>
-		public static bool DimFogOfWar { get; set; } = false;
+		public bool DrawFogOfWar { get; set; } = true;
 
 		/// <summary>
-		/// When not <see cref="DimFogOfWar"/>, add visual darkness from <see cref="MapCell.Darkness"/>
+		/// Colour matrix for Fog-Of-War cells; null draws them unchanged
 		/// </summary>
-		public static bool DrawDarkness { get; set; } = false;
+		public float[][] FogOfWarColourMatrix { get; set; } = null;
+
+		/// <summary>
+		/// For cells not coloured as Fog-Of-War, add visual darkness from <see cref="MapCell.Darkness"/>
+		/// </summary>
+		public bool DrawDarkness { get; set; } = false;
 
 		/// <summary>
 		/// When <see cref="DrawDarkness"/>, divide darkness effect.
 		/// </summary>
-		public static float DarknessScale { get; set; } = 2.5f;
+		public float DarknessScale { get; set; } = 2.5f;
+
+		/// <summary>
+		/// Scale tiles to fit the canvas, down to <see cref="MinimumTileWidth"/> x <see cref="MinimumTileHeight"/>;
+		/// otherwise tiles are the single tile size times <see cref="ScaleFactor"/>
+		/// </summary>
+		public bool ScaleToFit { get; set; } = false;
+
+		public float ScaleFactor { get; set; } = 1.0f;
+
+		public int MinimumTileWidth { get; set; } = 8;
+
+		public int MinimumTileHeight { get; set; } = 8;
 
 		/// <summary>
 		/// Detected single tile width
 		/// </summary>
-		public static int SingleTileWidth { get; set; } = 32;
+		public int SingleTileWidth { get; set; } = 32;
 
 		/// <summary>
 		/// Detected single tile height
 		/// </summary>
-		public static int SingleTileHeight { get; set; } = 32;
+		public int SingleTileHeight { get; set; } = 32;
 
 		/// <summary>
 		/// When true, array hides map layer with this id by not drawing. 
 		/// </summary>
-		public static bool[] HideMapLayer {
+		public bool[] HideMapLayer {
 			get;
 			set;
 		} = new bool[10];
@@ -47,46 +65,82 @@ namespace Crossfire.GamePanels.MiniMapPanel {
 		/// Red lines may appear thinner than blue lines when there is space between tiles.
 		/// <br/>Due to GDI+ rounding/antialiasing when thick red lines are set to <see cref="SmoothingMode.HighSpeed"/>
 		/// </summary>
-		public static bool DrawTileRects { get; set; } = false;
+		public bool DrawTileRects { get; set; } = false;
 
 		/// <summary>
 		/// Draws tile X,Y coordinates with mapobject <see cref="GUIMapPanel.MouseMapViewToolTipText"/> Format.
 		/// </summary>
-		public static bool DrawTileXY { get; set; } = false;
+		public bool DrawTileXY { get; set; } = false;
 
 		/// <summary>
 		/// Replacing any property on <see cref="GUIMapPanel"/> class. Used in editor.
 		/// </summary>
-		public static InterpolationMode GraphicsInterpolationMode { get; set; } = InterpolationMode.NearestNeighbor;
+		public InterpolationMode GraphicsInterpolationMode { get; set; } = InterpolationMode.NearestNeighbor;
 
 		/// <summary>
 		/// Replacing any property on <see cref="GUIMapPanel"/> class. Used in editor.
 		/// </summary>
-		public static SmoothingMode GraphicsSmoothingMode { get; set; } = SmoothingMode.HighSpeed;
+		public SmoothingMode GraphicsSmoothingMode { get; set; } = SmoothingMode.HighSpeed;
 
 		/// <summary>
 		/// Replacing any property on <see cref="GUIMapPanel"/> class. Used in editor.
 		/// </summary>
-		public static CompositingQuality GraphicsCompositingQuality { get; set; } = CompositingQuality.HighSpeed;
+		public CompositingQuality GraphicsCompositingQuality { get; set; } = CompositingQuality.HighSpeed;
 		#endregion
 
 		#region Public methods
-		public static Rectangle GetCellRect(Rectangle canvas, MapObject map, int WorldX, int WorldY, int TileCountX = 1, int TileCountY = 1) {
-			var cellWidth = (int)Math.Floor((float)canvas.Width / map.Width);
-			var cellHeight = (int)Math.Floor((float)canvas.Height / map.Height);
-			// Cells are forced square by taking the smaller fit, so a 300x200 canvas over a 30x10
-			// map gives min(10,20)=10 pixel cells and a 300x100 map area.
-			cellWidth = cellHeight = Math.Min(cellWidth, cellHeight);
-			var rect = new Rectangle(0, 0, map.Width * cellWidth, map.Height * cellHeight);
-			// Centring leaves equal margins on the long axis; the result depends only on canvas
-			// and map size, so it matches the layout used by Draw.
-			rect = rect.AlignInside(canvas, ContentAlignment.MiddleCenter);
+		/// <summary>
+		/// The whole map in world coordinates.
+		/// </summary>
+		public static Rectangle GetMapRegion(MapObject map) {
+			return new Rectangle(map.MinX, map.MinY, map.Width, map.Height);
+		}
 
-			// World coordinates are shifted by MinX/MinY, so the map's minimum corner lands on the
+		/// <summary>
+		/// The server's viewport in world coordinates, centred on the player.
+		/// </summary>
+		public static Rectangle GetMapViewportRegion(MapObject map) {
+			return new Rectangle(map.PlayerX - map.ViewportWidth / 2, map.PlayerY - map.ViewportHeight / 2, map.ViewportWidth, map.ViewportHeight);
+		}
+
+		/// <summary>
+		/// Tile size and the aligned area a map region takes on the canvas; false for an empty region.
+		/// </summary>
+		public bool GetDrawBounds(Rectangle canvas, MapObject map, Rectangle region, ContentAlignment alignment, out int TileWidth, out int TileHeight, out Rectangle rect) {
+			TileWidth = TileHeight = 0;
+			rect = Rectangle.Empty;
+			if (map == null || region.Width <= 0 || region.Height <= 0) {
+				return false;
+			}
+			if (ScaleToFit) {
+				var cellWidth = (int)Math.Floor((float)canvas.Width / region.Width);
+				var cellHeight = (int)Math.Floor((float)canvas.Height / region.Height);
+				// Cells are forced square by taking the smaller fit, so a 300x200 canvas over a 30x10
+				// map gives min(10,20)=10 pixel cells and a 300x100 map area.
+				cellWidth = cellHeight = Math.Min(cellWidth, cellHeight);
+				TileWidth = Math.Max(MinimumTileWidth, cellWidth);
+				TileHeight = Math.Max(MinimumTileHeight, cellHeight);
+			} else {
+				TileWidth = Math.Max(1, (int)(SingleTileWidth * ScaleFactor));
+				TileHeight = Math.Max(1, (int)(SingleTileHeight * ScaleFactor));
+			}
+			rect = new Rectangle(0, 0, region.Width * TileWidth, region.Height * TileHeight);
+			// Centring leaves equal margins on the long axis; the result depends only on canvas
+			// and region size, so it matches the layout used by Draw.
+			rect = rect.AlignInside(canvas, alignment);
+			return true;
+		}
+
+		public Rectangle GetCellRect(Rectangle canvas, MapObject map, Rectangle region, ContentAlignment alignment, int WorldX, int WorldY, int TileCountX = 1, int TileCountY = 1) {
+			if (!GetDrawBounds(canvas, map, region, alignment, out int cellWidth, out int cellHeight, out Rectangle rect)) {
+				return Rectangle.Empty;
+			}
+
+			// World coordinates are shifted by the region's corner, so it lands on the
 			// top-left cell of the aligned area.
 			return new Rectangle(
-				(WorldX - map.MinX) * cellWidth + rect.X,
-				(WorldY - map.MinY) * cellHeight + rect.Y,
+				(WorldX - region.X) * cellWidth + rect.X,
+				(WorldY - region.Y) * cellHeight + rect.Y,
 				cellWidth * TileCountX, cellHeight * TileCountY);
 		}
 
@@ -96,8 +150,8 @@ namespace Crossfire.GamePanels.MiniMapPanel {
 		/// <param name="canvas"></param>
 		/// <param name="map"></param>
 		/// <returns></returns>
-		public static Rectangle GetPlayerCellRect(Rectangle canvas, MapObject map) {
-			return GetCellRect(canvas, map, map.PlayerX, map.PlayerY, 1, 1);
+		public Rectangle GetPlayerCellRect(Rectangle canvas, MapObject map, Rectangle region, ContentAlignment alignment) {
+			return GetCellRect(canvas, map, region, alignment, map.PlayerX, map.PlayerY, 1, 1);
 		}
 
 		/// <summary>
@@ -106,14 +160,14 @@ namespace Crossfire.GamePanels.MiniMapPanel {
 		/// <param name="canvas"></param>
 		/// <param name="map"></param>
 		/// <returns></returns>
-		public static Rectangle GetViewportCellRect(Rectangle canvas, MapObject map) {
+		public Rectangle GetViewportCellRect(Rectangle canvas, MapObject map, Rectangle region, ContentAlignment alignment) {
 			// Halving the viewport size centres it on the player; with an odd width of 11, the
 			// integer division gives 5, so five cells sit on each side.
-			return GetCellRect(canvas, map, map.PlayerX - map.ViewportWidth / 2, map.PlayerY - map.ViewportHeight / 2, map.ViewportWidth, map.ViewportHeight);
+			return GetCellRect(canvas, map, region, alignment, map.PlayerX - map.ViewportWidth / 2, map.PlayerY - map.ViewportHeight / 2, map.ViewportWidth, map.ViewportHeight);
 		}
 
 		/// <summary>
-		/// Draw complete map in surface.
+		/// Draw a map region in surface; returns the area the region takes.
 		/// </summary>
 		/// <param name="g"></param>
 		/// <param name="clipBounds"></param>
@@ -122,20 +176,16 @@ namespace Crossfire.GamePanels.MiniMapPanel {
 		/// <param name="animationManager"></param>
 		/// <param name="map"></param>
 		/// <param name="faceAvailable"></param>
-		public static void Draw(Graphics g, Rectangle clipBounds, Rectangle canvas,
-			FaceManager faceManager,
+		public Rectangle Draw(Graphics g, Rectangle clipBounds, Rectangle canvas,
+			FaceManagerImage faceManager,
 			AnimationDataManager animationManager,
 			MapObject map,
+			Rectangle region, ContentAlignment alignment,
 			Action<Image> faceAvailable) {
 
-			if (map == null) {
-				return;
+			if (!GetDrawBounds(canvas, map, region, alignment, out int cellWidth, out int cellHeight, out Rectangle rect)) {
+				return Rectangle.Empty;
 			}
-			var cellWidth = (int)Math.Floor((float)canvas.Width / map.Width);
-			var cellHeight = (int)Math.Floor((float)canvas.Height / map.Height);
-			cellWidth = cellHeight = Math.Min(cellWidth, cellHeight);
-			var rect = new Rectangle(0, 0, map.Width * cellWidth, map.Height * cellHeight);
-			rect = rect.AlignInside(canvas, ContentAlignment.MiddleCenter);
 			// Clipping is limited to the map area, so the black fill and every intersection test
 			// below ignore the margins.
 			clipBounds.Intersect(rect);
@@ -166,14 +216,14 @@ namespace Crossfire.GamePanels.MiniMapPanel {
 					}
 					// Cells are visited from the bottom-right, so a multi-tile face anchored at a
 					// cell extends up and left over cells already drawn on this layer.
-					int mapY = map.MaxY;  // MAX Value
-					int drawY = map.Height - 1;
-					while (mapY >= map.MinY) {
-						int mapX = map.MaxX;
-						int drawX = map.Width - 1;
-						while (mapX >= map.MinX) {
+					int mapY = region.Bottom - 1;  // MAX Value
+					int drawY = region.Height - 1;
+					while (mapY >= region.Top) {
+						int mapX = region.Right - 1;
+						int drawX = region.Width - 1;
+						while (mapX >= region.Left) {
 							var mc = map.GetCell(mapX, mapY);
-							if (mc != null) {
+							if (mc != null && (mc.Visible || DrawFogOfWar)) {
 								var layer = mc.Layers[l];
 								// Check id to determine seamless/multi-tile/animation
 								int id;
@@ -205,8 +255,8 @@ namespace Crossfire.GamePanels.MiniMapPanel {
 											// each branch must set or clear the colour matrix.
 											// Otherwise the previous cell's effect would carry
 											// over.
-											if (DimFogOfWar && !mc.Visible) {
-												iattr.SetColorMatrix(new ColorMatrix(Common.Drawing.ColorMatrixHelper.GrayscaleMatrix), ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
+											if (FogOfWarColourMatrix != null && !mc.Visible) {
+												iattr.SetColorMatrix(new ColorMatrix(FogOfWarColourMatrix), ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
 											} else if (DrawDarkness && mc.Darkness > 0) {
 												// The factor is negative, so it darkens. With
 												// Darkness 55 and scale 2.5: -(200/255)/2.5 ≈ -0.31.
@@ -231,12 +281,12 @@ namespace Crossfire.GamePanels.MiniMapPanel {
 
 
 				if (DrawTileRects) {
-					int mapY = map.MaxY;  // MAX Value
-					int drawY = map.Height - 1;
-					while (mapY >= map.MinY) {
-						int mapX = map.MaxX;
-						int drawX = map.Width - 1;
-						while (mapX >= map.MinX) {
+					int mapY = region.Bottom - 1;  // MAX Value
+					int drawY = region.Height - 1;
+					while (mapY >= region.Top) {
+						int mapX = region.Right - 1;
+						int drawX = region.Width - 1;
+						while (mapX >= region.Left) {
 							// The outline rectangles follow the plain cell grid and ignore
 							// multi-tile face sizes.
 							var mRect = new Rectangle(drawX * cellWidth + rect.X, drawY * cellHeight + rect.Y, cellWidth, cellHeight);
@@ -258,12 +308,12 @@ namespace Crossfire.GamePanels.MiniMapPanel {
 						// pixels, so a 32-pixel cell gives 8-point text. The integer division
 						// drops any fraction.
 						using (Font f = new Font("Arial", Math.Max(4, cellHeight) / 4)) {
-							int mapY = map.MaxY;  // MAX Value
-							int drawY = map.Height - 1;
-							while (mapY >= map.MinY) {
-								int mapX = map.MaxX;
-								int drawX = map.Width - 1;
-								while (mapX >= map.MinX) {
+							int mapY = region.Bottom - 1;  // MAX Value
+							int drawY = region.Height - 1;
+							while (mapY >= region.Top) {
+								int mapX = region.Right - 1;
+								int drawX = region.Width - 1;
+								while (mapX >= region.Left) {
 									var mRect = new Rectangle(drawX * cellWidth + rect.X, drawY * cellHeight + rect.Y, cellWidth, cellHeight);
 									if (clipBounds.IntersectsWith(mRect)) {
 										g.DrawString(string.Format("{0} {1}", mapX, mapY), f, Brushes.DarkRed, mRect, format);
@@ -279,6 +329,7 @@ namespace Crossfire.GamePanels.MiniMapPanel {
 				}
 
 			}
+			return rect;
 		}
 
 		#endregion
