@@ -961,7 +961,7 @@ namespace CrossfireClientPluginIRC
             this.ClientSize = new System.Drawing.Size(332, 240);
             this.Controls.Add(this.panelCommand);
             this.HideOnClose = true;
-            this.InitialState = Crossfire.GamePanels.GamePanelBase.InitialStates.DockLeftAutoHide;
+            this.InitialState = Crossfire.GamePanels.GamePanelBase.InitialStates.Hidden;
             this.Name = "GamePanelIRCChat";
             this.ShowHint = WeifenLuo.WinFormsUI.Docking.DockState.Float;
             this.Text = "IRC Chat";

@@ -74,8 +74,17 @@ namespace CrossfireData
         [XmlAttribute]
         public string CommandString { get; set; } = string.Empty;
 
+        private GameCommandParameter[] _CommandParameters = new GameCommandParameter[0];
+
+        /// <summary>
+        /// Never null: Mono's XmlSerializer sets null when a command has no Parameter element.
+        /// </summary>
         [XmlElement("Parameter")]
-        public GameCommandParameter[] CommandParameters { get; set; } = new GameCommandParameter[0];
+        public GameCommandParameter[] CommandParameters
+        {
+            get { return _CommandParameters; }
+            set { _CommandParameters = value ?? new GameCommandParameter[0]; }
+        }
 
         /// <summary>
         /// Title with each {ParameterID} shown as &lt;parameter title&gt;.

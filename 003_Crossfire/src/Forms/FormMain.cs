@@ -136,8 +136,8 @@ namespace Crossfire.Forms
 
             // Both managers must exist before SetupSettings and SetupThemeSettings request their
             // pages from them.
-            settingsManager = new SettingsManager(gameInstance.GetUserDataFileName(UserData.Scopes.User, "settings"), "Settings");
-            themeManager = new SettingsManager(gameInstance.GetUserDataFileName(UserData.Scopes.User, "theme"), "Theme");
+            settingsManager = new SettingsManager(gameInstance.GetUserDataFileName(UserData.Scopes.Global, "settings"), "Settings");
+            themeManager = new SettingsManager(gameInstance.GetUserDataFileName(UserData.Scopes.Global, "theme"), "Theme");
 
             //Load game data file
             CrossfireData.GameDataLoader.LoadGameDataFile(Path.Combine("GameData", "GameData.xml"));
@@ -718,7 +718,7 @@ namespace Crossfire.Forms
             // panels whose InitialState is Show are shown here.
             foreach (GamePanelBase gp in _GamePanels.ToArray().Reverse())
             {
-                if (gp.InitialState == GamePanels.GamePanelBase.InitialStates.Show)
+                if (gp.InitialState == GamePanels.GamePanelBase.InitialStates.Visible)
                     gp.Show();
 
                 gp.UpdateBoundToolStripItems();
@@ -739,7 +739,7 @@ namespace Crossfire.Forms
             switch (location)
             {
                 case LayoutLocations.Default:
-                    return gameInstance.GetUserDataFileName(UserData.Scopes.User, "layout");
+                    return gameInstance.GetUserDataFileName(UserData.Scopes.Global, "layout");
                 case LayoutLocations.Character:
                     return gameInstance.GetUserDataFileName(UserData.Scopes.Character, "layout");
                 default:
@@ -2171,7 +2171,7 @@ namespace Crossfire.Forms
                             gamePanel.Show(dpMain, gamePanel.ShowHint);
                         break;
 
-                    case GamePanelBase.InitialStates.Hide:
+                    case GamePanelBase.InitialStates.Hidden:
                         // A hidden panel is still docked or floated without being activated, so it
                         // has a place when shown later.
                         gamePanel.Hide();

@@ -1,4 +1,4 @@
-using Crossfire.GameInstance;
+using static Crossfire.GameInstance;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Design;
@@ -133,15 +133,15 @@ namespace Crossfire.GameSettings
         }
 
         /// <summary>
-        /// RequestMaximum takes the server's reported maximum, so MapSize is used only in the
+        /// Maximum takes the server's reported maximum, so MapSize is used only in the
         /// explicit mode.
         /// </summary>
-        private MapSizeModes _MapSizeMode = MapSizeModes.RequestMaximum;
+        private MapSizeModes _MapSizeMode = MapSizeModes.Maximum;
         /// <summary>
         /// How to set the size of the client viewport on the server
         /// </summary>
         /// <seealso cref="Crossfire.GameInstance"/>
-        [DefaultValue(MapSizeModes.RequestMaximum)]
+        [DefaultValue(MapSizeModes.Maximum)]
         [SortedCategory("Default Server Options", 2)]
         [DisplayName("Map Size Mode")]
         [Description("During server connect, either request the maximum map size and set the mapsize to the returned maximum, set an explicit map size value, or don't set any mapsize. Note that very old servers do not support requesting the map size.")]

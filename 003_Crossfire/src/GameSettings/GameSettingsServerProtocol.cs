@@ -1,4 +1,4 @@
-using Crossfire.GameInstance;
+using static Crossfire.GameInstance;
 using System;
 using System.ComponentModel;
 using System.Drawing.Design;

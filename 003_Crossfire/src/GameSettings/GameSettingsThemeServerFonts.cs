@@ -1,4 +1,3 @@
-using CrossfireMessaging;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Design;

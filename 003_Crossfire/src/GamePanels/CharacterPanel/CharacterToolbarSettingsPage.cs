@@ -14,7 +14,7 @@ namespace Crossfire.GamePanels.CharacterPanel
         private ToolbarDisplayStyles _PanelToolbar;
 
         [TypeConverter(typeof(EnumDescriptionConverter))]
-        [DefaultValue(ToolbarDisplayStyles.Default)]
+        [DefaultValue(ToolbarDisplayStyles.Hidden)]
         [SortedCategory("Game Panel Toolbars", 7)]
         [DisplayName("Panel Toolbar")]
         [Description("Display style of Panel toolbar buttons")]

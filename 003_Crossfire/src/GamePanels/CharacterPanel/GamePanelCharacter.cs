@@ -283,7 +283,7 @@ namespace Crossfire.GamePanels.CharacterPanel
         {
             // A PlayerName clear resets everything for a new character. Any other clear only hides
             // the golem row. Food keeps its fixed maximum, so only its value is reset.
-            if (ClearTypes.HasFlag(ClearTypeFlags.PlayerName))
+            if (ClearTypes.HasFlag(ClearTypeFlags.Player))
             {
                 this.UIThread(delegate
                 {

@@ -64,7 +64,7 @@ namespace Crossfire.GamePanels.CommandPanel
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(247, 357);
             this.HideOnClose = true;
-            this.InitialState = Crossfire.GamePanels.GamePanelBase.InitialStates.DockedLeft;
+            this.InitialState = Crossfire.GamePanels.GamePanelBase.InitialStates.Visible;
             this.Margin = new System.Windows.Forms.Padding(2);
             this.Name = "GamePanelCommand";
             this.ShowHint = WeifenLuo.WinFormsUI.Docking.DockState.Float;

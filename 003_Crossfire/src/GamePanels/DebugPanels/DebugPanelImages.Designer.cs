@@ -55,7 +55,7 @@ namespace Crossfire.GamePanels.DebugPanels
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(225, 398);
             this.HideOnClose = true;
-            this.InitialState = Crossfire.GamePanelBase.InitialStates.Hidden;
+            this.InitialState = Crossfire.GamePanels.GamePanelBase.InitialStates.Hidden;
             this.Margin = new System.Windows.Forms.Padding(2);
             this.Name = "DebugPanelImages";
             this.ShowHint = WeifenLuo.WinFormsUI.Docking.DockState.Float;

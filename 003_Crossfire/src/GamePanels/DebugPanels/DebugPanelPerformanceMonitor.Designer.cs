@@ -94,7 +94,7 @@ namespace Crossfire.GamePanels.DebugPanels
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(417, 251);
             this.HideOnClose = true;
-            this.InitialState = Crossfire.GamePanelBase.InitialStates.Hidden;
+            this.InitialState = Crossfire.GamePanels.GamePanelBase.InitialStates.Hidden;
             this.Margin = new System.Windows.Forms.Padding(2);
             this.Name = "DebugPanelPerformanceMonitor";
             this.ShowHint = WeifenLuo.WinFormsUI.Docking.DockState.Float;

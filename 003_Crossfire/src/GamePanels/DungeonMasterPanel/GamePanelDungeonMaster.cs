@@ -61,7 +61,7 @@ namespace Crossfire.GamePanels.DungeonMasterPanel
 			AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			ClientSize = new System.Drawing.Size(394, 127);
 			HideOnClose = true;
-			InitialState = InitialStates.Display;
+			InitialState = InitialStates.Visible;
 			Margin = new System.Windows.Forms.Padding(2, 2, 2, 2);
 			Name = "GamePanelDungeonMaster";
 			ShowHint = WeifenLuo.WinFormsUI.Docking.DockState.Float;

@@ -359,7 +359,7 @@ namespace Crossfire.GamePanels.HotkeyPanel
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(339, 398);
             this.HideOnClose = true;
-            this.InitialState = GamePanelBase.InitialStates.Hide;
+            this.InitialState = GamePanelBase.InitialStates.Hidden;
             this.Margin = new System.Windows.Forms.Padding(2);
             this.Name = "GamePanelHotkey";
             this.ShowHint = WeifenLuo.WinFormsUI.Docking.DockState.DockTop;

@@ -14,10 +14,10 @@ namespace Crossfire.GamePanels.InventoryPanel
     /// </summary>
     public class InventoryToolbarSettingsFindPage : ToolbarSettingsPage
     {
-        private ToolbarSettingsPage.ToolbarDisplayStyles _FindToolbar = ToolbarSettingsPage.ToolbarDisplayStyles.Expandable;
+        private ToolbarSettingsPage.ToolbarDisplayStyles _FindToolbar = ToolbarSettingsPage.ToolbarDisplayStyles.Both;
         
         [TypeConverter(typeof(EnumDescriptionConverter))]
-        [DefaultValue(ToolbarSettingsPage.ToolbarDisplayStyles.Expandable)]
+        [DefaultValue(ToolbarSettingsPage.ToolbarDisplayStyles.Both)]
         [SortedCategory("Game Panel Toolbars", 7), DisplayName("Find Toolbar")]
         [Description("Display style of Find toolbar buttons")]
         public ToolbarSettingsPage.ToolbarDisplayStyles FindToolbar { get { return _FindToolbar; } set { UpdateSetting(ref _FindToolbar, value); } }

@@ -16,10 +16,10 @@ namespace Crossfire.GamePanels.InventoryPanel
     /// </summary>
     public class InventoryToolbarSettingsPage : InventoryToolbarSettingsFindPage
     {
-        private ToolbarSettingsPage.ToolbarDisplayStyles _FilterToolbar = ToolbarSettingsPage.ToolbarDisplayStyles.MenuToolbar;
+        private ToolbarSettingsPage.ToolbarDisplayStyles _FilterToolbar = ToolbarSettingsPage.ToolbarDisplayStyles.Both;
 
         [TypeConverter(typeof(EnumDescriptionConverter))]
-        [DefaultValue(ToolbarSettingsPage.ToolbarDisplayStyles.MenuToolbar)]
+        [DefaultValue(ToolbarSettingsPage.ToolbarDisplayStyles.Both)]
         [SortedCategory("Game Panel Toolbars", 7), DisplayName("Filter Toolbar")]
         [Description("Display style of Filter toolbar buttons")]
         public ToolbarSettingsPage.ToolbarDisplayStyles FilterToolbar { get { return _FilterToolbar; } set { UpdateSetting(ref _FilterToolbar, value); } }

@@ -69,7 +69,7 @@ namespace Crossfire.GamePanels.KeybindPanel
 
         protected override void ClearGamePanel(ClearTypeFlags ClearTypes)
         {
-            if (ClearTypes.HasFlag(ClearTypeFlags.Display)) PopulateData();
+            if (ClearTypes.HasFlag(ClearTypeFlags.Player)) PopulateData();
         }
 
         private void LocalCommandHandler(string Command, string CommandParameters)

@@ -22,7 +22,6 @@ using TheBlackRoom.WinForms.Extensions;
 using TheBlackRoom.WinForms.Controls;
 using Common.WinForms;
 using System.ComponentModel.Composition;
-using Crossfire.Toolbars;
 using Common.Drawing;
 using TheBlackRoom.WinForms.Helpers.ListBoxHelpers;
 using WeifenLuo.WinFormsUI.Docking;
@@ -122,7 +121,7 @@ namespace Crossfire.GamePanels.KnowledgePanel
                 tstxtSearch.Text = String.Empty;
             }));
 
-            if (ClearTypes.HasFlag(ClearTypeFlags.ToolbarClear))
+            if (ClearTypes.HasFlag(ClearTypeFlags.Server))
             {
                 tsFilter.UIThread(new MethodInvoker(() =>
                 {
@@ -158,7 +157,7 @@ namespace Crossfire.GamePanels.KnowledgePanel
                     {
                         Text = String.IsNullOrWhiteSpace(ki.Name) ? "All Types" : ki.Name.ToTitleCase(),
                         Checked = String.IsNullOrWhiteSpace(ki.Name),
-                        DisplayStyle = tspKnowledge.KnowledgeToolbar,
+                        DisplayStyle = (ToolStripItemDisplayStyle)tspKnowledge.KnowledgeToolbar,
                         Tag = ki
                     };
 

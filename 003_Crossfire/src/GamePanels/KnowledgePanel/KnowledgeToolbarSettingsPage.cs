@@ -15,12 +15,12 @@ namespace Crossfire.GamePanels.KnowledgePanel
         /// Setters go through UpdateSetting rather than assigning the field directly.
         /// </summary>
         [TypeConverter(typeof(EnumDescriptionConverter))]
-        [DefaultValue(ToolbarDisplayStyles.ImageText)]
+        [DefaultValue(ToolbarDisplayStyles.Both)]
         [SortedCategory("Game Panel Toolbars", 7)]
         [DisplayName("Knowledge Toolbar")]
         [Description("Display style of Knowledge toolbar buttons")]
         public ToolbarDisplayStyles KnowledgeToolbar { get { return _KnowledgeToolbar; } set { UpdateSetting(ref _KnowledgeToolbar, value); } }
-        private ToolbarDisplayStyles _KnowledgeToolbar = ToolbarDisplayStyles.ImageText;
+        private ToolbarDisplayStyles _KnowledgeToolbar = ToolbarDisplayStyles.Both;
 
         /// <summary>
         /// Defaults differ on purpose from KnowledgeToolbar: Text here, ImageText there; keep each

@@ -20,7 +20,7 @@ namespace Crossfire.GamePanels.MessagePanel
             Name = nameof(GamePanelCriticalMessages);
             Text = "Critical Messages";
             // This panel starts floating at the top left rather than docked.
-            InitialState = InitialStates.DockFloatingTopLeft;
+            InitialState = InitialStates.Visible;
         }
 
         /// <inheritdoc />

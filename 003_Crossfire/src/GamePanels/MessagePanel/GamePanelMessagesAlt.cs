@@ -19,7 +19,7 @@ namespace Crossfire.GamePanels.MessagePanel
             Text = "Messages (Alt)";
             // Starts auto-hidden so this second message panel stays out of the way until the
             // player opens it.
-            InitialState = InitialStates.AutoHidden;
+            InitialState = InitialStates.Hidden;
         }
 
         public override ToolStripItemDisplayStyle ToolBarDisplayStyle => ToolStripItemDisplayStyle.None;

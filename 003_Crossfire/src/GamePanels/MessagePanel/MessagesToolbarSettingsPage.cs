@@ -12,7 +12,7 @@ namespace Crossfire.GamePanels.MessagePanel
         /// <summary>
         /// Initial style is text only, matching the DefaultValue attribute on MessagesToolbar.
         /// </summary>
-        private ToolbarDisplayStyles _MessagesToolbar = ToolbarDisplayStyles.TextOnly;
+        private ToolbarDisplayStyles _MessagesToolbar = ToolbarDisplayStyles.Text;
 
         /// <summary>
         /// Construct the default settings for this type
@@ -33,7 +33,7 @@ namespace Crossfire.GamePanels.MessagePanel
         /// Toolbar style for the game panel toolbars
         /// </summary>
         [TypeConverter(typeof(EnumDescriptionConverter))]
-        [DefaultValue(ToolbarDisplayStyles.TextOnly)]
+        [DefaultValue(ToolbarDisplayStyles.Text)]
         [SortedCategory("Game Panel Toolbars", 7)]
         [DisplayName("Messages Toolbar")]
         [Description("Display style of Messages toolbar buttons")]

@@ -417,7 +417,7 @@ namespace Crossfire.GamePanels.MiniMapPanel
         protected override void ClearGamePanel(ClearTypeFlags ClearTypes)
         {
             mapControl1.Invalidate();
-            if (ClearTypes.HasFlag(ClearTypeFlags.User))
+            if (ClearTypes.HasFlag(ClearTypeFlags.Player))
             {
                 ClearSavedMaps();
             }

@@ -115,7 +115,7 @@ namespace Crossfire.GamePanels.NotesPanel
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.ClientSize = new System.Drawing.Size(545, 398);
 			this.HideOnClose = true;
-			this.InitialState = Crossfire.GamePanels.GamePanelBase.InitialStates.VisibleAndFocused;
+			this.InitialState = Crossfire.GamePanels.GamePanelBase.InitialStates.Visible;
 			this.Margin = new System.Windows.Forms.Padding(2);
 			this.Name = "GamePanelNotes";
 			this.ShowHint = WeifenLuo.WinFormsUI.Docking.DockState.Float;

@@ -2,7 +2,8 @@ using Common.Settings;
 using Common.WinForms;
 using Crossfire.Managers;
 using Crossfire.Properties;
-using Crossfire.UserData;
+using static Crossfire.UserData;
+using CrossfireCore.Managers;
 using CrossfireCore.Managers.PlayerManagement;
 using System;
 using System.Collections.Generic;
@@ -209,7 +210,7 @@ namespace Crossfire.GamePanels.NotesPanel
 
 				if (!String.IsNullOrWhiteSpace(e.Data.Name))
 				{
-					this._filename = gameInstance.GetUserDataFileName(Scopes.Player, "notes");
+					this._filename = gameInstance.GetUserDataFileName(Scopes.Character, "notes");
 					LoadNotes();
 				}
 			}

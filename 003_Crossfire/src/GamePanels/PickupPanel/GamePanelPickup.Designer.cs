@@ -878,7 +878,7 @@ namespace Crossfire.GamePanels.PickupPanel
             this.ClientSize = new System.Drawing.Size(649, 550);
             this.GamePanelActionMenu = this.cmsAction;
             this.HideOnClose = true;
-            this.InitialState = GamePanelBase.InitialStates.AutoHidden;
+            this.InitialState = GamePanelBase.InitialStates.Hidden;
             this.Margin = new System.Windows.Forms.Padding(2);
             this.Name = "GamePanelPickup";
             this.ShowHint = WeifenLuo.WinFormsUI.Docking.DockState.Float;

@@ -1,4 +1,3 @@
-using Crossfire.NetCommands;
 using CrossfireClientCore.QuickKeys;
 using CrossfireCore.ServerInterface;
 using System;

@@ -112,7 +112,7 @@ namespace Crossfire.GamePanels.QuestPanel
                 tvQuests.Nodes.Clear();
                 _UnassociatedNodes.Clear();
 
-                if (ClearTypes.HasFlag(ClearTypeFlags.ContentAssociatedWithServerConnection))
+                if (ClearTypes.HasFlag(ClearTypeFlags.Server))
                 {
                     tvQuests.ImageList = null;
                     imageList.Images.Clear();

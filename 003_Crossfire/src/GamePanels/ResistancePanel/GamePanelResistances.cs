@@ -623,7 +623,7 @@ namespace Crossfire.GamePanels.ResistancePanel
 			AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			ClientSize = new System.Drawing.Size(434, 461);
 			HideOnClose = true;
-			InitialState = InitialStates.Display;
+			InitialState = InitialStates.Visible;
 			Margin = new System.Windows.Forms.Padding(2);
 			Name = "GamePanelResistances";
 			ShowHint = WeifenLuo.WinFormsUI.Docking.DockState.Float;

@@ -126,7 +126,7 @@ namespace Crossfire.GamePanels.SkillPanel
             {
                 this.lvSkill.Items.Clear();
 
-                if (ClearTypes.HasFlag(ClearTypeFlags.Images))
+                if (ClearTypes.HasFlag(ClearTypeFlags.Server))
                 {
                     // The image lists are detached before they are emptied, so no item points at
                     // an index that has been removed.

@@ -148,7 +148,7 @@ namespace Crossfire.GamePanels.SpellPanel
 
 				// Face images and the face lookup only need clearing when the game instance
 				// changes; a partial clear keeps them so faces are not fetched again.
-				if (ClearTypes.HasFlag(ClearTypeFlags.GameInstance))
+				if (ClearTypes.HasFlag(ClearTypeFlags.Server))
 				{
 					// The image lists are detached before being emptied so the list view shows no
 					// stale indexes, and they are attached again on the next face.
