@@ -1,3 +1,5 @@
+using System;
+
 namespace Common.Drawing
 {
     /// <summary>
@@ -30,17 +32,20 @@ namespace Common.Drawing
         };
 
         /// <summary>
-        /// Adds brightness (-1 to 1) to the red, green and blue channels; a negative value darkens.
+        /// Adds brightness (0 to 1) to the red, green and blue channels; a negative value (to -1)
+        /// scales them towards black instead, as libgdiplus wraps a result below 0 round to bright.
         /// </summary>
         public static float[][] CreateBrightnessMatrix(float brightness)
         {
+            float scale = 1 + Math.Min(brightness, 0);
+            float add = Math.Max(brightness, 0);
             return new float[][]
             {
-                new float[] { 1, 0, 0, 0, 0 },
-                new float[] { 0, 1, 0, 0, 0 },
-                new float[] { 0, 0, 1, 0, 0 },
+                new float[] { scale, 0, 0, 0, 0 },
+                new float[] { 0, scale, 0, 0, 0 },
+                new float[] { 0, 0, scale, 0, 0 },
                 new float[] { 0, 0, 0, 1, 0 },
-                new float[] { brightness, brightness, brightness, 0, 1 },
+                new float[] { add, add, add, 0, 1 },
             };
         }
     }

@@ -104,6 +104,7 @@ namespace Crossfire.GamePanels.MapPanel
             this.HideOnClose = true;
             this.InitialState = InitialStates.Visible;
             this.Name = "GamePanelMap";
+            this.DockAreas |= WeifenLuo.WinFormsUI.Docking.DockAreas.Document;
             this.ShowHint = WeifenLuo.WinFormsUI.Docking.DockState.Document;
             this.Text = "Map";
 
