@@ -134,7 +134,7 @@ namespace TheBlackRoom.WinForms.Controls
 
         static void SetMonoScrollBar(ScrollBar scrollBar, int value)
         {
-            int maximum = Math.Max(scrollBar.Minimum, scrollBar.Maximum - scrollBar.LargeChange + 1);
+            int maximum = Math.Max(scrollBar.Minimum, scrollBar.Maximum - Math.Max(1, scrollBar.LargeChange) + 1);
             scrollBar.Value = Math.Max(scrollBar.Minimum, Math.Min(value, maximum));
         }
 
