@@ -16,6 +16,7 @@ namespace CrossfireCore.Managers.MapManagement
         public Boolean InsideViewportChanged { get; set; }
         public Boolean OutsideViewportChanged { get; set; }
 
+        internal (Int32, Int32, Int32, Int32) Bounds;
         private Boolean _CellsChanged;
         private Int32 _MinX, _MinY, _MaxX, _MaxY;
 
@@ -61,7 +62,7 @@ namespace CrossfireCore.Managers.MapManagement
             Handler.MapFace += Handler_MapFace;
             Handler.MapAnimation += Handler_MapAnimation;
             Handler.MapScroll += Handler_MapScroll;
-            Handler.EndMap2 += (s, e) => RaiseUpdate();
+            Handler.EndMap2 += (s, e) => { RaiseUpdate(_Update); _Update = null; };
             Handler.Tick += (s, e) => MapUpdated?.Invoke(this, new MapUpdatedEventArgs() { Data = MapObject, TickChanged = true });
         }
 
@@ -88,7 +89,7 @@ namespace CrossfireCore.Managers.MapManagement
 
         private MapUpdatedEventArgs CreateUpdate()
         {
-            var update = new MapUpdatedEventArgs() { Data = MapObject };
+            var update = new MapUpdatedEventArgs() { Data = MapObject, Bounds = MapBounds };
 
             if (MapObject.ViewportWidth != _MapSizeManager.CurrentMapWidth || MapObject.ViewportHeight != _MapSizeManager.CurrentMapHeight)
             {
@@ -99,10 +100,14 @@ namespace CrossfireCore.Managers.MapManagement
             return update;
         }
 
-        private void RaiseUpdate()
+        private (Int32, Int32, Int32, Int32) MapBounds => (MapObject.MinX, MapObject.MinY, MapObject.Width, MapObject.Height);
+
+        /// <summary>
+        /// A map that grew is reported as a size change, as every cell then moves on a drawn map.
+        /// </summary>
+        private void RaiseUpdate(MapUpdatedEventArgs update)
         {
-            var update = _Update;
-            _Update = null;
+            update.MapSizeChanged |= update.Bounds != MapBounds;
             MapUpdated?.Invoke(this, update);
         }
 
@@ -189,7 +194,7 @@ namespace CrossfireCore.Managers.MapManagement
 
             if (_Update == null)
             {
-                MapUpdated?.Invoke(this, update);
+                RaiseUpdate(update);
             }
         }
     }
