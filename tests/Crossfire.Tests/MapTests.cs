@@ -1,0 +1,56 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Threading;
+using Crossfire.MapObjectUtility;
+using Xunit;
+
+namespace Crossfire.Tests
+{
+    public class MapTests
+    {
+        [Fact]
+        public void LoggedInPlayersCellIsDrawnFromTheMap()
+        {
+            var game = new GameInstance();
+            var name = "map" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            game.OnLogin += (s, e) => game.ClientToServer.SendAccountNew(name, "secret");
+            game.ServerToClient.AccountPlayer += (s, e) =>
+            {
+                if (e.PlayerNumber == 0 && e.PlayerCount == 0)
+                    game.ClientToServer.SendCreatePlayer(name, "secret", "race human_player", "class warrior_class",
+                        "Str 12", "Dex 12", "Con 12", "Wis 12", "Cha 12", "Int 12", "Pow 12", "starting_map map_scorn");
+            };
+
+            Assert.True(game.Connection.Connect("127.0.0.1", 13327));
+            try
+            {
+                var map = game.MapManager.MapObject;
+                Assert.True(SpinWait.SpinUntil(() =>
+                {
+                    map = game.MapManager.MapObject;
+                    return map.GetCell(map.PlayerX, map.PlayerY)?.Layers.Any(x => x.Face != 0) == true;
+                }, 20000));
+                Assert.True(map.Cells.Count() > 1);
+
+                // Faces arrive after the first draw asks for them.
+                var drawer = new MapObjectDrawer();
+                var region = new Rectangle(map.PlayerX, map.PlayerY, 1, 1);
+                using (var bitmap = new Bitmap(34, 34))
+                using (var g = Graphics.FromImage(bitmap))
+                {
+                    Assert.True(SpinWait.SpinUntil(() =>
+                    {
+                        drawer.Draw(g, new Rectangle(1, 1, 32, 32), new Rectangle(1, 1, 32, 32), game.FaceManager,
+                            game.AnimationManager, map, region, ContentAlignment.MiddleCenter, null);
+                        return Enumerable.Range(2, 30).Any(x => Enumerable.Range(2, 30).Any(y => bitmap.GetPixel(x, y).ToArgb() != Color.Black.ToArgb()));
+                    }, 10000));
+                }
+            }
+            finally
+            {
+                game.Connection.Disconnect();
+            }
+        }
+    }
+}
