@@ -27,6 +27,11 @@ namespace CrossfireCore.Managers.InfoManagement
         public Dictionary<UInt32, String> SpellPaths { get; private set; }
         public List<String> Races { get; private set; }
         public List<String> Classes { get; private set; }
+        /// <summary>
+        /// The newcharinfo lines by variable name, e.g. "points" gives "84", "statrange" "3 18".
+        /// </summary>
+        public Dictionary<String, String> NewCharInfo { get; private set; }
+        public List<StartingMapInfo> StartingMaps { get; private set; }
 
         public void RequestSkillInfo() => Builder.SendRequestInfo("skill_info 1");
         public void RequestExperienceTable() => Builder.SendRequestInfo("exp_table");
@@ -111,6 +116,32 @@ namespace CrossfireCore.Managers.InfoManagement
                     Classes = Encoding.UTF8.GetString(reply).Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries).ToList();
                     break;
 
+                case "newcharinfo":
+                    // Length prefixed, null terminated lines: "<type> <variable> <values>"
+                    var newCharInfo = new Dictionary<String, String>();
+                    while (offset < reply.Length)
+                    {
+                        var line = BufferTokenizer.GetString8(reply, ref offset).TrimEnd('\0').Split(new[] { ' ' }, 3);
+                        newCharInfo[line[1]] = line.Length > 2 ? line[2] : String.Empty;
+                    }
+                    NewCharInfo = newCharInfo;
+                    break;
+
+                case "startingmap":
+                    // <type><2-byte length><text>; an arch name (INFO_MAP_ARCH_NAME 1) starts each map
+                    var maps = new List<StartingMapInfo>();
+                    while (offset < reply.Length)
+                    {
+                        var type = BufferTokenizer.GetByte(reply, ref offset);
+                        var text = BufferTokenizer.GetString16(reply, ref offset);
+                        if (type == 1)
+                            maps.Add(new StartingMapInfo() { ArchName = text });
+                        else if (type == 2)
+                            maps.Last().Name = text;
+                    }
+                    StartingMaps = maps;
+                    break;
+
                 case "image_info":
                     var lines = GetLines(reply).ToList();
                     ImageInfo = new ImageInformation()
@@ -150,6 +181,14 @@ namespace CrossfireCore.Managers.InfoManagement
             public String Name { get; set; }
             public UInt32 Face { get; set; }
             public String Description { get; set; } = String.Empty;
+        }
+
+        public class StartingMapInfo
+        {
+            public String ArchName { get; set; }
+            public String Name { get; set; }
+
+            public override String ToString() => Name ?? ArchName;
         }
 
         public class KnowledgeInfo
