@@ -38,7 +38,7 @@ namespace Crossfire.GameDialog
 
         public GameDialogChoosePlayer()
         {
-            this.ClientSize = new Size(600, 470);
+            this.ClientSize = new Size(640, 470);
             this.EscapeKeyDialogResult = DialogResult.Cancel;
             this.Load += GameDialogChoosePlayer_Load;
 
@@ -72,10 +72,10 @@ namespace Crossfire.GameDialog
             AddRow("Class", cbClass, 210);
             AddRow("Start", cbMap, 240);
             AddControl(lblPoints, 336, 270, 250);
-            AddControl(btnCreate, 466, 372, 120);
-            AddControl(lblError, 16, 402, 570).Height = 36;
+            AddControl(btnCreate, 506, 372, 120);
+            AddControl(lblError, 16, 402, 610).Height = 36;
             AddControl(llDisconnect, 16, 442, 0);
-            AddControl(llQuit, 480, 442, 0);
+            AddControl(llQuit, 520, 442, 0);
         }
 
         private Control AddControl(Control control, int x, int y, int width)
@@ -90,7 +90,7 @@ namespace Crossfire.GameDialog
         private void AddRow(string text, Control control, int y)
         {
             AddControl(new Label() { Text = text }, 336, y + 3, 70);
-            AddControl(control, 410, y, 176);
+            AddControl(control, 410, y, 216);
         }
 
         protected override void HookGameInstance(GameInstance gameInstance)
@@ -138,11 +138,11 @@ namespace Crossfire.GameDialog
             var x = 336;
             foreach (var statName in (statNames ?? string.Empty).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
             {
-                AddControl(new Label() { Text = statName, TextAlign = ContentAlignment.MiddleCenter }, x, 296, 34);
+                AddControl(new Label() { Text = statName, TextAlign = ContentAlignment.MiddleCenter }, x, 296, 40);
                 var stat = new NumericUpDown() { Minimum = range[0], Maximum = range[1], Value = range[0], Tag = statName };
                 stat.ValueChanged += (s, a) => ShowPoints();
-                _stats.Add((NumericUpDown)AddControl(stat, x, 318, 34));
-                x += 36;
+                _stats.Add((NumericUpDown)AddControl(stat, x, 318, 40));
+                x += 42;
             }
 
             var presets = settingsManager.RequestSettingsPage<GameSettingsCreatePlayer>(GameSettingsCreatePlayer.ID, null, null);
