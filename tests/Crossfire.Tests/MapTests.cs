@@ -13,16 +13,8 @@ namespace Crossfire.Tests
         public void LoggedInPlayersCellIsDrawnFromTheMap()
         {
             var game = new GameInstance();
-            var name = "map" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            game.OnLogin += (s, e) => game.ClientToServer.SendAccountNew(name, "secret");
-            game.ServerToClient.AccountPlayer += (s, e) =>
-            {
-                if (e.PlayerNumber == 0 && e.PlayerCount == 0)
-                    game.ClientToServer.SendCreatePlayer(name, "secret", "race human_player", "class warrior_class",
-                        "Str 12", "Dex 12", "Con 12", "Wis 12", "Cha 12", "Int 12", "Pow 12", "starting_map map_scorn");
-            };
+            TestServer.PlayNewCharacter(game, "map");
 
-            Assert.True(game.Connection.Connect("127.0.0.1", 13327));
             try
             {
                 var map = game.MapManager.MapObject;
