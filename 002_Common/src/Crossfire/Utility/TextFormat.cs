@@ -17,8 +17,6 @@ namespace Crossfire.Utility
         public static string FontHandwriting { get; set; } = "Segoe Script";
         public static string FontStrange { get; set; } = "Microsoft PhagsPa";
 
-        public static string RtfNewline { get; } = @"{\rtf1\ansi\par}";
-
         private static readonly Regex _Markup = new Regex(@"\[(/?)(b|i|ul|fixed|arcane|hand|strange|print|color)(?:=([^\]]*))?\]", RegexOptions.IgnoreCase);
 
         public static string FormatToRtf(this string text, Color colour, string fontName)

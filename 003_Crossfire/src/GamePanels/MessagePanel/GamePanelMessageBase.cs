@@ -322,7 +322,7 @@ namespace Crossfire.GamePanels.MessagePanel
                         rtbMessages.Select( rtbMessages.TextLength, 0 );
                         if ( rtbMessages.TextLength > 0 )
                         {
-                            rtbMessages.SelectedRtf = TextFormat.RtfNewline;
+                            rtbMessages.AppendText( "\n" );
                             rtbMessages.Select( rtbMessages.TextLength, 0 );
                         }
                         try
@@ -1128,7 +1128,7 @@ namespace Crossfire.GamePanels.MessagePanel
             // 
             // tsMessages
             // 
-            this.tsMessages.Dock = System.Windows.Forms.DockStyle.Left;
+            this.tsMessages.Dock = System.Windows.Forms.DockStyle.Top;
             this.tsMessages.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
             this.tsMessages.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.tsbClearMessages,
@@ -1142,7 +1142,7 @@ namespace Crossfire.GamePanels.MessagePanel
             this.tsMessages.Location = new System.Drawing.Point(0, 0);
             this.tsMessages.Name = "tsMessages";
             this.tsMessages.Padding = new System.Windows.Forms.Padding(1);
-            this.tsMessages.Size = new System.Drawing.Size(33, 236);
+            this.tsMessages.Size = new System.Drawing.Size(326, 25);
             this.tsMessages.TabIndex = 32;
             this.tsMessages.Text = "tsMessages";
             // 

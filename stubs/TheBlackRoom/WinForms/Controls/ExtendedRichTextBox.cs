@@ -134,7 +134,8 @@ namespace TheBlackRoom.WinForms.Controls
 
         static void SetMonoScrollBar(ScrollBar scrollBar, int value)
         {
-            int maximum = Math.Max(scrollBar.Minimum, scrollBar.Maximum - Math.Max(1, scrollBar.LargeChange) + 1);
+            // Mono disables a scroll bar whose text fits, leaving its range stale.
+            int maximum = !scrollBar.Enabled ? scrollBar.Minimum : Math.Max(scrollBar.Minimum, scrollBar.Maximum - Math.Max(1, scrollBar.LargeChange) + 1);
             scrollBar.Value = Math.Max(scrollBar.Minimum, Math.Min(value, maximum));
         }
 

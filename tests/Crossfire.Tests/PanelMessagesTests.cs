@@ -1,0 +1,119 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Common.Settings;
+using Crossfire.GamePanels;
+using Crossfire.GamePanels.MessagePanel;
+using TheBlackRoom.WinForms.Controls;
+using Xunit;
+
+namespace Crossfire.Tests
+{
+    /// <summary>
+    /// Sets a panel up as FormMain.InitGamePanel does, with the game data and settings it reads.
+    /// </summary>
+    static class LoadedPanel
+    {
+        public static T Create<T>(GameInstance game, string folder) where T : GamePanelBase, new()
+        {
+            if (!CrossfireData.GameDataLoader.GameData.Commands.Any())
+                CrossfireData.GameDataLoader.LoadGameDataFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GameData", "GameData.xml"));
+            Directory.CreateDirectory(folder);
+            var panel = new T();
+            panel.SetupGamePanel();
+            panel.gameInstance = game;
+            panel.settingsManager = new SettingsManager(Path.Combine(folder, "settings"), "Settings");
+            panel.themeManager = new SettingsManager(Path.Combine(folder, "theme"), "Theme");
+            return panel;
+        }
+
+        public static T Field<T>(object owner, string name)
+        {
+            for (var type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null)
+                    return (T)field.GetValue(owner);
+            }
+            throw new MissingFieldException(name);
+        }
+
+        /// <summary>
+        /// Plays a new character while this thread pumps the messages the panels invoke on it.
+        /// </summary>
+        public static string Play(GameInstance game, string prefix)
+        {
+            var play = Task.Run(() => TestServer.PlayNewCharacter(game, prefix));
+            Until(() => play.IsCompleted, 30000);
+            return play.Result;
+        }
+
+        /// <summary>
+        /// Pumps the UI thread until the condition holds.
+        /// </summary>
+        public static bool Until(Func<bool> condition, int milliseconds = 20000)
+        {
+            return SpinWait.SpinUntil(() => { Application.DoEvents(); return condition(); }, milliseconds);
+        }
+    }
+
+    public class PanelMessagesTests
+    {
+        static void Type(GamePanelMessageBase panel, string text, Keys key)
+        {
+            LoadedPanel.Field<TextBox>(panel, "txtMessage").Text = text;
+            typeof(GamePanelMessageBase).GetMethod("txtMessage_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(panel, new object[] { panel, new KeyEventArgs(key) });
+        }
+
+        [Fact]
+        public void ServerMessagesAreFilteredColouredAndTheCommandLineSends()
+        {
+            var game = new GameInstance();
+            var folder = Path.Combine(Path.GetTempPath(), "msgs" + Guid.NewGuid().ToString("N"));
+            var messages = LoadedPanel.Create<GamePanelMessages>(game, folder);
+            var critical = LoadedPanel.Create<GamePanelCriticalMessages>(game, folder);
+            var alt = LoadedPanel.Create<GamePanelMessagesAlt>(game, folder);
+            var filter = LoadedPanel.Field<GameSettingsMessageFilterBase>(messages, "gsMessageFilter");
+            filter.SetSetting("MessageTypeAttribute", GameSettingsMessageFilterBase.FilterType.Hide);
+            messages.Show();
+            critical.Show();
+            alt.Show();
+            var text = LoadedPanel.Field<ExtendedRichTextBox>(messages, "rtbMessages");
+            var criticalText = LoadedPanel.Field<ExtendedRichTextBox>(critical, "rtbMessages");
+            var name = LoadedPanel.Play(game, "msg");
+            try
+            {
+                // The server's attribute messages at login pass the critical and alt filters only.
+                Assert.True(LoadedPanel.Until(() => criticalText.Text.Contains("You feel")));
+                Assert.Contains("You feel", LoadedPanel.Field<ExtendedRichTextBox>(alt, "rtbMessages").Text);
+                Assert.DoesNotContain("You feel", text.Text);
+
+                Type(messages, "who", Keys.Enter);
+                Assert.True(LoadedPanel.Until(() => text.Text.Contains(name)));
+                Assert.DoesNotContain(name, criticalText.Text);
+
+                Type(messages, "hisc", Keys.Tab);
+                Assert.Equal("hiscore ", LoadedPanel.Field<TextBox>(messages, "txtMessage").Text);
+
+                // Local messages take the theme's colour.
+                Type(messages, "history", Keys.Enter);
+                Assert.True(LoadedPanel.Until(() => text.Text.EndsWith("= who")));
+                text.Select(text.TextLength - 2, 1);
+                Assert.Equal(LoadedPanel.Field<GameSettingsMessagesTheme>(messages, "gsThemeMessages").NDI_Blue.ToArgb(), text.SelectionColor.ToArgb());
+                Assert.Equal(new[] { "who" }, messages.MessageHistory);
+
+                Type(messages, "clearinfo", Keys.Enter);
+                Assert.True(LoadedPanel.Until(() => text.TextLength == 0 && criticalText.TextLength == 0));
+            }
+            finally
+            {
+                game.Connection.Disconnect();
+            }
+        }
+    }
+}
