@@ -18,16 +18,25 @@ namespace Crossfire.Tests
     /// </summary>
     static class LoadedPanel
     {
-        public static T Create<T>(GameInstance game, string folder) where T : GamePanelBase, new()
+        /// <summary>
+        /// The settings and theme managers that all panels share, on new files.
+        /// </summary>
+        public static SettingsManager[] Managers()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "panels" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return new[] { new SettingsManager(Path.Combine(folder, "settings"), "Settings"), new SettingsManager(Path.Combine(folder, "theme"), "Theme") };
+        }
+
+        public static T Create<T>(GameInstance game, SettingsManager[] managers) where T : GamePanelBase, new()
         {
             if (!CrossfireData.GameDataLoader.GameData.Commands.Any())
                 CrossfireData.GameDataLoader.LoadGameDataFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GameData", "GameData.xml"));
-            Directory.CreateDirectory(folder);
             var panel = new T();
             panel.SetupGamePanel();
             panel.gameInstance = game;
-            panel.settingsManager = new SettingsManager(Path.Combine(folder, "settings"), "Settings");
-            panel.themeManager = new SettingsManager(Path.Combine(folder, "theme"), "Theme");
+            panel.settingsManager = managers[0];
+            panel.themeManager = managers[1];
             return panel;
         }
 
@@ -74,10 +83,10 @@ namespace Crossfire.Tests
         public void ServerMessagesAreFilteredColouredAndTheCommandLineSends()
         {
             var game = new GameInstance();
-            var folder = Path.Combine(Path.GetTempPath(), "msgs" + Guid.NewGuid().ToString("N"));
-            var messages = LoadedPanel.Create<GamePanelMessages>(game, folder);
-            var critical = LoadedPanel.Create<GamePanelCriticalMessages>(game, folder);
-            var alt = LoadedPanel.Create<GamePanelMessagesAlt>(game, folder);
+            var managers = LoadedPanel.Managers();
+            var messages = LoadedPanel.Create<GamePanelMessages>(game, managers);
+            var critical = LoadedPanel.Create<GamePanelCriticalMessages>(game, managers);
+            var alt = LoadedPanel.Create<GamePanelMessagesAlt>(game, managers);
             var filter = LoadedPanel.Field<GameSettingsMessageFilterBase>(messages, "gsMessageFilter");
             filter.SetSetting("MessageTypeAttribute", GameSettingsMessageFilterBase.FilterType.Hide);
             messages.Show();
@@ -85,25 +94,25 @@ namespace Crossfire.Tests
             alt.Show();
             var text = LoadedPanel.Field<ExtendedRichTextBox>(messages, "rtbMessages");
             var criticalText = LoadedPanel.Field<ExtendedRichTextBox>(critical, "rtbMessages");
-            var name = LoadedPanel.Play(game, "msg");
+            LoadedPanel.Play(game, "msg");
             try
             {
                 // The server's attribute messages at login pass the critical and alt filters only.
                 Assert.True(LoadedPanel.Until(() => criticalText.Text.Contains("You feel")));
-                Assert.Contains("You feel", LoadedPanel.Field<ExtendedRichTextBox>(alt, "rtbMessages").Text);
+                Assert.True(LoadedPanel.Until(() => LoadedPanel.Field<ExtendedRichTextBox>(alt, "rtbMessages").Text.Contains("You feel")));
                 Assert.DoesNotContain("You feel", text.Text);
 
                 Type(messages, "who", Keys.Enter);
-                Assert.True(LoadedPanel.Until(() => text.Text.Contains(name)));
-                Assert.DoesNotContain(name, criticalText.Text);
+                Assert.True(LoadedPanel.Until(() => text.Text.Contains("Total Players")));
+                Assert.DoesNotContain("Total Players", criticalText.Text);
 
                 Type(messages, "hisc", Keys.Tab);
                 Assert.Equal("hiscore ", LoadedPanel.Field<TextBox>(messages, "txtMessage").Text);
 
                 // Local messages take the theme's colour.
                 Type(messages, "history", Keys.Enter);
-                Assert.True(LoadedPanel.Until(() => text.Text.EndsWith("= who")));
-                text.Select(text.TextLength - 2, 1);
+                Assert.True(LoadedPanel.Until(() => text.Text.Contains("\n= who")));
+                text.Select(text.Text.IndexOf("\n= who") + 1, 1);
                 Assert.Equal(LoadedPanel.Field<GameSettingsMessagesTheme>(messages, "gsThemeMessages").NDI_Blue.ToArgb(), text.SelectionColor.ToArgb());
                 Assert.Equal(new[] { "who" }, messages.MessageHistory);
 

@@ -221,7 +221,8 @@ namespace Crossfire.Forms
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             //Let the active form process the key command, if there is one
-            if (dpMain.ActiveContent != null)
+            // (under Mono the dock panel does not track focus, so a focused panel counts too)
+            if (dpMain.ActiveContent != null || dpMain.ContainsFocus)
                 return false;
 
             //system key check references:
