@@ -710,9 +710,9 @@ namespace CrossfireClientPluginIRC
             colors.Add(Color.LightGray);	// 17
 
             // DefaultFont may be null when the theme has no font. The font table then holds an
-            // empty name.
+            // empty name. No blanks around its braces: Mono's RTF reader refuses them.
             string mark_start = string.Concat("{\\rtf1\\ansi", Environment.NewLine);
-            string mark_font = string.Format("{{\\fonttbl {{\\f0 {0}; }} }}", DefaultFont) + Environment.NewLine;
+            string mark_font = string.Format("{{\\fonttbl{{\\f0 {0};}}}}", DefaultFont) + Environment.NewLine;
             string mark_colors = "{\\colortbl;";
             foreach (Color col in colors)
             {

@@ -14,7 +14,7 @@ namespace CrossfireCore.Managers.PlayerManagement
     {
         public Boolean ValidPlayer => PlayerTag != 0;
         public UInt32 PlayerTag { get; set; }
-        public String Name { get; set; }
+        public String Name { get; set; } = String.Empty;
         public UInt32 Face { get; set; }
         public Single Weight { get; set; }
         public String Title { get; set; }
