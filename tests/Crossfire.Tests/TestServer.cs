@@ -2,6 +2,9 @@ using System;
 using System.Threading;
 using Xunit;
 
+// The tests share one game server, where new characters all start on the same spot: one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Crossfire.Tests
 {
     /// <summary>
