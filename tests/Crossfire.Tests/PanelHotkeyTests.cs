@@ -18,11 +18,20 @@ namespace Crossfire.Tests
             typeof(GamePanelHotkey).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(panel, new object[] { null, EventArgs.Empty });
         }
 
+        /// <summary>
+        /// Forgets the quick keys of panels made earlier in this process, as at a program start.
+        /// </summary>
+        static void ForgetQuickKeys()
+        {
+            ((System.Collections.IList)typeof(QuickKey).GetField("_QuickKeys", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+        }
+
         [Fact]
         public void DroppedCommandIsSentByAClickEditedAndCleared()
         {
             var game = new GameInstance();
             var managers = LoadedPanel.Managers();
+            ForgetQuickKeys();
             QuickKey.gameInstance = game;
             var panel = LoadedPanel.Create<GamePanelHotkey>(game, managers);
             panel.Show();
@@ -51,6 +60,8 @@ namespace Crossfire.Tests
             }
             finally
             {
+                QuickKey.playerSettingsManager = null;
+                ForgetQuickKeys();
                 game.Connection.Disconnect();
             }
         }
