@@ -84,10 +84,11 @@ namespace CrossfireCore.Managers.InfoManagement
                     break;
 
                 case "exp_table":
-                    // Level 0 needs no experience; the table then runs from level 1.
+                    // Level 0 needs no experience; the table then runs from level 1. The real
+                    // server counts one level more than it sends.
                     var levels = BufferTokenizer.GetUInt16(reply, ref offset);
                     var table = new UInt64[levels + 1];
-                    for (var i = 1; i <= levels; i++)
+                    for (var i = 1; i <= levels && offset < reply.Length; i++)
                     {
                         table[i] = BufferTokenizer.GetUInt64(reply, ref offset);
                     }
