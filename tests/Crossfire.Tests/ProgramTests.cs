@@ -12,6 +12,7 @@ using Xunit;
 
 namespace Crossfire.Tests
 {
+    [Collection("FormMain")]
     public class ProgramTests
     {
         static T GetField<T>(object target, string name)

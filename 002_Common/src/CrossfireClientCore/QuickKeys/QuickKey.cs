@@ -75,8 +75,8 @@ namespace CrossfireClientCore.QuickKeys
         /// </summary>
         public static ToolStripButton CreateQuickKey(string id, bool registerLocalCommand, string group = null, string display = null)
         {
-            if (_QuickKeys.Any(x => x.ID == id))
-                return null;
+            // A new main window makes its buttons again.
+            _QuickKeys.RemoveAll(x => x.ID == id);
 
             var qk = new QuickKeyInfo
             {
