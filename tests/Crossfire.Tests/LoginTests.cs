@@ -56,12 +56,9 @@ namespace Crossfire.Tests
             session.Game.ClientToServer.SendCreatePlayer(character, "secret", options.ToArray());
             Assert.NotEqual(0u, session.Next<PlayerEventArgs>().tag);
 
-            // The server keeps no character without experience; hiding earns some, when it works.
-            Assert.True(SpinWait.SpinUntil(() =>
-            {
-                session.Game.UserCommandManager.SendUserCommand("use_skill hiding");
-                return SpinWait.SpinUntil(() => session.Game.PlayerManager.Player.Experience > 0, 1000);
-            }, 30000));
+            // The server keeps no character without experience; reading the class's starting guide earns some.
+            session.Game.UserCommandManager.SendUserCommand("apply guide");
+            Assert.True(SpinWait.SpinUntil(() => session.Game.PlayerManager.Player.Experience > 0, 10000));
             session.Game.Connection.Disconnect();
 
             session = new Session();

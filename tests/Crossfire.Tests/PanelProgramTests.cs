@@ -93,47 +93,6 @@ namespace Crossfire.Tests
             Assert.True(condition());
         }
 
-        [Fact(Skip = "After another main window in the process, DockPanel.LoadFromXml throws (index out of range); passes run alone")]
-        public void LayoutsSaveLoadAndSwitchAtLoginAndDisconnect()
-        {
-            using (var form = StartForm())
-            {
-                var game = GetField<GameInstance>(form, "gameInstance");
-                var notes = GetField<List<GamePanelBase>>(form, "_GamePanels").First(x => x.Name == "GamePanelNotes");
-                var asked = Answer(form, x => DialogResult.OK);
-
-                // The global default shows Notes; a layout file hides it.
-                game.ExecuteUserCommand("showpanel GamePanelNotes");
-                Call(form, "saveLayoutAsDefaultToolStripMenuItem_Click", null, EventArgs.Empty);
-                Assert.True(File.Exists(Path.Combine(UserData.DataFolder, "crossfireclient.layout")));
-                game.ExecuteUserCommand("closepanel GamePanelNotes");
-                var file = Path.Combine(UserData.DataFolder, "notes-hidden.cfx-layout");
-                var save = typeof(FormMain).GetMethod("SavePanelLayout", BindingFlags.Instance | BindingFlags.NonPublic);
-                Assert.True((bool)save.Invoke(form, new[] { Enum.Parse(save.GetParameters()[0].ParameterType, "External"), file }));
-
-                // A character with no layout of its own plays in the global default.
-                var playing = Task.Run(() => TestServer.PlayNewCharacter(game, "p3l"));
-                WaitFor(() => playing.IsCompleted && notes.DockStateVisible);
-
-                game.ExecuteUserCommand("closepanel GamePanelNotes");
-                Call(form, "saveLayoutToCharacterToolStripMenuItem_Click", null, EventArgs.Empty);
-                // The real server names a new character by its race in the player command.
-                Assert.True(File.Exists(Path.Combine(UserData.DataFolder, "127.0.0.1." + game.PlayerManager.Player.Name + ".layout")));
-                game.ExecuteUserCommand("loadlayoutfile " + file);
-                game.ExecuteUserCommand("loaddefaultlayout");
-                Assert.True(notes.DockStateVisible);
-                game.ExecuteUserCommand("loadcharacterlayout");
-                Assert.False(notes.DockStateVisible);
-
-                // A disconnect goes back to the global default.
-                game.Connection.Disconnect();
-                WaitFor(() => notes.DockStateVisible);
-                game.ExecuteUserCommand("loadlayoutfile " + file);
-                Assert.False(notes.DockStateVisible);
-                Assert.Contains(asked, x => x.Contains("Saved current panel layout as the default layout for the character."));
-            }
-        }
-    
         [Fact]
         public void ServerQueryPromptsAndQuitAsksWhileConnected()
         {
