@@ -1871,19 +1871,19 @@ namespace Crossfire.GamePanels.InventoryPanel
                     // If we have alternate mouse bindings on, we want right click on the game panel and we ensure the applicable actions are enabled
                     case nameof(gsInventoryDisplay.AlternateMouseBindings):
                         {
-                            // With alternate bindings, X examines, Z takes or drops, and Ctrl+X
-                            // opens the menu. The older Ctrl+G, Ctrl+Shift+G and Ctrl+T shortcuts
+                            // With alternate bindings, left click examines, right click takes or
+                            // drops, and Shift+right click opens the menu. The older Ctrl+G, Ctrl+Shift+G and Ctrl+T shortcuts
                             // are cleared so that keys do not overlap.
                             if (gsInventoryDisplay.AlternateMouseBindings)
                             {
-                                // Change the context menu to be displayed on Ctrl+X
-                                _listBoxActionHelper.ContextMenuShortcut = ActionShortcuts.Ctrl_X;
+                                // Change the context menu to be displayed on Shift+right click
+                                _listBoxActionHelper.ContextMenuShortcut = ActionShortcuts.FlagShiftKey | ActionShortcuts.RightMouseClick;
 
                                 // Examine
-                                _listBoxActionHelper.SetShortcut(_examineActionID, ActionShortcuts.X);
+                                _listBoxActionHelper.SetShortcut(_examineActionID, ActionShortcuts.LeftMouseClick);
 
                                 // Take/Drop
-                                _listBoxActionHelper.SetShortcut(_takedropActionID, ActionShortcuts.Z);
+                                _listBoxActionHelper.SetShortcut(_takedropActionID, ActionShortcuts.RightMouseClick);
 
                                 // Disable the legacy shortcuts
                                 _listBoxActionHelper.SetShortcut(_pickUpActionID, ActionShortcuts.None);
@@ -1892,9 +1892,9 @@ namespace Crossfire.GamePanels.InventoryPanel
                             }
                             else
                             {
-                                // Otherwise Z opens the menu, take/drop has no key, and the older
+                                // Otherwise right click opens the menu, take/drop has no key, and the older
                                 // shortcuts are restored.
-                                _listBoxActionHelper.ContextMenuShortcut = ActionShortcuts.Z;
+                                _listBoxActionHelper.ContextMenuShortcut = ActionShortcuts.RightMouseClick;
 
                                 // Examine
                                 _listBoxActionHelper.SetShortcut(_examineActionID, ActionShortcuts.Ctrl_2);

@@ -294,8 +294,6 @@ namespace Common.WinForms.ActionMenuHelper
                 case Keys.I: key = ActionShortcuts.I; break;
                 case Keys.M: key = ActionShortcuts.M; break;
                 case Keys.T: key = ActionShortcuts.T; break;
-                case Keys.X: key = ActionShortcuts.X; break;
-                case Keys.Z: key = ActionShortcuts.Z; break;
                 default: return ActionShortcuts.None;
             }
             return GetModifierKeys() | key;

@@ -42,10 +42,6 @@ namespace Common.WinForms.ActionMenuHelper
         M = 1 << 12,
         [Description("T")]
         T = 1 << 13,
-        [Description("X")]
-        X = 1 << 14,
-        [Description("Z")]
-        Z = 1 << 15,
 
         [Description("Shift")]
         FlagShiftKey = 1 << 16,
@@ -64,8 +60,6 @@ namespace Common.WinForms.ActionMenuHelper
         Ctrl_Shift_G = FlagControlKey | FlagShiftKey | G,
         [Description("Ctrl+T")]
         Ctrl_T = FlagControlKey | T,
-        [Description("Ctrl+X")]
-        Ctrl_X = FlagControlKey | X,
         [Description("Ctrl+Alt+I")]
         Ctrl_Alt_I = FlagControlKey | FlagAltKey | I,
         [Description("Ctrl+Alt+M")]

@@ -151,9 +151,10 @@ namespace CrossfireCore.Managers.ItemManagement
                 item.AnimationSpeed = e.AnimationSpeed;
                 updated.Add(nameof(Item.AnimationSpeed));
             }
-            if (fields.HasFlag(UpdateTypes.NumberOf) && item.NumberOf != e.NumberOf)
+            // The server sends 0 for a single item that does not stack.
+            if (fields.HasFlag(UpdateTypes.NumberOf) && item.NumberOf != Math.Max(e.NumberOf, 1))
             {
-                item.NumberOf = e.NumberOf;
+                item.NumberOf = Math.Max(e.NumberOf, 1);
                 updated.Add(nameof(Item.NumberOf));
             }
             if (!(e is MessageHandler.UpdateItemEventArgs) && item.ClientType != e.ClientType)

@@ -1,0 +1,151 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Common.Docking;
+using Common.Settings;
+using Common.WinForms.ActionMenuHelper;
+using Crossfire.GamePanels.InventoryPanel;
+using Crossfire.GamePanels;
+using CrossfireCore.Managers.ItemManagement;
+using WeifenLuo.WinFormsUI.Docking;
+using Xunit;
+
+namespace Crossfire.Tests
+{
+    public class PanelInventoryTests
+    {
+        /// <summary>
+        /// Sets a panel up in the order FormMain.InitGamePanel does, with settings and theme on
+        /// temporary files, and docks it in a shown window.
+        /// </summary>
+        internal static T Setup<T>(GameInstance game, DockPanel dock, DockState state = DockState.DockLeft) where T : GamePanelBase, new()
+        {
+            var panel = new T();
+            panel.SetupGamePanel();
+            panel.gameInstance = game;
+            panel.settingsManager = new SettingsManager(Path.GetTempFileName(), "Settings");
+            panel.themeManager = new SettingsManager(Path.GetTempFileName(), "Theme");
+            panel.DockPanel = dock;
+            if (panel.InitialState == GamePanelBase.InitialStates.Visible)
+                panel.Show(dock, state);
+            else
+            {
+                panel.Hide();
+                panel.DockTo(dock, state, false);
+            }
+            return panel;
+        }
+
+        internal static DockPanel ShowDockWindow()
+        {
+            var form = new Form() { Size = new System.Drawing.Size(800, 600) };
+            var dock = new DockPanel() { Dock = DockStyle.Fill, Theme = new VS2015LightTheme() };
+            form.Controls.Add(dock);
+            form.Show();
+            return dock;
+        }
+
+        /// <summary>
+        /// Pumps the window's messages, as the program's loop does, until the condition holds.
+        /// </summary>
+        internal static bool WaitFor(Func<bool> condition, int milliseconds = 15000)
+        {
+            var end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (!condition())
+            {
+                if (DateTime.Now > end)
+                    return false;
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Logs in while the window keeps pumping, as the panels' handlers wait for its thread.
+        /// </summary>
+        internal static void Play(GameInstance game, string prefix)
+        {
+            var login = System.Threading.Tasks.Task.Run(() => TestServer.PlayNewCharacter(game, prefix));
+            WaitFor(() => login.IsCompleted, 30000);
+            login.Wait();
+        }
+
+        internal static void Stop(GameInstance game, DockPanel dock)
+        {
+            var stop = System.Threading.Tasks.Task.Run(() => game.Connection.Disconnect());
+            WaitFor(() => stop.IsCompleted);
+            dock.FindForm().Close();
+        }
+
+        internal static TField Field<TField>(object owner, string name)
+        {
+            var type = owner.GetType();
+            while (type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) == null)
+                type = type.BaseType;
+            return (TField)type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        static ListBox Items(GamePanelInventoryBase panel) => Field<ListBox>(panel, "lbItems");
+
+        static string[] Names(GameInstance game, GamePanelInventoryBase panel)
+        {
+            return Items(panel).Items.Cast<uint>().Select(x => game.ItemManager.GetItemByTag(x)?.Name).ToArray();
+        }
+
+        /// <summary>
+        /// Selects the item's row and runs the context menu entry as a click on it does.
+        /// </summary>
+        static void Act(GamePanelInventoryBase panel, Item item, string action)
+        {
+            var list = Items(panel);
+            list.SelectedIndex = list.Items.IndexOf(item.Tag);
+            var helper = Field<ListBoxActionMenuHelper>(panel, "_listBoxActionHelper");
+            Assert.True(helper.PerformAction(helper.ActionMenu.Items.IndexOf(helper.ActionMenu.Items.Cast<ToolStripItem>().First(x => x.Text == action))));
+        }
+
+        [Fact]
+        public void PanelsShowTheServersItemsAndActOnThem()
+        {
+            var game = new GameInstance();
+            var dock = ShowDockWindow();
+            var inventory = Setup<GamePanelInventory>(game, dock);
+            var ground = Setup<GamePanelGround>(game, dock, DockState.DockRight);
+            var container = Setup<GamePanelContainer>(game, dock, DockState.DockTop);
+            var equipment = Setup<GamePanelEquipment>(game, dock, DockState.DockBottom);
+            Play(game, "inv");
+
+            try
+            {
+                Item Find(string name) => game.ItemManager.PlayerHeldItems.FirstOrDefault(x => x.Name.StartsWith(name));
+                Assert.True(WaitFor(() => Find("sack") != null && Find("guide") != null && Names(game, inventory).Contains(Find("sack").Name) && Names(game, inventory).Contains(Find("guide").Name) && Names(game, equipment).Length == 3));
+                Assert.Equal(game.ItemManager.PlayerHeldItems.Where(x => x.IsApplied).Select(x => x.Name).OrderBy(x => x), Names(game, equipment).OrderBy(x => x));
+                Assert.Equal(1u, Find("sack").NumberOf);
+                Assert.StartsWith("Inventory (", inventory.Text);
+
+                // Lock toggles the server's lock flag.
+                var locked = Find("guide").IsLocked;
+                Act(inventory, Find("guide"), "Lock / Unlock Item");
+                Assert.True(WaitFor(() => Find("guide")?.IsLocked == !locked), "lock");
+
+                // Opening the sack shows the container panel, closing it hides it again.
+                Act(inventory, Find("sack"), "Apply / Use Item");
+                Assert.True(WaitFor(() => Find("sack")?.IsApplied == true), "readied");
+                Act(inventory, Find("sack"), "Apply / Use Item");
+                Assert.True(WaitFor(() => game.ItemManager.OpenContainer == Find("sack") && !container.IsHidden), "opened");
+                Assert.Equal("Container: " + Find("sack").NameCase, container.Text);
+                Act(inventory, Find("sack"), "Apply / Use Item");
+                Assert.True(WaitFor(() => !game.ItemManager.HasOpenContainer && container.IsHidden), "closed");
+
+                Field<ToolStripMenuItem>(inventory, "sortNameToolStripMenuItem").PerformClick();
+                Assert.Equal(Names(game, inventory).OrderBy(x => x), Names(game, inventory));
+            }
+            finally
+            {
+                Stop(game, dock);
+            }
+        }
+    }
+}
