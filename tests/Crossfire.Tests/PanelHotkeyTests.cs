@@ -53,8 +53,9 @@ namespace Crossfire.Tests
                 button.PerformClick();
                 Assert.True(LoadedPanel.Until(() => { lock (messages) return messages.Any(x => x.Contains("say: quick")); }));
 
+                var open = Application.OpenForms.OfType<GamePanelSettings>().ToList();
                 Menu(panel, button, "tsmiEditQuickKey_Click");
-                Assert.Single(Application.OpenForms.OfType<GamePanelSettings>()).Close();
+                Assert.Single(Application.OpenForms.OfType<GamePanelSettings>().Except(open)).Close();
                 Menu(panel, button, "tsmiClearQuickKey_Click");
                 Assert.True(string.IsNullOrEmpty(button.Text));
             }
