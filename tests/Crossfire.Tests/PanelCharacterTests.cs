@@ -1,0 +1,46 @@
+using System.Linq;
+using System.Windows.Forms;
+using Common.WinForms.ActionMenuHelper;
+using Crossfire.GamePanels.CharacterPanel;
+using Crossfire.Utility.Controls;
+using Xunit;
+using static Crossfire.Tests.PanelInventoryTests;
+
+namespace Crossfire.Tests
+{
+    public class PanelCharacterTests
+    {
+        [Fact]
+        public void ShowsTheServersStatsAndExaminesAnEquippedItem()
+        {
+            var game = new GameInstance();
+            var dock = ShowDockWindow();
+            var character = Setup<GamePanelCharacter>(game, dock);
+            string message = null;
+            game.ServerToClient.DrawExtInfo += (s, e) => message = message ?? (e.Message.Contains("sword") ? e.Message : null);
+            var name = "";
+            var login = System.Threading.Tasks.Task.Run(() => name = TestServer.PlayNewCharacter(game, "chr"));
+            WaitFor(() => login.IsCompleted, 30000);
+
+            try
+            {
+                var health = Field<InvertedBarLabel>(character, "llHealth");
+                var equipment = Field<ListBox>(character, "lbEquipment");
+                Assert.True(WaitFor(() => Field<Label>(character, "lblPlayerTitle").Text.Contains(name) && health.MaxValue > 0 && equipment.Items.Count == 3));
+                Assert.Equal("1", Field<Label>(character, "lblLevel").Text);
+                Assert.Equal(game.PlayerManager.Player.Strength.ToString(), Field<Label>(character, "lblStr").Text);
+                Assert.Equal(string.Format(health.LabelFormat, game.PlayerManager.Player.Health, game.PlayerManager.Player.MaxHealth), health.DisplayText);
+
+                var sword = game.ItemManager.PlayerHeldItems.First(x => x.Name.Contains("sword"));
+                equipment.SelectedItem = sword.Tag;
+                var helper = Field<ListBoxActionMenuHelper>(character, "_listBoxActionHelper");
+                Assert.True(helper.PerformAction(ActionShortcuts.E));
+                Assert.True(WaitFor(() => message != null));
+            }
+            finally
+            {
+                Stop(game, dock);
+            }
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System.Linq;
+using System.Windows.Forms;
+using Crossfire.GamePanels.ResistancePanel;
+using Xunit;
+using static Crossfire.Tests.PanelInventoryTests;
+
+namespace Crossfire.Tests
+{
+    public class PanelResistanceTests
+    {
+        [Fact]
+        public void ListsTheServersResistances()
+        {
+            var game = new GameInstance();
+            var dock = ShowDockWindow();
+            var resistances = Setup<GamePanelResistances>(game, dock);
+            short physical = 0;
+            game.ServerToClient.Stats += (s, e) => { if (e.Stat == CrossfireCore.ServerConfig.NewClient.CharacterStats.RESIST_PHYSICAL) physical = e.ValueInt16; };
+            Play(game, "res");
+
+            try
+            {
+                var list = Field<ListView>(resistances, "lvResistances");
+                Assert.True(WaitFor(() => list.Items.Cast<ListViewItem>().Any(x => x.Text == "Physical")));
+                Assert.Equal(physical + " %", list.Items.Cast<ListViewItem>().First(x => x.Text == "Physical").SubItems[1].Text);
+            }
+            finally
+            {
+                Stop(game, dock);
+            }
+        }
+    }
+}
