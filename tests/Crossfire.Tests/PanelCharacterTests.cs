@@ -8,6 +8,7 @@ using static Crossfire.Tests.PanelInventoryTests;
 
 namespace Crossfire.Tests
 {
+    [Collection("Panels")]
     public class PanelCharacterTests
     {
         [Fact]
@@ -29,7 +30,7 @@ namespace Crossfire.Tests
                 Assert.True(WaitFor(() => Field<Label>(character, "lblPlayerTitle").Text.Contains(name) && health.MaxValue > 0 && equipment.Items.Count == 3));
                 Assert.Equal("1", Field<Label>(character, "lblLevel").Text);
                 Assert.Equal(game.PlayerManager.Player.Strength.ToString(), Field<Label>(character, "lblStr").Text);
-                Assert.Equal(string.Format(health.LabelFormat, game.PlayerManager.Player.Health, game.PlayerManager.Player.MaxHealth), health.DisplayText);
+                Assert.True(WaitFor(() => health.DisplayText == string.Format(health.LabelFormat, game.PlayerManager.Player.Health, game.PlayerManager.Player.MaxHealth)));
 
                 var sword = game.ItemManager.PlayerHeldItems.First(x => x.Name.Contains("sword"));
                 equipment.SelectedItem = sword.Tag;

@@ -14,6 +14,7 @@ using Xunit;
 
 namespace Crossfire.Tests
 {
+    [Collection("Panels")]
     public class PanelInventoryTests
     {
         /// <summary>

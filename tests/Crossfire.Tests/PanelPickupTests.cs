@@ -5,6 +5,7 @@ using static Crossfire.Tests.PanelInventoryTests;
 
 namespace Crossfire.Tests
 {
+    [Collection("Panels")]
     public class PanelPickupTests
     {
         [Fact]

@@ -6,6 +6,7 @@ using static Crossfire.Tests.PanelInventoryTests;
 
 namespace Crossfire.Tests
 {
+    [Collection("Panels")]
     public class PanelResistanceTests
     {
         [Fact]
