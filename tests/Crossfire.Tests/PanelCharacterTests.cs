@@ -28,8 +28,9 @@ namespace Crossfire.Tests
                 var health = Field<InvertedBarLabel>(character, "llHealth");
                 var equipment = Field<ListBox>(character, "lbEquipment");
                 Assert.True(WaitFor(() => Field<Label>(character, "lblPlayerTitle").Text.Contains(name) && health.MaxValue > 0 && equipment.Items.Count == 3));
-                Assert.Equal("1", Field<Label>(character, "lblLevel").Text);
-                Assert.Equal(game.PlayerManager.Player.Strength.ToString(), Field<Label>(character, "lblStr").Text);
+                // The labels follow the stats packets, which may still be arriving.
+                Assert.True(WaitFor(() => Field<Label>(character, "lblLevel").Text == "1" &&
+                    Field<Label>(character, "lblStr").Text == game.PlayerManager.Player.Strength.ToString()));
                 Assert.True(WaitFor(() => health.DisplayText == string.Format(health.LabelFormat, game.PlayerManager.Player.Health, game.PlayerManager.Player.MaxHealth)));
 
                 var sword = game.ItemManager.PlayerHeldItems.First(x => x.Name.Contains("sword"));
