@@ -23,7 +23,7 @@ namespace Crossfire.Tests
     [Collection("FormMain")]
     public class PanelProgramTests
     {
-        static T GetField<T>(object target, string name)
+        internal static T GetField<T>(object target, string name)
         {
             return (T)typeof(FormMain).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
         }
@@ -36,7 +36,7 @@ namespace Crossfire.Tests
         /// <summary>
         /// FormMain as Program starts it, on a new data folder and without the about box.
         /// </summary>
-        static FormMain StartForm()
+        internal static FormMain StartForm()
         {
             // The panels and dialogs of an earlier main window in this process go with it.
             foreach (var left in Application.OpenForms.Cast<Form>().ToList())

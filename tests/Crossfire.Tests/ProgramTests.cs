@@ -1,25 +1,18 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
-using Common.Plugins;
-using Common.Settings;
 using Crossfire.Forms;
 using Crossfire.GamePanels;
 using Xunit;
+
+using static Crossfire.Tests.PanelProgramTests;
 
 namespace Crossfire.Tests
 {
     [Collection("FormMain")]
     public class ProgramTests
     {
-        static T GetField<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-        }
-
         static IEnumerable<ToolStripItem> AllItems(ToolStripItemCollection items)
         {
             foreach (ToolStripItem item in items)
@@ -34,20 +27,8 @@ namespace Crossfire.Tests
         [Fact]
         public void MainWindowStartsWithPanelsMenusAndLocalCommands()
         {
-            // The program reads GameData/ from its working folder and keeps user data in DataFolder.
-            Environment.CurrentDirectory = Path.GetDirectoryName(typeof(FormMain).Assembly.Location);
-            UserData.DataFolder = Path.Combine(Path.GetTempPath(), "cfstart" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(UserData.DataFolder);
-            new SettingsManager(UserData.BuildDataFileName(UserData.Scopes.Global, "settings", null, null), "Settings")
-                .RequestSettingsPage<GameSettingsMainDisplay>("maindisplay").DisplayAboutBox = false;
-            GlobalSettings.AddPluginLocation(typeof(FormMain).Assembly);
-            GlobalSettings.AddPluginLocation(typeof(GamePanelBase).Assembly);
-
-            using (var form = new FormMain())
+            using (var form = StartForm())
             {
-                form.Show();
-                Application.DoEvents();
-
                 var panels = GetField<List<GamePanelBase>>(form, "_GamePanels");
                 Assert.Contains(panels, x => x.Name == "GamePanelMessages");
                 Assert.Contains(panels, x => x.Name == "GamePanelInventory");
