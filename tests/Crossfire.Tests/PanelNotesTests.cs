@@ -15,7 +15,7 @@ namespace Crossfire.Tests
         /// <summary>
         /// Feeds the server's player packet for a character.
         /// </summary>
-        static void Play(GameInstance game, string name)
+        internal static void Play(GameInstance game, string name)
         {
             var onPacket = (EventHandler<ConnectionPacketEventArgs>)typeof(SocketConnection)
                 .GetField("OnPacket", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(game.Connection);

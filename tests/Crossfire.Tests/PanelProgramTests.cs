@@ -13,6 +13,7 @@ using Crossfire.GamePanels;
 using Crossfire.GamePanels.Settings;
 using Crossfire.GameSettings;
 using CrossfireCore.ServerInterface;
+using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 
 namespace Crossfire.Tests
@@ -161,6 +162,44 @@ namespace Crossfire.Tests
                 Assert.True(toolbars.Visible);
                 ((ToolbarSettingsPage)typeof(GamePanel).GetField("_ToolbarSettingsPage", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(knowledge)).ShowToolbars = false;
                 Assert.False(toolbars.Visible);
+            }
+        }
+
+        [Fact]
+        public void PanelLayoutsSavedLoadedAndSwitchedAtLoginAndDisconnect()
+        {
+            using (var form = StartForm())
+            {
+                var asked = Answer(form, x => DialogResult.OK);
+                var character = GetField<List<GamePanelBase>>(form, "_GamePanels").First(x => x.Name == "GamePanelCharacter");
+
+                // The global layout is saved and reloaded from the Panel Layout menu.
+                character.DockState = DockState.Float;
+                Call(form, "saveLayoutAsDefaultToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Contains("Saved current panel layout as the global default layout.", asked.Last());
+                character.DockState = DockState.DockRight;
+                Call(form, "reloadDefaultLayoutToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Equal(DockState.Float, character.DockState);
+
+                // A file layout loads by its command.
+                var file = Path.Combine(UserData.DataFolder, "x.cfx-layout");
+                Assert.True((bool)Call(form, "SavePanelLayout", FormMain.LayoutLocations.External, file));
+                character.DockState = DockState.DockBottom;
+                game(form).ExecuteUserCommand("loadlayoutfile " + file);
+                Assert.Equal(DockState.Float, character.DockState);
+
+                // The character's own layout is used while it plays; a disconnect goes back to
+                // the global one and the character's next login brings its own again.
+                var playing = Task.Run(() => TestServer.PlayNewCharacter(game(form), "lay"));
+                WaitFor(() => playing.IsCompleted);
+                var name = game(form).PlayerManager.Player.Name;
+                character.DockState = DockState.DockRight;
+                Call(form, "saveLayoutToCharacterToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Contains("Saved current panel layout as the default layout for the character.", asked.Last());
+                game(form).Connection.Disconnect();
+                WaitFor(() => character.DockState == DockState.Float);
+                PanelNotesTests.Play(game(form), name);
+                WaitFor(() => character.DockState == DockState.DockRight);
             }
         }
 
