@@ -12,7 +12,7 @@ namespace Crossfire.Tests
     public class PanelCharacterTests
     {
         [Fact]
-        public void ShowsTheServersStatsAndExaminesAnEquippedItem()
+        public void ShowsTheServersStatsExaminesAndUnequipsAnItem()
         {
             var game = new GameInstance();
             var dock = ShowDockWindow();
@@ -38,6 +38,10 @@ namespace Crossfire.Tests
                 var helper = Field<ListBoxActionMenuHelper>(character, "_listBoxActionHelper");
                 Assert.True(helper.PerformAction(ActionShortcuts.E));
                 Assert.True(WaitFor(() => message != null));
+
+                // Unequip takes the sword off by its name.
+                Assert.True(helper.PerformAction(helper.ActionMenu.Items.IndexOf(helper.ActionMenu.Items.Cast<ToolStripItem>().First(x => x.Text == "Unequip"))));
+                Assert.True(WaitFor(() => !sword.IsApplied && !equipment.Items.Contains(sword.Tag)));
             }
             finally
             {

@@ -116,20 +116,33 @@ namespace Crossfire.Tests
             var ground = Setup<GamePanelGround>(game, dock, DockState.DockRight);
             var container = Setup<GamePanelContainer>(game, dock, DockState.DockTop);
             var equipment = Setup<GamePanelEquipment>(game, dock, DockState.DockBottom);
+            var alt = Setup<GamePanelInventoryAlt>(game, dock, DockState.Float);
+            alt.Show();
             Play(game, "inv");
 
             try
             {
                 Item Find(string name) => game.ItemManager.PlayerHeldItems.FirstOrDefault(x => x.Name.StartsWith(name));
-                Assert.True(WaitFor(() => Find("sack") != null && Find("guide") != null && Names(game, inventory).Contains(Find("sack").Name) && Names(game, inventory).Contains(Find("guide").Name) && Names(game, equipment).Length == 3));
+                Item Coins() => game.ItemManager.PlayerHeldItems.FirstOrDefault(x => x.Name.EndsWith(" coin"));
+                Assert.True(WaitFor(() => Find("sack") != null && Find("guide") != null && Coins() != null && Names(game, inventory).Contains(Find("sack").Name) && Names(game, inventory).Contains(Find("guide").Name) && Names(game, inventory).Contains(Coins().Name) && Names(game, equipment).Length == 3));
                 Assert.Equal(game.ItemManager.PlayerHeldItems.Where(x => x.IsApplied).Select(x => x.Name).OrderBy(x => x), Names(game, equipment).OrderBy(x => x));
                 Assert.Equal(1u, Find("sack").NumberOf);
                 Assert.StartsWith("Inventory (", inventory.Text);
+                Assert.True(WaitFor(() => Names(game, alt).OrderBy(x => x).SequenceEqual(Names(game, inventory).OrderBy(x => x))), "alt");
 
-                // Lock toggles the server's lock flag.
-                var locked = Find("guide").IsLocked;
-                Act(inventory, Find("guide"), "Lock / Unlock Item");
-                Assert.True(WaitFor(() => Find("guide")?.IsLocked == !locked), "lock");
+                // Lock toggles the server's lock flag; the starting coins are locked.
+                Assert.True(Coins().IsLocked);
+                Act(inventory, Coins(), "Lock / Unlock Item");
+                Assert.True(WaitFor(() => Coins()?.IsLocked == false), "unlocked");
+
+                // A drop takes its count from the take/drop box.
+                var coins = Coins().NumberOf;
+                var name = Coins().Name;
+                Item Dropped() => Items(ground).Items.Cast<uint>().Select(game.ItemManager.GetItemByTag).FirstOrDefault(x => x?.Name == name);
+                var onGround = Dropped()?.NumberOf ?? 0;
+                Field<NumericUpDown>(inventory, "udNrof").Value = 1;
+                Act(inventory, Coins(), "Drop Item (on Ground)");
+                Assert.True(WaitFor(() => (Coins()?.NumberOf ?? 0) == coins - 1 && Dropped()?.NumberOf == onGround + 1), "dropped");
 
                 // Opening the sack shows the container panel, closing it hides it again.
                 Act(inventory, Find("sack"), "Apply / Use Item");
@@ -137,11 +150,23 @@ namespace Crossfire.Tests
                 Act(inventory, Find("sack"), "Apply / Use Item");
                 Assert.True(WaitFor(() => game.ItemManager.OpenContainer == Find("sack") && !container.IsHidden), "opened");
                 Assert.Equal("Container: " + Find("sack").NameCase, container.Text);
+
+                // The dropped coin is stored in the open sack and retrieved from it.
+                Act(ground, Dropped(), "Store / Retrieve Item (from Container)");
+                Item Stored() => game.ItemManager.OpenContainerItems.FirstOrDefault(x => x.Name == name);
+                Assert.True(WaitFor(() => Stored()?.NumberOf == onGround + 1 && Dropped() == null && Items(container).Items.Contains(Stored().Tag)), "stored");
+                Act(container, Stored(), "Store / Retrieve Item (from Container)");
+                Assert.True(WaitFor(() => Stored() == null && Coins()?.NumberOf == coins + onGround), "retrieved");
                 Act(inventory, Find("sack"), "Apply / Use Item");
                 Assert.True(WaitFor(() => !game.ItemManager.HasOpenContainer && container.IsHidden), "closed");
 
                 Field<ToolStripMenuItem>(inventory, "sortNameToolStripMenuItem").PerformClick();
                 Assert.Equal(Names(game, inventory).OrderBy(x => x), Names(game, inventory));
+
+                // Find selects the next row whose name holds the text.
+                Field<ToolStripComboBox>(inventory, "tscbFind").Text = "SWORD";
+                Field<ToolStripButton>(inventory, "tsbFindNext").PerformClick();
+                Assert.Equal(Find("long sword").Tag, Items(inventory).SelectedItem);
             }
             finally
             {

@@ -95,7 +95,7 @@ namespace Crossfire.Tests
         }
 
         [Fact]
-        public void ServerQueryPromptsAndQuitAsksWhileConnected()
+        public void ServerQueryPromptsFireStateShowsAndQuitAsksWhileConnected()
         {
             using (var form = StartForm())
             {
@@ -117,6 +117,13 @@ namespace Crossfire.Tests
                 game.ExecuteUserCommand("delete");
                 WaitFor(() => messages.Contains("OK, continuing to play."));
                 Assert.Contains(asked, x => x.Contains("Are you sure you want to delete your character"));
+
+                // The status bar shows the fire state from the server's stats.
+                var runFire = GetField<ToolStripStatusLabel>(form, "slblRunFire");
+                game.ExecuteUserCommand("fire 1");
+                WaitFor(() => runFire.Text == "Fire");
+                game.ExecuteUserCommand("fire_stop");
+                WaitFor(() => runFire.Text == "");
 
                 // Quit asks while connected; Cancel keeps the program open.
                 form.Close();
