@@ -9,9 +9,14 @@ namespace TheBlackRoom.WinForms.Extensions
     {
         /// <summary>
         /// Runs the code on the control's own thread, invoking when called from another thread.
+        /// A control without a window yet goes by its nearest parent that has one, as WinForms
+        /// does on Windows (Mono would run it on the calling thread).
         /// </summary>
         public static void UIThread(this Control control, MethodInvoker code)
         {
+            while (!control.IsHandleCreated && control.Parent != null)
+                control = control.Parent;
+
             if (control.InvokeRequired)
             {
                 control.Invoke(code);
