@@ -577,7 +577,7 @@ namespace Crossfire.GamePanels.QuestPanel
             // 
             // tsQuests
             // 
-            this.tsQuests.Dock = System.Windows.Forms.DockStyle.Left;
+            this.tsQuests.Dock = System.Windows.Forms.DockStyle.Top;
             this.tsQuests.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
             this.tsQuests.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
                                 this.tsrbActive,
@@ -588,7 +588,7 @@ namespace Crossfire.GamePanels.QuestPanel
             this.tsQuests.Location = new System.Drawing.Point(0, 0);
             this.tsQuests.Name = "tsQuests";
             this.tsQuests.Padding = new System.Windows.Forms.Padding(1);
-            this.tsQuests.Size = new System.Drawing.Size(88, 386);
+            this.tsQuests.Size = new System.Drawing.Size(484, 25);
             this.tsQuests.TabIndex = 6;
             this.tsQuests.Text = "tsQuests";
             // 
