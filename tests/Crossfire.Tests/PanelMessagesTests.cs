@@ -117,7 +117,8 @@ namespace Crossfire.Tests
                 Assert.Equal(new[] { "who" }, messages.MessageHistory);
 
                 Type(messages, "clearinfo", Keys.Enter);
-                Assert.True(LoadedPanel.Until(() => text.TextLength == 0 && criticalText.TextLength == 0));
+                // Another player's arrival or departure may come in after it.
+                Assert.True(LoadedPanel.Until(() => !text.Text.Contains("Total Players") && !criticalText.Text.Contains("You feel")));
             }
             finally
             {
