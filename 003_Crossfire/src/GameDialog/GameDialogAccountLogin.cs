@@ -53,15 +53,6 @@ namespace Crossfire.GameDialog
             AddControl(llQuit, 250, 240, 0);
         }
 
-        private Control AddControl(Control control, int x, int y, int width)
-        {
-            control.Location = new Point(x, y);
-            if (width > 0)
-                control.Width = width;
-            this.Controls.Add(control);
-            return control;
-        }
-
         protected override void HookGameInstance(GameInstance gameInstance)
         {
             gameInstance.ServerToClient.Failure += ServerToClient_Failure;

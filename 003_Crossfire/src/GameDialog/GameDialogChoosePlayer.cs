@@ -78,15 +78,6 @@ namespace Crossfire.GameDialog
             AddControl(llQuit, 520, 442, 0);
         }
 
-        private Control AddControl(Control control, int x, int y, int width)
-        {
-            control.Location = new Point(x, y);
-            if (width > 0)
-                control.Width = width;
-            this.Controls.Add(control);
-            return control;
-        }
-
         private void AddRow(string text, Control control, int y)
         {
             AddControl(new Label() { Text = text }, 336, y + 3, 70);

@@ -284,5 +284,17 @@ namespace Crossfire.GameDialog
 
             this.EnableMoveFormOnMouseDown();
         }
+
+        /// <summary>
+        /// Places a control of a dialog built in code; a width of 0 keeps its own.
+        /// </summary>
+        protected Control AddControl(Control control, int x, int y, int width)
+        {
+            control.Location = new Point(x, y);
+            if (width > 0)
+                control.Width = width;
+            this.Controls.Add(control);
+            return control;
+        }
     }
 }
