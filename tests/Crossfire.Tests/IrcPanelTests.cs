@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Threading;
-using System.Windows.Forms;
 using Common.Settings;
 using CrossfireClientPluginIRC;
 using Meebey.SmartIrc4net;
@@ -48,12 +46,7 @@ namespace Crossfire.Tests
         static void WaitShown(GamePanelIRCChat panel, string text)
         {
             var box = panel.Controls.Find("rtbMessages", true)[0];
-            var until = DateTime.Now.AddSeconds(10);
-            while (!box.Text.Contains(text) && DateTime.Now < until)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
+            LoadedPanel.Until(() => box.Text.Contains(text), 10000);
             Assert.Contains(text, box.Text);
         }
 

@@ -16,7 +16,7 @@ namespace Crossfire.Tests
         /// <summary>
         /// Raises the connection's packet event as its reader would.
         /// </summary>
-        static void Feed(GameInstance game, params byte[][] packets)
+        internal static void Feed(GameInstance game, params byte[][] packets)
         {
             var onPacket = (EventHandler<ConnectionPacketEventArgs>)typeof(SocketConnection)
                 .GetField("OnPacket", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(game.Connection);
@@ -24,7 +24,11 @@ namespace Crossfire.Tests
                 onPacket(game.Connection, new ConnectionPacketEventArgs() { Packet = packet });
         }
 
-        static byte[] Packet(string command, params object[] fields)
+        /// <summary>
+        /// A packet with big-endian number fields; a string is led by its 1-byte length, or by a
+        /// 2-byte one when it starts with a tab.
+        /// </summary>
+        internal static byte[] Packet(string command, params object[] fields)
         {
             var bytes = new List<byte>(Encoding.ASCII.GetBytes(command + " "));
             foreach (var field in fields)
@@ -32,8 +36,11 @@ namespace Crossfire.Tests
                 switch (field)
                 {
                     case byte b: bytes.Add(b); break;
+                    case short h: bytes.AddRange(Enumerable.Reverse(BitConverter.GetBytes(h))); break;
                     case ushort s: bytes.AddRange(Enumerable.Reverse(BitConverter.GetBytes(s))); break;
+                    case int n: bytes.AddRange(Enumerable.Reverse(BitConverter.GetBytes(n))); break;
                     case uint i: bytes.AddRange(Enumerable.Reverse(BitConverter.GetBytes(i))); break;
+                    case string t when t.StartsWith("\t"): bytes.Add(0); bytes.Add((byte)(t.Length - 1)); bytes.AddRange(Encoding.ASCII.GetBytes(t.Substring(1))); break;
                     case string t: bytes.Add((byte)t.Length); bytes.AddRange(Encoding.ASCII.GetBytes(t)); break;
                 }
             }

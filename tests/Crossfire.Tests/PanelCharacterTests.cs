@@ -4,6 +4,7 @@ using Common.WinForms.ActionMenuHelper;
 using Crossfire.GamePanels.CharacterPanel;
 using Crossfire.Utility.Controls;
 using Xunit;
+using static Crossfire.Tests.LoadedPanel;
 using static Crossfire.Tests.PanelInventoryTests;
 
 namespace Crossfire.Tests
@@ -19,9 +20,7 @@ namespace Crossfire.Tests
             var character = Setup<GamePanelCharacter>(game, dock);
             string message = null;
             game.ServerToClient.DrawExtInfo += (s, e) => message = message ?? (e.Message.Contains("sword") ? e.Message : null);
-            var name = "";
-            var login = System.Threading.Tasks.Task.Run(() => name = TestServer.PlayNewCharacter(game, "chr"));
-            WaitFor(() => login.IsCompleted, 30000);
+            var name = Play(game, "chr");
 
             try
             {

@@ -1,16 +1,14 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Common.Docking;
-using Common.Settings;
 using Common.WinForms.ActionMenuHelper;
 using Crossfire.GamePanels.InventoryPanel;
 using Crossfire.GamePanels;
 using CrossfireCore.Managers.ItemManagement;
 using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
+using static Crossfire.Tests.LoadedPanel;
 
 namespace Crossfire.Tests
 {
@@ -23,11 +21,7 @@ namespace Crossfire.Tests
         /// </summary>
         internal static T Setup<T>(GameInstance game, DockPanel dock, DockState state = DockState.DockLeft) where T : GamePanelBase, new()
         {
-            var panel = new T();
-            panel.SetupGamePanel();
-            panel.gameInstance = game;
-            panel.settingsManager = new SettingsManager(Path.GetTempFileName(), "Settings");
-            panel.themeManager = new SettingsManager(Path.GetTempFileName(), "Theme");
+            var panel = LoadedPanel.Create<T>(game, LoadedPanel.Managers());
             panel.DockPanel = dock;
             if (panel.InitialState == GamePanelBase.InitialStates.Visible)
                 panel.Show(dock, state);
@@ -53,25 +47,7 @@ namespace Crossfire.Tests
         /// </summary>
         internal static bool WaitFor(Func<bool> condition, int milliseconds = 15000)
         {
-            var end = DateTime.Now.AddMilliseconds(milliseconds);
-            while (!condition())
-            {
-                if (DateTime.Now > end)
-                    return false;
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-            return true;
-        }
-
-        /// <summary>
-        /// Logs in while the window keeps pumping, as the panels' handlers wait for its thread.
-        /// </summary>
-        internal static void Play(GameInstance game, string prefix)
-        {
-            var login = System.Threading.Tasks.Task.Run(() => TestServer.PlayNewCharacter(game, prefix));
-            WaitFor(() => login.IsCompleted, 30000);
-            login.Wait();
+            return LoadedPanel.Until(condition, milliseconds);
         }
 
         internal static void Stop(GameInstance game, DockPanel dock)
@@ -79,14 +55,6 @@ namespace Crossfire.Tests
             var stop = System.Threading.Tasks.Task.Run(() => game.Connection.Disconnect());
             WaitFor(() => stop.IsCompleted);
             dock.FindForm().Close();
-        }
-
-        internal static TField Field<TField>(object owner, string name)
-        {
-            var type = owner.GetType();
-            while (type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) == null)
-                type = type.BaseType;
-            return (TField)type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
 
         static ListBox Items(GamePanelInventoryBase panel) => Field<ListBox>(panel, "lbItems");

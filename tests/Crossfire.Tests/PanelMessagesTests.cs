@@ -54,9 +54,9 @@ namespace Crossfire.Tests
         /// <summary>
         /// Plays a new character while this thread pumps the messages the panels invoke on it.
         /// </summary>
-        public static string Play(GameInstance game, string prefix)
+        public static string Play(GameInstance game, string prefix, string characterClass = "warrior_class")
         {
-            var play = Task.Run(() => TestServer.PlayNewCharacter(game, prefix));
+            var play = Task.Run(() => TestServer.PlayNewCharacter(game, prefix, characterClass));
             Until(() => play.IsCompleted, 30000);
             return play.Result;
         }
@@ -66,7 +66,15 @@ namespace Crossfire.Tests
         /// </summary>
         public static bool Until(Func<bool> condition, int milliseconds = 20000)
         {
-            return SpinWait.SpinUntil(() => { Application.DoEvents(); return condition(); }, milliseconds);
+            var end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (!condition())
+            {
+                if (DateTime.Now > end)
+                    return false;
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return true;
         }
     }
 

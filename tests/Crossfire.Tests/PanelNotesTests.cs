@@ -1,11 +1,7 @@
 using System;
 using System.IO;
-using System.Linq;
-using System.Reflection;
-using System.Text;
 using System.Windows.Forms;
 using Crossfire.GamePanels.NotesPanel;
-using CrossfireCore.ServerInterface;
 using Xunit;
 
 namespace Crossfire.Tests
@@ -17,9 +13,7 @@ namespace Crossfire.Tests
         /// </summary>
         internal static void Play(GameInstance game, string name)
         {
-            var onPacket = (EventHandler<ConnectionPacketEventArgs>)typeof(SocketConnection)
-                .GetField("OnPacket", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(game.Connection);
-            onPacket(game.Connection, new ConnectionPacketEventArgs() { Packet = Encoding.ASCII.GetBytes("player \0\0\0\x01\0\0\0\0\0\0\0\0" + (char)name.Length + name) });
+            ManagerTests.Feed(game, ManagerTests.Packet("player", 1u, 0u, 0u, name));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using Crossfire.GamePanels.PickupPanel;
 using Xunit;
+using static Crossfire.Tests.LoadedPanel;
 using static Crossfire.Tests.PanelInventoryTests;
 
 namespace Crossfire.Tests

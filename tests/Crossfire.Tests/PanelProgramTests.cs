@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 using Common.Plugins;
 using Common.Settings;
@@ -15,6 +13,7 @@ using Crossfire.GameSettings;
 using CrossfireCore.ServerInterface;
 using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
+using static Crossfire.Tests.LoadedPanel;
 
 namespace Crossfire.Tests
 {
@@ -24,11 +23,6 @@ namespace Crossfire.Tests
     [Collection("FormMain")]
     public class PanelProgramTests
     {
-        internal static T GetField<T>(object target, string name)
-        {
-            return (T)typeof(FormMain).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-        }
-
         static object Call(FormMain form, string method, params object[] args)
         {
             return typeof(FormMain).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
@@ -85,13 +79,7 @@ namespace Crossfire.Tests
 
         static void WaitFor(Func<bool> condition)
         {
-            var end = DateTime.Now.AddSeconds(20);
-            while (!condition() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            Assert.True(condition());
+            Assert.True(Until(condition));
         }
 
         [Fact]
@@ -99,7 +87,7 @@ namespace Crossfire.Tests
         {
             using (var form = StartForm())
             {
-                var game = GetField<GameInstance>(form, "gameInstance");
+                var game = Field<GameInstance>(form, "gameInstance");
                 var messages = new List<string>();
                 game.MessageManager.Message += (s, e) => messages.Add(e.Message);
                 var asked = Answer(form, x =>
@@ -110,8 +98,7 @@ namespace Crossfire.Tests
                     query.Reply = "n";
                     return DialogResult.OK;
                 });
-                var playing = Task.Run(() => TestServer.PlayNewCharacter(game, "p3q"));
-                WaitFor(() => playing.IsCompleted);
+                Play(game, "p3q");
 
                 // The server asks before it deletes a character; the reply goes back to it.
                 game.ExecuteUserCommand("delete");
@@ -119,7 +106,7 @@ namespace Crossfire.Tests
                 Assert.Contains(asked, x => x.Contains("Are you sure you want to delete your character"));
 
                 // The status bar shows the fire state from the server's stats.
-                var runFire = GetField<ToolStripStatusLabel>(form, "slblRunFire");
+                var runFire = Field<ToolStripStatusLabel>(form, "slblRunFire");
                 game.ExecuteUserCommand("fire 1");
                 WaitFor(() => runFire.Text == "Fire");
                 game.ExecuteUserCommand("fire_stop");
@@ -153,7 +140,7 @@ namespace Crossfire.Tests
                 Assert.Contains(asked, x => x.Contains("No active character to show settings for"));
 
                 // An exported value comes back on import.
-                var settings = GetField<SettingsManager>(form, "settingsManager");
+                var settings = Field<SettingsManager>(form, "settingsManager");
                 var general = settings.RequestSettingsPage<GameSettingsGeneral>(GameSettingsGeneral.ID);
                 var echo = general.EchoToolbarCommands;
                 var file = Path.Combine(UserData.DataFolder, "x.cfx-settings");
@@ -163,11 +150,11 @@ namespace Crossfire.Tests
                 Assert.Equal(echo, general.EchoToolbarCommands);
 
                 // A panel's toolbar settings hide its toolbars.
-                var knowledge = GetField<List<GamePanelBase>>(form, "_GamePanels").First(x => x.Name == "GamePanelKnowledge");
-                var toolbars = (Control)typeof(GamePanel).GetField("flpToolBar", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(knowledge);
+                var knowledge = Field<List<GamePanelBase>>(form, "_GamePanels").First(x => x.Name == "GamePanelKnowledge");
+                var toolbars = Field<Control>(knowledge, "flpToolBar");
                 game(form).ExecuteUserCommand("showpanel GamePanelKnowledge");
                 Assert.True(toolbars.Visible);
-                ((ToolbarSettingsPage)typeof(GamePanel).GetField("_ToolbarSettingsPage", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(knowledge)).ShowToolbars = false;
+                Field<ToolbarSettingsPage>(knowledge, "_ToolbarSettingsPage").ShowToolbars = false;
                 Assert.False(toolbars.Visible);
             }
         }
@@ -178,7 +165,7 @@ namespace Crossfire.Tests
             using (var form = StartForm())
             {
                 var asked = Answer(form, x => DialogResult.OK);
-                var character = GetField<List<GamePanelBase>>(form, "_GamePanels").First(x => x.Name == "GamePanelCharacter");
+                var character = Field<List<GamePanelBase>>(form, "_GamePanels").First(x => x.Name == "GamePanelCharacter");
 
                 // The global layout is saved and reloaded from the Panel Layout menu.
                 character.DockState = DockState.Float;
@@ -197,8 +184,7 @@ namespace Crossfire.Tests
 
                 // The character's own layout is used while it plays; a disconnect goes back to
                 // the global one and the character's next login brings its own again.
-                var playing = Task.Run(() => TestServer.PlayNewCharacter(game(form), "lay"));
-                WaitFor(() => playing.IsCompleted);
+                Play(game(form), "lay");
                 var name = game(form).PlayerManager.Player.Name;
                 character.DockState = DockState.DockRight;
                 Call(form, "saveLayoutToCharacterToolStripMenuItem_Click", null, EventArgs.Empty);
@@ -210,6 +196,6 @@ namespace Crossfire.Tests
             }
         }
 
-        static GameInstance game(FormMain form) => GetField<GameInstance>(form, "gameInstance");
+        static GameInstance game(FormMain form) => Field<GameInstance>(form, "gameInstance");
     }
 }

@@ -2,6 +2,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Crossfire.GamePanels.ResistancePanel;
 using Xunit;
+using static Crossfire.Tests.LoadedPanel;
 using static Crossfire.Tests.PanelInventoryTests;
 
 namespace Crossfire.Tests
@@ -14,9 +15,10 @@ namespace Crossfire.Tests
         {
             var game = new GameInstance();
             var dock = ShowDockWindow();
-            var resistances = Setup<GamePanelResistances>(game, dock);
+            // Subscribed before the panel, so the value is known by the time the panel shows it.
             short physical = 0;
             game.ServerToClient.Stats += (s, e) => { if (e.Stat == CrossfireCore.ServerConfig.NewClient.CharacterStats.RESIST_PHYSICAL) physical = e.ValueInt16; };
+            var resistances = Setup<GamePanelResistances>(game, dock);
             Play(game, "res");
 
             try

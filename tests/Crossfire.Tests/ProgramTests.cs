@@ -6,6 +6,7 @@ using Crossfire.Forms;
 using Crossfire.GamePanels;
 using Xunit;
 
+using static Crossfire.Tests.LoadedPanel;
 using static Crossfire.Tests.PanelProgramTests;
 
 namespace Crossfire.Tests
@@ -29,14 +30,14 @@ namespace Crossfire.Tests
         {
             using (var form = StartForm())
             {
-                var panels = GetField<List<GamePanelBase>>(form, "_GamePanels");
+                var panels = Field<List<GamePanelBase>>(form, "_GamePanels");
                 Assert.Contains(panels, x => x.Name == "GamePanelMessages");
                 Assert.Contains(panels, x => x.Name == "GamePanelInventory");
                 // Each panel has its menu item (a document panel gets no "Display" toggle).
                 var menuItems = AllItems(form.MainMenuStrip.Items).ToList();
                 Assert.All(panels, x => Assert.Contains(menuItems, m => m.Name == "tsmToggle" + x.Name || m.Text == x.Text));
 
-                var game = GetField<GameInstance>(form, "gameInstance");
+                var game = Field<GameInstance>(form, "gameInstance");
                 var messages = new List<string>();
                 game.MessageManager.Message += (s, e) => messages.Add(e.Message);
 
