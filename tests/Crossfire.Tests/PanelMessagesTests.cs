@@ -54,9 +54,9 @@ namespace Crossfire.Tests
         /// <summary>
         /// Plays a new character while this thread pumps the messages the panels invoke on it.
         /// </summary>
-        public static string Play(GameInstance game, string prefix, string characterClass = "warrior_class")
+        public static string Play(GameInstance game, string prefix, string characterClass = "warrior_class", string race = "human_player")
         {
-            var play = Task.Run(() => TestServer.PlayNewCharacter(game, prefix, characterClass));
+            var play = Task.Run(() => TestServer.PlayNewCharacter(game, prefix, characterClass, race));
             Until(() => play.IsCompleted, 30000);
             return play.Result;
         }

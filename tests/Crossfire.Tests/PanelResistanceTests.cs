@@ -1,6 +1,9 @@
+using System.Collections.Concurrent;
 using System.Linq;
 using System.Windows.Forms;
 using Crossfire.GamePanels.ResistancePanel;
+using CrossfireCore.ServerConfig.NewClient;
+using TheBlackRoom.System.Extensions;
 using Xunit;
 using static Crossfire.Tests.LoadedPanel;
 using static Crossfire.Tests.PanelInventoryTests;
@@ -11,21 +14,25 @@ namespace Crossfire.Tests
     public class PanelResistanceTests
     {
         [Fact]
-        public void ListsTheServersResistances()
+        public void ListsTheServersResistancesInNameOrder()
         {
             var game = new GameInstance();
             var dock = ShowDockWindow();
-            // Subscribed before the panel, so the value is known by the time the panel shows it.
-            short physical = 0;
-            game.ServerToClient.Stats += (s, e) => { if (e.Stat == CrossfireCore.ServerConfig.NewClient.CharacterStats.RESIST_PHYSICAL) physical = e.ValueInt16; };
+            // Subscribed before the panel, so the values are known by the time the panel shows them.
+            var sent = new ConcurrentDictionary<CharacterStats, short>();
+            game.ServerToClient.Stats += (s, e) => { if (e.Stat >= CharacterStats.RESIST_PHYSICAL && e.Stat <= CharacterStats.RESIST_BLIND) sent[e.Stat] = e.ValueInt16; };
             var resistances = Setup<GamePanelResistances>(game, dock);
-            Play(game, "res");
+            // A troll starts with several resistances, so the list sorts its rows.
+            Play(game, "res", race: "troll_player");
 
             try
             {
                 var list = Field<ListView>(resistances, "lvResistances");
-                Assert.True(WaitFor(() => list.Items.Cast<ListViewItem>().Any(x => x.Text == "Physical")));
-                Assert.Equal(physical + " %", list.Items.Cast<ListViewItem>().First(x => x.Text == "Physical").SubItems[1].Text);
+                var rows = list.Items.Cast<ListViewItem>();
+                Assert.True(WaitFor(() => game.PlayerManager.Player.Level > 0 && rows.Count() == sent.Values.Count(x => x != 0)));
+                Assert.True(rows.Count() > 1);
+                var expected = sent.Where(x => x.Value != 0).Select(x => (x.Key.GetDescription(), x.Value + " %"));
+                Assert.Equal(expected.OrderBy(x => x.Item1, System.StringComparer.OrdinalIgnoreCase), rows.Select(x => (x.Text, x.SubItems[1].Text)));
             }
             finally
             {

@@ -16,7 +16,7 @@ namespace Crossfire.Tests
         /// Connects the game and plays a new character on a new account; returns its name once the
         /// server has sent the player.
         /// </summary>
-        public static string PlayNewCharacter(GameInstance game, string prefix, string characterClass = "warrior_class")
+        public static string PlayNewCharacter(GameInstance game, string prefix, string characterClass = "warrior_class", string race = "human_player")
         {
             var name = prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
             var playing = new ManualResetEventSlim();
@@ -24,7 +24,7 @@ namespace Crossfire.Tests
             game.ServerToClient.AccountPlayer += (s, e) =>
             {
                 if (e.PlayerNumber == 0 && e.PlayerCount == 0)
-                    game.ClientToServer.SendCreatePlayer(name, "secret", "race human_player", "class " + characterClass,
+                    game.ClientToServer.SendCreatePlayer(name, "secret", "race " + race, "class " + characterClass,
                         "Str 12", "Dex 12", "Con 12", "Wis 12", "Cha 12", "Int 12", "Pow 12", "starting_map map_scorn");
             };
             game.ServerToClient.Player += (s, e) => { if (e.tag != 0) playing.Set(); };
