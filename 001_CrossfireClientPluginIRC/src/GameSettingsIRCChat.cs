@@ -58,7 +58,7 @@ namespace CrossfireClientPluginIRC
             set { UpdateSetting(ref _ZoomFactor, value); }
         }
 
-        [DefaultValue("127.0.0.1")]
+        [DefaultValue("irc.libera.chat")]
         [SortedCategory("IRC", 4)]
         [DisplayName("IRC Server Address")]
         [Description("IRC Server IP Address or Hostname")]
@@ -67,7 +67,7 @@ namespace CrossfireClientPluginIRC
             get { return _IRCAddress; }
             set { UpdateSetting(ref _IRCAddress, value); }
         }
-        string _IRCAddress = "127.0.0.1";
+        string _IRCAddress = "irc.libera.chat";
 
         [DefaultValue(6667)]
         [SortedCategory("IRC", 4)]

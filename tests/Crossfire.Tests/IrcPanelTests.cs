@@ -31,12 +31,14 @@ namespace Crossfire.Tests
         }
 
         /// <summary>
-        /// What the Connect button does once the nick prompt is answered.
+        /// What the Connect button does once the nick prompt is answered, with the server address
+        /// set to this machine's IRC server.
         /// </summary>
         static void Connect(GamePanelIRCChat panel, string nick)
         {
             typeof(GamePanelIRCChat).GetField("_ircNick", Private).SetValue(panel, nick);
             var settings = (GameSettingsIRCChat)typeof(GamePanelIRCChat).GetField("gsIRCChat", Private).GetValue(panel);
+            settings.IRCAddress = "127.0.0.1";
             ((IrcClient)typeof(GamePanelIRCChat).GetField("_ircClient", Private).GetValue(panel)).Connect(settings.IRCAddress, settings.IRCPort);
         }
 

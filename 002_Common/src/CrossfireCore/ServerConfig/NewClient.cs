@@ -30,42 +30,9 @@ namespace CrossfireCore.ServerConfig.NewClient
         [Description("Client")] Client = 20,
     }
 
-    public enum MsgSubTypeBook
-    {
-        Clasp1 = 1, Clasp2, Elegant1, Elegant2, Quarto1, Quarto2,
-        SpellEvoker, SpellPrayer, SpellPyro, SpellSorcerer, SpellSummoner,
-    }
-
-    public enum MsgSubTypeCard
-    {
-        Simple1 = 1, Simple2, Simple3, Elegant1, Elegant2, Elegant3,
-        Strange1, Strange2, Strange3, Money1, Money2, Money3,
-    }
-
-    public enum MsgSubTypePaper
-    {
-        Note1 = 1, Note2, Note3, LetterOld1, LetterOld2, LetterNew1, LetterNew2,
-        Envelope1, Envelope2, ScrollOld1, ScrollOld2, ScrollNew1, ScrollNew2, ScrollMagic,
-    }
-
     public enum MsgSubTypeSign
     {
         Basic = 1, DirLeft, DirRight, DirBoth, MagicMouth,
-    }
-
-    public enum MsgSubTypeMonument
-    {
-        Stone1 = 1, Stone2, Stone3, Statue1, Statue2, Statue3,
-        Gravestone1, Gravestone2, Gravestone3, Wall1, Wall2, Wall3,
-    }
-
-    public enum MsgSubTypeDialog
-    {
-        NPC = 1, Altar, MagicEar,
-    }
-
-    public enum MsgSubTypeMOTD
-    {
     }
 
     public enum MsgSubTypeAdmin
@@ -73,61 +40,10 @@ namespace CrossfireCore.ServerConfig.NewClient
         Rules = 1, News, Player, DM, HiScore, LoadSave, Login, Version, Error,
     }
 
-    public enum MsgSubTypeShop
-    {
-        Listing = 1, Payment, Sell, Misc,
-    }
-
     public enum MsgSubTypeCommand
     {
         Who = 1, Maps, Body, Malloc, Weather, Statistics, Config, Info, Quests,
         Debug, Error, Success, Failure, Examine, Inventory, Help, DM, NewPlayer,
-    }
-
-    public enum MsgSubTypeAttribute
-    {
-        AttackTypeGain = 1, AttackTypeLoss, ProtectionGain, ProtectionLoss, Move, Race,
-        BadEffectStart, BadEffectEnd, StatGain, StatLoss, LevelGain, LevelLoss,
-        GoodEffectStart, GoodEffectEnd, God,
-    }
-
-    public enum MsgSubTypeSkill
-    {
-        Missing = 1, Error, Success, Failure, Pray, List,
-    }
-
-    public enum MsgSubTypeApply
-    {
-        Error = 1, Unapply, Success, Failure, Cursed, Trap, BadBody, Prohibition, Build,
-    }
-
-    public enum MsgSubTypeAttack
-    {
-        DidHit = 1, PetHit, Fumble, DidKill, PetDied, NoKey, NoAttack, Pushed, Miss,
-    }
-
-    public enum MsgSubTypeCommunication
-    {
-        Random = 1, Say, Me, Tell, Emote, Party, Shout, Chat,
-    }
-
-    public enum MsgSubTypeSpell
-    {
-        Heal = 1, Pet, Failure, End, Success, Error, PerceiveSelf, Target, Info,
-    }
-
-    public enum MsgSubTypeItem
-    {
-        Remove = 1, Add, Change, Info,
-    }
-
-    public enum MsgSubTypeMisc
-    {
-    }
-
-    public enum MsgSubTypeVictim
-    {
-        Swamp = 1, WasHit, Steal, Spell, Died, WasPushed,
     }
 
     /// <summary>

@@ -72,11 +72,6 @@ namespace CrossfireCore.ServerInterface
             _Buffer.AddRange(bytes);
         }
 
-        public void AddInt16(Int16 value)
-        {
-            AddNumber((UInt64)value, 2);
-        }
-
         public void AddUInt16(UInt16 value)
         {
             AddNumber(value, 2);

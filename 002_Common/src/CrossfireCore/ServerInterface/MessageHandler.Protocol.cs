@@ -18,8 +18,6 @@ namespace CrossfireCore.ServerInterface
         public event EventHandler<VersionEventArgs> Version;
         public event EventHandler<SetupEventArgs> Setup;
         public event EventHandler<EventArgs> Goodbye;
-        public event EventHandler<EventArgs> AddMeSuccess;
-        public event EventHandler<EventArgs> AddMeFailed;
         public event EventHandler<PlayerEventArgs> Player;
         public event EventHandler<FailureEventArgs> Failure;
         public event EventHandler<AccountPlayerEventArgs> AccountPlayer;
@@ -43,8 +41,6 @@ namespace CrossfireCore.ServerInterface
             AddCommandParser("version", ParseVersion);
             AddCommandParser("setup", ParseSetup);
             AddCommandParser("goodbye", (packet, offset, end) => Goodbye?.Invoke(this, EventArgs.Empty));
-            AddCommandParser("addme_success", (packet, offset, end) => AddMeSuccess?.Invoke(this, EventArgs.Empty));
-            AddCommandParser("addme_failed", (packet, offset, end) => AddMeFailed?.Invoke(this, EventArgs.Empty));
             AddCommandParser("player", ParsePlayer);
             AddCommandParser("failure", ParseFailure);
             AddCommandParser("accountplayers", ParseAccountPlayers);

@@ -62,11 +62,6 @@ namespace CrossfireCore.ServerInterface
 
             try
             {
-                if (port < 0 || port > UInt16.MaxValue)
-                {
-                    throw new ArgumentOutOfRangeException(nameof(port), port, "Invalid port");
-                }
-
                 client = new TcpClient();
             }
             catch (Exception ex)
