@@ -365,7 +365,7 @@ namespace CrossfireClientPluginIRC
             {
                 cmbDestination.UIThread(delegate
                 {
-                    cmbDestination.Items.Remove(e.Who);
+                    cmbDestination.Items.Remove(e.Whom);
                 });
             };
 
@@ -456,7 +456,7 @@ namespace CrossfireClientPluginIRC
 
             _ircClient.OnKick += delegate (object sender, KickEventArgs e)
             {
-                this.AddIRCMessage(e.Who + " kicked from " + e.Data.Channel, gsIRCChat.DisplayNickEvents);
+                this.AddIRCMessage(e.Whom + " kicked from " + e.Data.Channel, gsIRCChat.DisplayNickEvents);
             };
         }
 
@@ -485,7 +485,14 @@ namespace CrossfireClientPluginIRC
                 return;
             }
 
-            _ircClient.Connect(gsIRCChat.IRCAddress, gsIRCChat.IRCPort);
+            try
+            {
+                _ircClient.Connect(gsIRCChat.IRCAddress, gsIRCChat.IRCPort);
+            }
+            catch (Meebey.SmartIrc4net.ConnectionException ex)
+            {
+                this.AddIRCMessage("[Socket] " + ex.Message);
+            }
         }
 
         /// <summary>
@@ -654,7 +661,7 @@ namespace CrossfireClientPluginIRC
                 // Byte 2 toggles bold, 29 italic and 31 underline, and each toggle writes the
                 // matching RTF on/off word. Bytes 30 and 17 only flip a flag and leave no output,
                 // and 15 resets everything to plain text in the default colour.
-                switch ((byte)chr)
+                switch ((int)chr)
                 {
                     case 2: bold = !bold; tmp.AppendFormat("\\b{0} ", bold ? "1" : "0"); break;
                     case 29: italic = !italic; tmp.AppendFormat("\\i{0} ", italic ? "1" : "0"); break;
@@ -671,7 +678,9 @@ namespace CrossfireClientPluginIRC
                             if (highlight) { highlight = false; }
                             break;
                         }
-                    default: tmp.Append(chr); break;
+                    // RTF text is ANSI, so other letters go as \u escapes, with "?" for readers
+                    // without Unicode.
+                    default: if (chr > 127) tmp.AppendFormat("\\u{0}?", (short)chr); else tmp.Append(chr); break;
                 }
             }
             // Byte 3 is not handled in the loop, so colour codes are still raw here and are
@@ -682,8 +691,8 @@ namespace CrossfireClientPluginIRC
             // be left behind as visible text. The background number is dropped. Colours are offset
             // by 2 because the table starts with an empty auto entry and then the default colour.
             // For example, 4 becomes \cf6, which is Red.
-            Message = Regex.Replace(Message, (char)03 + "([0-9]+),([0-9]+)", delegate (Match m) { return string.Format("\\cf{0} ", int.Parse(m.Groups[1].Value) + 2); });
-            Message = Regex.Replace(Message, (char)03 + "([0-9]+)", delegate (Match m) { return string.Format("\\cf{0} ", int.Parse(m.Groups[1].Value) + 2); });
+            Message = Regex.Replace(Message, (char)03 + "([0-9]{1,2}),([0-9]{1,2})", delegate (Match m) { return string.Format("\\cf{0} ", int.Parse(m.Groups[1].Value) + 2); });
+            Message = Regex.Replace(Message, (char)03 + "([0-9]{1,2})", delegate (Match m) { return string.Format("\\cf{0} ", int.Parse(m.Groups[1].Value) + 2); });
 
             // A bare byte 3 with no digits returns to the default colour.
             Message = Message.Replace("" + (char)03, "\\cf1 ");

@@ -41,7 +41,7 @@ namespace Meebey.SmartIrc4net
 
     public class KickEventArgs : IrcEventArgs
     {
-        public string Who { get; internal set; }
+        public string Whom { get; internal set; }
     }
 
     public class NamesEventArgs : IrcEventArgs

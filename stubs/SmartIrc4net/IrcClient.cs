@@ -186,7 +186,7 @@ namespace Meebey.SmartIrc4net
                     OnPart?.Invoke(this, new PartEventArgs { Data = data, Who = nick });
                     break;
                 case "KICK":
-                    OnKick?.Invoke(this, new KickEventArgs { Data = data, Who = p[1] });
+                    OnKick?.Invoke(this, new KickEventArgs { Data = data, Whom = p[1] });
                     break;
                 case "NICK":
                     if (string.Equals(nick, Nickname, StringComparison.OrdinalIgnoreCase))

@@ -92,6 +92,10 @@ namespace Crossfire.Tests
                 writer.WriteLine("PRIVMSG #crossfire :hello panel");
                 WaitShown(panel, "<" + other + " to #crossfire> hello panel");
 
+                // Digits after a two-digit colour code and letters past Latin-1 are text.
+                writer.WriteLine("PRIVMSG #crossfire :\u000304" + "2 apples \u0402");
+                WaitShown(panel, "> 2 apples \u0402");
+
                 Assert.True(panel.SendIRCMessage("hello " + other));
                 WaitShown(panel, "<" + nick + " to #crossfire> hello " + other);
                 Assert.StartsWith(":" + nick + "!", ReadUntil(reader, "PRIVMSG #crossfire :hello " + other));
