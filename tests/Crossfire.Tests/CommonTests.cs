@@ -43,9 +43,14 @@ namespace Crossfire.Tests
 
             page.Name = "changed";
             Assert.True(File.Exists(file));
+            manager.RequestSettingsPage<TestSettingsPage>("page2").Name = "kept";
 
             var reloaded = new SettingsManager(file, "test").RequestSettingsPage<TestSettingsPage>("page1");
             Assert.Equal("changed", reloaded.Name);
+
+            // A save keeps the pages of the file that were not requested.
+            reloaded.Name = "again";
+            Assert.Equal("kept", new SettingsManager(file, "test").RequestSettingsPage<TestSettingsPage>("page2").Name);
             File.Delete(file);
         }
 

@@ -81,8 +81,9 @@ namespace Common.Settings
 		}
 
 		/// <summary>
-		/// Writes all pages currently held, including any that were never changed; returns false
-		/// instead of throwing on failure.
+		/// Writes all pages currently held, including any that were never changed, and keeps the
+		/// loaded file's entries for pages not yet requested; returns false instead of throwing on
+		/// failure.
 		/// </summary>
 		public bool ExportSettings(string Filename)
 		{
@@ -90,7 +91,22 @@ namespace Common.Settings
 			{
 				using (var sw = new System.IO.StreamWriter(Filename))
 				{
-					GroupSerializer.Serialize(sw, _Settings);
+					var doc = new XDocument();
+					using (var xw = doc.CreateWriter())
+						GroupSerializer.Serialize(xw, _Settings);
+
+					if (SettingsRootElement != null)
+					{
+						foreach (var element in SettingsRootElement.Elements("Setting"))
+						{
+							if (!_Settings.SettingPages.Any(p =>
+									(string)element.Attribute(xsi + "type") == p.GetType().Name &&
+									(string)element.Attribute("SettingsID") == p.SettingsID))
+								doc.Root.Add(new XElement(element));
+						}
+					}
+
+					doc.Root.Save(sw);
 					Logger.Info("Saved all settings to {0}", Filename);
 
 					return true;
