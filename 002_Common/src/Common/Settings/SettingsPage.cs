@@ -137,9 +137,9 @@ namespace Common.Settings
 			if (pi == null)
 				return false;
 
-			// T must be the property type or a type derived from it; e.g. a string property
-			// rejects a request for object.
-			if (!pi.PropertyType.IsAssignableFrom(typeof(T)))
+			// The property type must be T or a type derived from it; e.g. a request for object
+			// accepts a string property.
+			if (!typeof(T).IsAssignableFrom(pi.PropertyType))
 				return false;
 
 			if (!pi.CanRead)
