@@ -20,9 +20,9 @@ namespace Common.WinForms
             Rectangle imageListBounds = new(Point.Empty, imageList.ImageSize);
             Rectangle scaledBounds = originalBounds.ScaleAspect(imageListBounds);
             scaledBounds = scaledBounds.AlignInside(imageListBounds, alignment);
-            // An image whose bounds are unchanged is added as is. Any other image is drawn into a
+            // An image already of the list's size is added as is. Any other image is drawn into a
             // new bitmap of the list's size, whose uncovered area stays transparent.
-            if (scaledBounds.Width == image.Width && scaledBounds.Height == image.Height)
+            if (image.Size == imageList.ImageSize)
             {
                 imageList.Images.Add(image);
             }
