@@ -44,6 +44,7 @@ namespace Common.WinForms.ListViewDisplayHelper
         /// and factory widths.
         /// </summary>
         private List<int> _columnWidths = new List<int>();
+        private HashSet<ToolStripMenuItem> _clearGroupsItems = new HashSet<ToolStripMenuItem>();
 
         public View CurrentView => _listView.View;
         public ListViewItemSorter CurrentSorter { get; private set; }
@@ -197,11 +198,15 @@ namespace Common.WinForms.ListViewDisplayHelper
             if (toolStripClickables == null || toolStripClickables.Count == 0)
                 return null;
 
-            // For groupers the last plain item of the menu joins the cycle, so a full cycle passes
-            // through it before returning to the first grouper. After AddListViewItemClearGroups
-            // that item is "clear groups", giving the order group A, group B, clear, group A.
+            // For groupers the menu's "clear groups" item, if any, joins the cycle, so a full cycle
+            // passes through it before returning to the first grouper. After AddListViewItemClearGroups
+            // this gives the order group A, group B, clear, group A.
             if (radioGroup == GrouperRadioGroup)
-                toolStripClickables.Add(columnMenu.Items.OfType<ToolStripMenuItem>().Last());
+            {
+                var clearGroupsItem = columnMenu.Items.OfType<ToolStripMenuItem>().LastOrDefault(x => _clearGroupsItems.Contains(x));
+                if (clearGroupsItem != null)
+                    toolStripClickables.Add(clearGroupsItem);
+            }
 
             // FindIndex gives -1 when nothing is checked, so the cycle starts at index 0. With
             // three items and index 2 checked, (2 + 1) % 3 = 0 wraps back to the first.
@@ -466,8 +471,8 @@ namespace Common.WinForms.ListViewDisplayHelper
                 {
                     var itemClearSorts = new ToolStripMenuItem { Text = text, Image = image };
                     itemClearSorts.Click += (s, e) => this.ClearSorts();
-                    // This item becomes the last plain item of the menu, which CycleColumn treats
-                    // as the final grouper step.
+                    // This item is a plain item; CycleColumn only uses clear-groups items as the
+                    // final grouper step.
                     contextMenu.Items.Add(new ToolStripSeparator());
                     contextMenu.Items.Add(itemClearSorts);
                 }
@@ -489,6 +494,7 @@ namespace Common.WinForms.ListViewDisplayHelper
                 {
                     var itemClearGroups = new ToolStripMenuItem { Text = text, Image = image };
                     itemClearGroups.Click += (s, e) => this.ClearGroups();
+                    _clearGroupsItems.Add(itemClearGroups);
                     contextMenu.Items.Add(new ToolStripSeparator());
                     contextMenu.Items.Add(itemClearGroups);
                 }
@@ -618,7 +624,7 @@ namespace Common.WinForms.ListViewDisplayHelper
             {
                 if (valIndex < values.Length && int.TryParse(values[valIndex], out int width))
                     _listView.Columns[i].Width = width;
-                else
+                else if (i < _columnWidths.Count)
                     _listView.Columns[i].Width = _columnWidths[i];
             }
 
