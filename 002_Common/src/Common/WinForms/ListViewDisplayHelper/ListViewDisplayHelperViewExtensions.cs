@@ -29,7 +29,7 @@ namespace Common.WinForms.ListViewDisplayHelper
 			// is computed.
 			if (listView.IsHandleCreated)
 			{
-				if (listView.ShowGroups && (listView.Groups.Count > 0) && (view == View.SmallIcon))
+				if (listView.ShowGroups && (listView.Groups.Count > 0) && (view == View.SmallIcon) && (listView.Items.Count > 0))
 				{
 					using (Graphics g = listView.CreateGraphics())
 					{
