@@ -32,21 +32,22 @@ namespace Common.WinForms
             var items = listView.Items.OfType<ListViewItem>().AsEnumerable();
 
             IEnumerable<IGrouping<string, ListViewItem>> groups;
+            Func<ListViewItem, string> keySelector = x => columnIndex < x.SubItems.Count ? x.SubItems[columnIndex].Text : string.Empty;
 
             switch (sortOrder)
             {
                 case SortOrder.Ascending:
                     // GroupBy keeps the order in which keys first appear, so sorting first also
                     // orders the groups.
-                    groups = items.OrderBy(x => x.SubItems[columnIndex].Text, comparer).GroupBy(x => x.SubItems[columnIndex].Text);
+                    groups = items.OrderBy(keySelector, comparer).GroupBy(keySelector);
                     break;
 
                 case SortOrder.Descending:
-                    groups = items.OrderByDescending(x => x.SubItems[columnIndex].Text, comparer).GroupBy(x => x.SubItems[columnIndex].Text);
+                    groups = items.OrderByDescending(keySelector, comparer).GroupBy(keySelector);
                     break;
 
                 default:
-                    groups = items.GroupBy(x => x.SubItems[columnIndex].Text);
+                    groups = items.GroupBy(keySelector);
                     break;
             }
 
