@@ -41,7 +41,11 @@ namespace Common.WinForms
             {
                 if (CancelButton != null)
                 {
-                    DialogResult = CancelButton.DialogResult;
+                    CancelButton.PerformClick();
+                    if (CancelButton.DialogResult != DialogResult.None)
+                    {
+                        DialogResult = CancelButton.DialogResult;
+                    }
                     return true;
                 }
                 else if (EscapeKeyDialogResult != DialogResult.None)
