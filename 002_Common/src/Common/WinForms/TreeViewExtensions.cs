@@ -30,7 +30,8 @@ namespace Common.WinForms
             if (!foreColor.HasValue)
             {
                 // Falls back to the system window text color when there is no node and no tree.
-                foreColor = e.Node?.ForeColor ?? e.Node?.TreeView?.ForeColor ?? SystemColors.WindowText;
+                var nodeForeColor = e.Node?.ForeColor;
+                foreColor = nodeForeColor.HasValue && !nodeForeColor.Value.IsEmpty ? nodeForeColor : (e.Node?.TreeView?.ForeColor ?? SystemColors.WindowText);
             }
 
             using (var brush = new SolidBrush(foreColor.Value))
@@ -58,7 +59,8 @@ namespace Common.WinForms
 
             if (!foreColor.HasValue)
             {
-                foreColor = e.Node?.ForeColor ?? e.Node?.TreeView?.ForeColor ?? SystemColors.WindowText;
+                var nodeForeColor = e.Node?.ForeColor;
+                foreColor = nodeForeColor.HasValue && !nodeForeColor.Value.IsEmpty ? nodeForeColor : (e.Node?.TreeView?.ForeColor ?? SystemColors.WindowText);
             }
 
             if (!backColor.HasValue)
