@@ -38,17 +38,7 @@ namespace Crossfire
                     String key = subitems[0];
                     String value = subitems[1];
 
-                    // Keys and values are stored unescaped here, but Save and Load keep them
-                    // escaped, so a restored entry containing a separator will not match a later
-                    // lookup by the same key.
-                    key = key.Replace("_SEP0_", PersistSeparator.ToString());
-                    key = key.Replace("_SEP1_", ItemSep.ToString());
-                    key = key.Replace("_SEP2_", KeyValueSep.ToString());
-
-                    value = value.Replace("_SEP0_", PersistSeparator.ToString());
-                    value = value.Replace("_SEP1_", ItemSep.ToString());
-                    value = value.Replace("_SEP2_", KeyValueSep.ToString());
-
+                    // Entries are kept in their escaped form, as Save and Load expect.
                     // A later duplicate key overwrites the earlier one.
                     _LayoutData[key] = value;
                 }
@@ -115,6 +105,10 @@ namespace Crossfire
             {
                 return false;
             }
+
+            value = value.Replace("_SEP0_", PersistSeparator.ToString());
+            value = value.Replace("_SEP1_", ItemSep.ToString());
+            value = value.Replace("_SEP2_", KeyValueSep.ToString());
 
             return true;
         }
