@@ -349,11 +349,11 @@ namespace Crossfire
 
                 case "image_sums":
                     {
-                        // Asks for faces only once every checksum has arrived. The loop stops
-                        // below LastFace, so the last face is not requested here.
+                        // Asks for faces only once every checksum has arrived. The loop runs
+                        // through LastFace, so every face up to the last is requested here.
                         if ((this.InfoManager.ImageSums.Count == this.InfoManager.ImageInfo.LastFace))
                         {
-                            for (Int32 face = 1; face < this.InfoManager.ImageInfo.LastFace; face++)
+                            for (Int32 face = 1; face <= this.InfoManager.ImageInfo.LastFace; face++)
                             {
                                 this.ClientToServer.SendAskFace(face);
                             }
