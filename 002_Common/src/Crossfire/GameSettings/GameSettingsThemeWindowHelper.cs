@@ -140,10 +140,10 @@ namespace Crossfire.GameSettings
                 foreColour = treeView.ForeColor;
             }
 
-            // Selected nodes take the theme text colour whether or not the tree has focus.
+            // Selected nodes take the theme text colour only while the tree has focus.
             if ((drawTreeNodeEventArgs.State & TreeNodeStates.Selected) == TreeNodeStates.Selected)
             {
-                if (theme.SelectionForegroundColour == Color.Transparent)
+                if (theme.SelectionForegroundColour == Color.Transparent || (drawTreeNodeEventArgs.State & TreeNodeStates.Focused) != TreeNodeStates.Focused)
                 {
                     foreColour = drawTreeNodeEventArgs.Node.ForeColor;
                     if(foreColour.IsEmpty)
