@@ -21,10 +21,9 @@ namespace Crossfire.Managers
         /// </summary>
         protected override Image CreateImage(byte[] ImageData)
         {
-            using (var stream = new MemoryStream(ImageData))
-            {
-                return Image.FromStream(stream);
-            }
+            // The stream stays open for the lifetime of the image, as GDI+ requires.
+            var stream = new MemoryStream(ImageData);
+            return Image.FromStream(stream);
         }
     }
 }
