@@ -103,14 +103,13 @@ namespace Crossfire.Forms
 
                 // when the gamepanel has a context menu, add it first
                 var contextMenu = gamePanel.CreateContextMenu();
-                // Without a context menu no toggle is added either, yet the panel still counts as
-                // attached.
-                if (contextMenu == null)
-                    return true;
-
-                // ToArray copies the items first, because adding them to the drop-down takes them
-                // out of contextMenu.
-                dropDownItem.DropDownItems.AddRange(contextMenu.Items.OfType<ToolStripItem>().ToArray());
+                // Without a context menu only the toggle is added.
+                if (contextMenu != null)
+                {
+                    // ToArray copies the items first, because adding them to the drop-down takes them
+                    // out of contextMenu.
+                    dropDownItem.DropDownItems.AddRange(contextMenu.Items.OfType<ToolStripItem>().ToArray());
+                }
 
                 // never add toggle in document mode
                 if ((_DocumentStyle == DocumentStyle.DockingSdi) && (gamePanel.ShowHint == DockState.Document))
