@@ -361,7 +361,7 @@ namespace Crossfire.GamePanels.InventoryPanel
                 int itemIndex = containerItems.IndexOf(item);
                 if (itemIndex != -1)
                 {
-                    int containerIndex = GetDisplayIndex(item);
+                    int containerIndex = GetDisplayIndex(ItemManager.OpenContainer);
                     if (containerIndex != -1)
                     {
                         if (containerIndex + 1 + itemIndex < lbItems.Items.Count)
