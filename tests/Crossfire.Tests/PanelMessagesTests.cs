@@ -124,6 +124,12 @@ namespace Crossfire.Tests
                 Assert.Equal(LoadedPanel.Field<GameSettingsMessagesTheme>(messages, "gsThemeMessages").NDI_Blue.ToArgb(), text.SelectionColor.ToArgb());
                 Assert.Equal(new[] { "who" }, messages.MessageHistory);
 
+                // A repeat count outside the spin box's range is refused with the usage.
+                Type(messages, "setrepeat 70000", Keys.Enter);
+                Type(messages, "addrepeat -5", Keys.Enter);
+                Assert.True(LoadedPanel.Until(() => text.Text.Contains("Usage: addrepeat <value>")));
+                Assert.Contains("Usage: setrepeat <value>", text.Text);
+
                 Type(messages, "clearinfo", Keys.Enter);
                 // Another player's arrival or departure may come in after it.
                 Assert.True(LoadedPanel.Until(() => !text.Text.Contains("Total Players") && !criticalText.Text.Contains("You feel")));

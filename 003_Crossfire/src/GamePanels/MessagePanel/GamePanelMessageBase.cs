@@ -489,7 +489,7 @@ namespace Crossfire.GamePanels.MessagePanel
                     }
 
                     int repeat;
-                    if ( !Int32.TryParse( CommandParameters, out repeat ) )
+                    if ( ( !Int32.TryParse( CommandParameters, out repeat ) ) || ( repeat < udNrof.Minimum ) || ( repeat > udNrof.Maximum ) )
                     {
                         gameInstance.MessageManager.AddClientMessage( "Usage: " + Command + " <value>", CrossfireCore.ServerConfig.NewClient.MsgSubTypeClient.LocalCommand );
                     }
@@ -505,7 +505,7 @@ namespace Crossfire.GamePanels.MessagePanel
                     }
 
                     int addRepeat;
-                    if ( !Int32.TryParse( CommandParameters, out addRepeat ) )
+                    if ( ( !Int32.TryParse( CommandParameters, out addRepeat ) ) || ( addRepeat < udNrof.Minimum ) )
                     {
                         gameInstance.MessageManager.AddClientMessage( "Usage: " + Command + " <value>", CrossfireCore.ServerConfig.NewClient.MsgSubTypeClient.LocalCommand );
                     }
