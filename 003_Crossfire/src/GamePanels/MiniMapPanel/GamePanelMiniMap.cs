@@ -972,6 +972,7 @@ namespace Crossfire.GamePanels.MiniMapPanel
                 catch (Exception ex)
                 {
                     Debug.WriteLine(ex.Message);
+                    MessageBox.Show(this, "Failed to save map", Program.Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
         }
