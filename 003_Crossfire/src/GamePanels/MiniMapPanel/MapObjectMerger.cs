@@ -105,7 +105,7 @@ namespace Crossfire.GamePanels.MiniMapPanel {
 				for (int y = 0; y < savedMap.Height; y++) {
 					result.totalCount++;
 					var a1 = savedMap.GetCell(savedMap.MinX + x, savedMap.MinY + y);
-					var a2 = currentMap.GetCell(currentMap.MinX + x + offsetX, currentMap.MinY + y + offsetY);
+					var a2 = currentMap.GetCell(savedMap.MinX + x + offsetX, savedMap.MinY + y + offsetY);
 
 					// Both same
 					if (a2 == null && a1 == null) {
