@@ -464,8 +464,11 @@ namespace Crossfire.GamePanels.SpellPanel
 			{
 				string spellArg = GetSpellArgument(spell);
 
-				// The null case covers both a cancel and a usage with no argument, so the spell is
-				// still invoked without one.
+				// A null argument means the prompt was cancelled or invalid, so nothing is invoked;
+				// an empty one means the spell is invoked without an argument.
+				if (spellArg == null)
+					return;
+
 				if (string.IsNullOrEmpty(spellArg))
 					this.gameInstance.UserCommandManager.SendInvokeSpell(spell.SpellTag);
 				else
@@ -499,8 +502,11 @@ namespace Crossfire.GamePanels.SpellPanel
 			{
 				string spellArg = GetSpellArgument(spell);
 
-				// As with Invoke Spell, a null argument from a cancel still adds the plain "bind
-				// invoke" keybind.
+				// As with Invoke Spell, a null argument from a cancel adds no keybind; an empty one
+				// adds the plain "bind invoke" keybind.
+				if (spellArg == null)
+					return;
+
 				if (string.IsNullOrEmpty(spellArg))
 					this.gameInstance.UserCommandManager.SendUserCommand("bind invoke {0}", spell.Name);
 				else
