@@ -6,6 +6,7 @@ using System.Text;
 using System.Threading;
 using CrossfireCore.Managers;
 using CrossfireCore.Managers.ItemManagement;
+using CrossfireCore.ServerConfig.NewClient;
 using CrossfireCore.ServerInterface;
 using Xunit;
 
@@ -85,7 +86,7 @@ namespace Crossfire.Tests
 
             Feed(game,
                 Packet("item2", new object[] { 0u }.Concat(ItemFields(10, 0, "sword\0swords", 1)).Concat(ItemFields(11, 0, "coin\0coins", 5)).ToArray()),
-                Packet("upditem", (byte)0x80, 11u, 3u),
+                Packet("upditem", (byte)UpdateTypes.NumberOf, 11u, 3u),
                 Packet("delitem", 10u));
 
             var coin = game.ItemManager.GroundItems.Single();

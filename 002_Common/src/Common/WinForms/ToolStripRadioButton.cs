@@ -21,7 +21,7 @@ namespace Common.WinForms
         /// </summary>
         [Category("Data"), DefaultValue(DefaultRadioGroup)]
         [Description("Unique identifier for group")]
-        public int RadioGroup { get; set; } = 1;
+        public int RadioGroup { get; set; } = DefaultRadioGroup;
 
         /// <summary>
         /// Raises events when the value of the Checked property changes and unchecks all other radio button controls in the same group.

@@ -21,7 +21,7 @@ namespace Common.WinForms
         /// </summary>
         [Category("Data"), DefaultValue(DefaultRadioGroup)]
         [Description("Unique identifier for group")]
-        public int RadioGroup { get; set; } = 1;
+        public int RadioGroup { get; set; } = DefaultRadioGroup;
 
         public ToolStripRadioMenuItem()
             : base()

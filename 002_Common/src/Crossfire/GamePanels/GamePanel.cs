@@ -372,9 +372,7 @@ namespace Crossfire.GamePanels
                 }
                 if (toolStrip.Dock != dockStyle)
                     toolStrip.Dock = dockStyle;
-                // ToolStripGripStyle.Hidden is 0 and Visible is 1, so this maps the boolean
-                // straight onto the enum.
-                var gripStyle = (ToolStripGripStyle)(this._ToolbarSettingsPage.ShowGrips ? 1 : 0);
+                var gripStyle = this._ToolbarSettingsPage.ShowGrips ? ToolStripGripStyle.Visible : ToolStripGripStyle.Hidden;
                 if (toolStrip.GripStyle != gripStyle)
                     toolStrip.GripStyle = gripStyle;
             }
@@ -450,9 +448,9 @@ namespace Crossfire.GamePanels
                     {
                         // The grip style is applied to every hosted toolbar, including ones
                         // registered without a setting property.
-                        var gs = (ToolStripGripStyle)(s.ShowGrips ? 1 : 0);
-                        if (tsc.GripStyle != gs)
-                            tsc.GripStyle = gs;
+                        var gripStyle = s.ShowGrips ? ToolStripGripStyle.Visible : ToolStripGripStyle.Hidden;
+                        if (tsc.GripStyle != gripStyle)
+                            tsc.GripStyle = gripStyle;
                     }
                     break;
                 case "ShowToolbars":

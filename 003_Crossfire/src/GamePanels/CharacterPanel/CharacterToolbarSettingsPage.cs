@@ -15,7 +15,7 @@ namespace Crossfire.GamePanels.CharacterPanel
 
         [TypeConverter(typeof(EnumDescriptionConverter))]
         [DefaultValue(ToolbarDisplayStyles.Hidden)]
-        [SortedCategory("Game Panel Toolbars", 7)]
+        [SortedCategory(CategoryGamePanelName, CategoryGamePanel)]
         [DisplayName("Panel Toolbar")]
         [Description("Display style of Panel toolbar buttons")]
         public ToolbarDisplayStyles PanelToolbar

@@ -18,7 +18,7 @@ namespace Crossfire.GamePanels.InventoryPanel
         
         [TypeConverter(typeof(EnumDescriptionConverter))]
         [DefaultValue(ToolbarSettingsPage.ToolbarDisplayStyles.Both)]
-        [SortedCategory("Game Panel Toolbars", 7), DisplayName("Find Toolbar")]
+        [SortedCategory(CategoryGamePanelName, CategoryGamePanel), DisplayName("Find Toolbar")]
         [Description("Display style of Find toolbar buttons")]
         public ToolbarSettingsPage.ToolbarDisplayStyles FindToolbar { get { return _FindToolbar; } set { UpdateSetting(ref _FindToolbar, value); } }
     }

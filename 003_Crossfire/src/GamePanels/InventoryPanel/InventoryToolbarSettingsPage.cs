@@ -20,7 +20,7 @@ namespace Crossfire.GamePanels.InventoryPanel
 
         [TypeConverter(typeof(EnumDescriptionConverter))]
         [DefaultValue(ToolbarSettingsPage.ToolbarDisplayStyles.Both)]
-        [SortedCategory("Game Panel Toolbars", 7), DisplayName("Filter Toolbar")]
+        [SortedCategory(CategoryGamePanelName, CategoryGamePanel), DisplayName("Filter Toolbar")]
         [Description("Display style of Filter toolbar buttons")]
         public ToolbarSettingsPage.ToolbarDisplayStyles FilterToolbar { get { return _FilterToolbar; } set { UpdateSetting(ref _FilterToolbar, value); } }
     }

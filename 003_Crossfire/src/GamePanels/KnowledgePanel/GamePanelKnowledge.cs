@@ -213,7 +213,7 @@ namespace Crossfire.GamePanels.KnowledgePanel
         {
             // Assumes the strip is empty or holds only radio buttons. With no checked button or no
             // tag, every item is shown.
-            ToolStripRadioButton checkedBtn = ToolStripRadioButton.GetCheckedItem(tsFilter.Items, 1);
+            ToolStripRadioButton checkedBtn = ToolStripRadioButton.GetCheckedItem(tsFilter.Items, ToolStripRadioButton.DefaultRadioGroup);
             if (checkedBtn == null) return true;
 
             InfoManager.KnowledgeInfo ki = checkedBtn.Tag as InfoManager.KnowledgeInfo;

@@ -16,7 +16,7 @@ namespace Crossfire.GamePanels.KnowledgePanel
         /// </summary>
         [TypeConverter(typeof(EnumDescriptionConverter))]
         [DefaultValue(ToolbarDisplayStyles.Both)]
-        [SortedCategory("Game Panel Toolbars", 7)]
+        [SortedCategory(CategoryGamePanelName, CategoryGamePanel)]
         [DisplayName("Knowledge Toolbar")]
         [Description("Display style of Knowledge toolbar buttons")]
         public ToolbarDisplayStyles KnowledgeToolbar { get { return _KnowledgeToolbar; } set { UpdateSetting(ref _KnowledgeToolbar, value); } }
@@ -28,7 +28,7 @@ namespace Crossfire.GamePanels.KnowledgePanel
         /// </summary>
         [TypeConverter(typeof(EnumDescriptionConverter))]
         [DefaultValue(ToolbarDisplayStyles.Text)]
-        [SortedCategory("Game Panel Toolbars", 7)]
+        [SortedCategory(CategoryGamePanelName, CategoryGamePanel)]
         [DisplayName("Search Toolbar")]
         [Description("Display style of Search toolbar buttons")]
         public ToolbarDisplayStyles SearchToolbar { get { return _SearchToolbar; } set { UpdateSetting(ref _SearchToolbar, value); } }

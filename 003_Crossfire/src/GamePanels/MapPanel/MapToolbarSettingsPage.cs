@@ -18,7 +18,7 @@ namespace Crossfire.GamePanels.MapPanel
 
 		[TypeConverter(typeof(EnumDescriptionConverter))]
 		[DefaultValue(ToolbarDisplayStyles.Text)]
-		[SortedCategory("Game Panel Toolbars", VisualOrder = 7)]
+		[SortedCategory(CategoryGamePanelName, VisualOrder = CategoryGamePanel)]
 		[DisplayName("Zoom Toolbar")]
 		[Description("Display style of Zoom toolbar buttons")]
 		public ToolbarDisplayStyles ZoomToolbar { get => _ZoomToolbar; set => UpdateSetting(ref _ZoomToolbar, value); }

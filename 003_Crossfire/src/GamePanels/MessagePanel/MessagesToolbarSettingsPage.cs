@@ -34,7 +34,7 @@ namespace Crossfire.GamePanels.MessagePanel
         /// </summary>
         [TypeConverter(typeof(EnumDescriptionConverter))]
         [DefaultValue(ToolbarDisplayStyles.Text)]
-        [SortedCategory("Game Panel Toolbars", 7)]
+        [SortedCategory(CategoryGamePanelName, CategoryGamePanel)]
         [DisplayName("Messages Toolbar")]
         [Description("Display style of Messages toolbar buttons")]
         public ToolbarDisplayStyles MessagesToolbar { get => _MessagesToolbar; set => UpdateSetting(ref _MessagesToolbar, value); }

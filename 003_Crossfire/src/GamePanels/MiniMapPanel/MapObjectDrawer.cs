@@ -58,7 +58,7 @@ namespace Crossfire.MapObjectUtility {
 		public bool[] HideMapLayer {
 			get;
 			set;
-		} = new bool[10];
+		} = new bool[MapCell.MaxLayers];
 
 		/// <summary>
 		/// Used in editor: draws tile boundaries as red lines.<br/>
@@ -210,7 +210,7 @@ namespace Crossfire.MapObjectUtility {
 
 				// Layers draw from lowest index to highest, so higher layers paint over lower
 				// ones. HideMapLayer must hold at least 10 entries.
-				for (var l = 0; l < 10; l++) {
+				for (var l = 0; l < MapCell.MaxLayers; l++) {
 					if (HideMapLayer[l]) {
 						continue;
 					}

@@ -12,7 +12,7 @@ namespace Crossfire.GamePanels.MiniMapPanel
 
 		[TypeConverter(typeof(EnumDescriptionConverter))]
 		[DefaultValue(ToolbarDisplayStyles.Image)]
-		[SortedCategory("Game Panel Toolbars", VisualOrder = 7)]
+		[SortedCategory(CategoryGamePanelName, VisualOrder = CategoryGamePanel)]
 		[DisplayName("Mini Map Toolbar")]
 		[Description("Display style of Mini Map toolbar buttons")]
 		public ToolbarDisplayStyles MiniMapToolbar { get => _MiniMapToolbar; set => UpdateSetting(ref _MiniMapToolbar, value); }

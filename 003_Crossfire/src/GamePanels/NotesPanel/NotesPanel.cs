@@ -82,7 +82,7 @@ namespace Crossfire.GamePanels.NotesPanel
 		private ToolbarDisplayStyles _NotesToolbar = ToolbarDisplayStyles.Image;
 		[TypeConverter(typeof(EnumDescriptionConverter))]
 		[DefaultValue(ToolbarDisplayStyles.Image)]
-		[SortedCategory("Game Panel Toolbars", 7)]
+		[SortedCategory(CategoryGamePanelName, CategoryGamePanel)]
 		[DisplayName("Notes Toolbar")]
 		[Description("Display style of Notes toolbar buttons")]
 		public ToolbarDisplayStyles NotesToolbar

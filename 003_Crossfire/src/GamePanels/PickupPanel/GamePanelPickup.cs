@@ -117,7 +117,7 @@ namespace Crossfire.GamePanels.PickupPanel
                 { chkJewels, PickupFlags.Jewels },
                 { chkFlesh, PickupFlags.Flesh },
                 { chkContainer, PickupFlags.Container },
-                { chkCursed, PickupFlags.Debug },
+                { chkCursed, PickupFlags.Cursed },
             };
 
             // The Off button maps to 0, which is why it is checked whenever the ratio bits are

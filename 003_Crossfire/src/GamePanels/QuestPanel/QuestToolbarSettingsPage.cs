@@ -13,7 +13,7 @@ namespace Crossfire.GamePanels.QuestPanel
 
         [TypeConverter(typeof(EnumDescriptionConverter))]
         [DefaultValue(ToolbarDisplayStyles.Both)]
-        [SortedCategory("Game Panel Toolbars", 7)]
+        [SortedCategory(CategoryGamePanelName, CategoryGamePanel)]
         [DisplayName("Quest Toolbar")]
         [Description("Display style of Quest toolbar buttons")]
         public ToolbarDisplayStyles QuestToolbar

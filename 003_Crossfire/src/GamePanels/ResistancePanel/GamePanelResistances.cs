@@ -211,8 +211,8 @@ namespace Crossfire.GamePanels.ResistancePanel
 		{
 			// Only stats FirstResistanceStat..LastResistanceStat, both inclusive (100..117, so 18
 			// entries), are resistances. Every other stat is ignored.
-			if (e.Stat < (CharacterStats)FirstResistanceStat
-			 || e.Stat > (CharacterStats)LastResistanceStat)
+			if (e.Stat < FirstResistanceStat
+			 || e.Stat > LastResistanceStat)
 			{
 				return;
 			}
@@ -290,7 +290,7 @@ namespace Crossfire.GamePanels.ResistancePanel
 			if (gsResistanceDisplay.ShowAllResistances)
 			{
 				// Add all the missing resistances.
-				for (var stat = (CharacterStats)FirstResistanceStat; stat <= (CharacterStats)LastResistanceStat; stat++)
+				for (var stat = FirstResistanceStat; stat <= LastResistanceStat; stat++)
 				{
 					var lvi = lvResistances.Items.OfType<System.Windows.Forms.ListViewItem>().FirstOrDefault(x => x.Tag is Resistance res && res.Stat == stat);
 					// A fresh Resistance with value 0 is only used for stats that have no row.
@@ -483,8 +483,8 @@ namespace Crossfire.GamePanels.ResistancePanel
 			lvResistances.EndUpdate();
 		}
 
-		private const int FirstResistanceStat = 100;
-		private const int LastResistanceStat = 117;
+		private const CharacterStats FirstResistanceStat = CharacterStats.RESIST_PHYSICAL;
+		private const CharacterStats LastResistanceStat = CharacterStats.RESIST_BLIND;
 
 		private Common.WinForms.ListViewDisplayHelper.ListViewDisplayHelper listViewHelper;
 		private Common.WinForms.ActionMenuHelper.ListViewActionMenuHelper listViewActions;
