@@ -67,11 +67,11 @@ namespace Crossfire
             {
                 ModifierKeys retval = ModifierKeys.None;
                 if ((KeyData & System.Windows.Forms.Keys.KeyCode) == System.Windows.Forms.Keys.ShiftKey)
-                    retval |= Enum.GetValues(typeof(ModifierKeys)).Cast<ModifierKeys>().FirstOrDefault(x => x == ModifierKeys.Fire);
+                    retval |= ModifierKeys.Fire;
                 if ((KeyData & System.Windows.Forms.Keys.KeyCode) == System.Windows.Forms.Keys.ControlKey)
-                    retval |= Enum.GetValues(typeof(ModifierKeys)).Cast<ModifierKeys>().FirstOrDefault(x => x == ModifierKeys.Run);
+                    retval |= ModifierKeys.Run;
                 if ((KeyData & System.Windows.Forms.Keys.KeyCode) == System.Windows.Forms.Keys.Menu)
-                    retval |= Enum.GetValues(typeof(ModifierKeys)).Cast<ModifierKeys>().FirstOrDefault(x => x == ModifierKeys.Alt);
+                    retval |= ModifierKeys.Alt;
                 return retval;
             }
             /// <summary>

@@ -85,7 +85,7 @@ namespace Crossfire.Forms
 			// The invariant culture keeps the text independent of the user's list separator, so
 			// 1024x768 is always written as "1024, 768". The DefaultValue string above must match
 			// this output exactly. Text the converter cannot parse makes the setter throw.
-			get { return (string)System.ComponentModel.TypeDescriptor.GetConverter(typeof(System.Drawing.Size)).ConvertToInvariantString(StartupSize);}
+			get { return System.ComponentModel.TypeDescriptor.GetConverter(typeof(System.Drawing.Size)).ConvertToInvariantString(StartupSize);}
 			set { StartupSize = (Size)System.ComponentModel.TypeDescriptor.GetConverter(typeof(System.Drawing.Size)).ConvertFromInvariantString(value); }
 		}
 		

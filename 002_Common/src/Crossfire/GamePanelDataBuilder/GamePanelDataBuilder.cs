@@ -22,30 +22,22 @@ namespace Crossfire.GamePanelDataBuilder
     {
         protected override MenuStrip CreateControl(GameCommandGroupBase gameCommandGroupBase)
         {
-            var ctl = new MenuStrip();
-
-            return ctl;
+            return new MenuStrip();
         }
 
         protected override ToolStripDropDownItem CreateGroupControl(GameCommandGroup commandGroup, Component parent)
         {
-            var ctl = new ToolStripMenuItem();
-
-            return ctl;
+            return new ToolStripMenuItem();
         }
 
         protected override ToolStripItem CreateCommandControl(GameCommand command, Component parent)
         {
-            var ctl = new ToolStripMenuItem();
-
-            return ctl;
+            return new ToolStripMenuItem();
         }
 
         protected override ToolStripItem CreateCustomControl(GameCommandCustom commandCustom, Component parent)
         {
-            var ctl = new ToolStripMenuItem();
-
-            return ctl;
+            return new ToolStripMenuItem();
         }
     }
 
@@ -67,30 +59,22 @@ namespace Crossfire.GamePanelDataBuilder
     {
         protected override ContextMenuStrip CreateControl(GameCommandGroupBase gameCommandGroupBase)
         {
-            var ctl = new ContextMenuStrip();
-
-            return ctl;
+            return new ContextMenuStrip();
         }
 
         protected override ToolStripDropDownItem CreateGroupControl(GameCommandGroup commandGroup, Component parent)
         {
-            var ctl = new ToolStripMenuItem();
-
-            return ctl;
+            return new ToolStripMenuItem();
         }
 
         protected override ToolStripItem CreateCommandControl(GameCommand command, Component parent)
         {
-            var ctl = new ToolStripMenuItem();
-
-            return ctl;
+            return new ToolStripMenuItem();
         }
 
         protected override ToolStripItem CreateCustomControl(GameCommandCustom commandCustom, Component parent)
         {
-            var ctl = new ToolStripMenuItem();
-
-            return ctl;
+            return new ToolStripMenuItem();
         }
     }
 

@@ -620,7 +620,7 @@ namespace Crossfire.GamePanels.CharacterPanel
                     // DPS = 1,000,000 / 120,000 × (WeaponSpeed / 100) × Damage. For example,
                     // WeaponSpeed 120 and Damage 10 give 8.333 × 1.2 × 10 = 100. Adding 0.5 before
                     // the int cast rounds non-negative values to the nearest whole number.
-                    float dps = (1000.0f * 1000.0f) / (float)SPEED_NORMAL * ((float)e.Data.WeaponSpeed / 100f) * (float)p.Damage;
+                    float dps = (1000.0f * 1000.0f) / (float)SPEED_NORMAL * (e.Data.WeaponSpeed / 100f) * (float)p.Damage;
                     lblDPS.UIThread(delegate
                     {
                         lblDPS.Text = string.Format("{0:n0}", (int)(dps + 0.5f));

@@ -8,9 +8,7 @@ using System.ComponentModel.Composition;
 using System.Drawing;
 using System.Linq;
 using WeifenLuo.WinFormsUI.Docking;
-using System.ComponentModel.Composition;
 using System.Windows.Forms;
-using WeifenLuo.WinFormsUI.Docking;
 
 namespace Crossfire.GamePanels.InventoryPanel
 {

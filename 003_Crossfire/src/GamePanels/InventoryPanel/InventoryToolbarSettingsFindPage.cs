@@ -3,8 +3,6 @@ using Crossfire.Properties;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
-using Common.WinForms;
-using Crossfire.Properties;
 
 namespace Crossfire.GamePanels.InventoryPanel
 {

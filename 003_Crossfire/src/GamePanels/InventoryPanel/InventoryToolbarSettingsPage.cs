@@ -5,8 +5,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
-using Common.WinForms;
-using Crossfire.Properties;
 
 namespace Crossfire.GamePanels.InventoryPanel
 {

@@ -706,11 +706,11 @@ namespace Crossfire.GamePanels.MessagePanel
                         }
                         else if ( matchingCommands.Count > 1 )
                         {
-                            (gameInstance as Crossfire.GameInstance).MessageManager.AddClientMessage( "Matching commands: " + String.Join( ",", matchingCommands ), CrossfireCore.ServerConfig.NewClient.MsgSubTypeClient.LocalCommand );
+                            gameInstance.MessageManager.AddClientMessage( "Matching commands: " + String.Join( ",", matchingCommands ), CrossfireCore.ServerConfig.NewClient.MsgSubTypeClient.LocalCommand );
                         }
                         else
                         {
-                            (gameInstance as Crossfire.GameInstance).MessageManager.AddClientMessage( "No matching commands", CrossfireCore.ServerConfig.NewClient.MsgSubTypeClient.LocalCommand );
+                            gameInstance.MessageManager.AddClientMessage( "No matching commands", CrossfireCore.ServerConfig.NewClient.MsgSubTypeClient.LocalCommand );
                         }
                     }
                     break;

@@ -433,7 +433,7 @@ namespace Crossfire.GamePanels.SkillPanel
         /// </summary>
         private void tssbView_ButtonClick(object sender, EventArgs e)
         {
-            if ((sender as ToolStripSplitButton) is not ToolStripSplitButton tssb)
+            if (sender is not ToolStripSplitButton tssb)
             {
                 return;
             }
@@ -448,7 +448,7 @@ namespace Crossfire.GamePanels.SkillPanel
 
         private void tssbView_DropDownItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
-            if ((sender as ToolStripSplitButton) is not ToolStripSplitButton tssb)
+            if (sender is not ToolStripSplitButton tssb)
             {
                 return;
             }

@@ -52,12 +52,11 @@ namespace Crossfire.Utility.Controls
             float range = to.Item1 - from.Item1;
             float rangedPercent = (percent - from.Item1) / range;
             var inversePercent = 1 - rangedPercent;
-            var percentage = rangedPercent;
 
             return Color.FromArgb(
-                (int)Math.Floor((from.Item2.R * inversePercent) + (to.Item2.R * percentage)),
-                (int)Math.Floor((from.Item2.G * inversePercent) + (to.Item2.G * percentage)),
-                (int)Math.Floor((from.Item2.B * inversePercent) + (to.Item2.B * percentage)));
+                (int)Math.Floor((from.Item2.R * inversePercent) + (to.Item2.R * rangedPercent)),
+                (int)Math.Floor((from.Item2.G * inversePercent) + (to.Item2.G * rangedPercent)),
+                (int)Math.Floor((from.Item2.B * inversePercent) + (to.Item2.B * rangedPercent)));
         }
 
         /// <summary>
