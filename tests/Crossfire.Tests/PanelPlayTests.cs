@@ -26,7 +26,7 @@ namespace Crossfire.Tests
 
             // An alchemist has the skill of alchemy. The server sends a new character's spells only
             // at its next login, so one spell comes as the server would send it (spellmon 2).
-            LoadedPanel.Play(game, "p3s", "alchemist_class");
+            LoadedPanel.Play(game, "skl", "alchemist_class");
             var lvSkill = LoadedPanel.Field<ListView>(skills, "lvSkill");
             Assert.True(LoadedPanel.Until(() => lvSkill.Items.Cast<ListViewItem>().Any(x => x.Text == "Alchemy")));
             ManagerTests.Feed(game, ManagerTests.Packet("addspell", 7001u, (short)1, (short)5, (short)5, (short)0, (short)0, (byte)game.InfoManager.Skills.First(x => x.Value.Name == "alchemy").Key,

@@ -98,7 +98,7 @@ namespace Crossfire.Tests
                     query.Reply = "n";
                     return DialogResult.OK;
                 });
-                Play(game, "p3q");
+                Play(game, "qry");
 
                 // The server asks before it deletes a character; the reply goes back to it.
                 game.ExecuteUserCommand("delete");

@@ -193,8 +193,8 @@ namespace Crossfire.GameDialog
             // ConnectToServer uses 13327.
             if (host.IndexOf(":") != -1)
             {
-                var hh = host;
-                host = hh.Substring(0, hh.IndexOf(":"));
+                var hostAndPort = host;
+                host = hostAndPort.Substring(0, hostAndPort.IndexOf(":"));
                 if (string.IsNullOrWhiteSpace(host))
                 {
                     MessageBox.Show(this, "Invalid Host", Program.Name, MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -202,7 +202,7 @@ namespace Crossfire.GameDialog
                 }
                 // Any text int.TryParse accepts passes, including 0 or a negative number.
                 // ConnectToServer then swaps either of those for 13327.
-                if (!int.TryParse(hh.Substring(hh.IndexOf(":") + 1), out port))
+                if (!int.TryParse(hostAndPort.Substring(hostAndPort.IndexOf(":") + 1), out port))
                 {
                     MessageBox.Show(this, "Invalid Port", Program.Name, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return;
@@ -314,9 +314,9 @@ namespace Crossfire.GameDialog
             {
                 // The description uses a font 4 points larger than the list font, in italics. The
                 // font is created per draw and disposed right after.
-                using (var fmt = new Font(e.Font.FontFamily, e.Font.Size + 4, FontStyle.Italic))
+                using (var descriptionFont = new Font(e.Font.FontFamily, e.Font.Size + 4, FontStyle.Italic))
                 {
-                    e.DrawString(descriptiontext, descRect, fmt, entryForeColor, descriptionFormat);
+                    e.DrawString(descriptiontext, descRect, descriptionFont, entryForeColor, descriptionFormat);
                 }
 
                 e.DrawString(hosttext, hostRect, null, entryForeColor, descriptionFormat);
@@ -695,7 +695,7 @@ namespace Crossfire.GameDialog
             }
 
             var descriptiontext = string.Format("{0}", ms.HostName);
-            var hosttext = string.Format("{0}", ms.TextComment);
+            var commentText = string.Format("{0}", ms.TextComment);
             var infotext = string.Format("Players: {0}  Version: {1}", ms.NumPlayers, ms.Version);
             
             using (var descriptionFormat = new StringFormat
@@ -707,11 +707,11 @@ namespace Crossfire.GameDialog
                 HotkeyPrefix = HotkeyPrefix.None
             })
             {
-                using (var fmt = new Font(e.Font.FontFamily, e.Font.Size + 4, FontStyle.Italic))
+                using (var descriptionFont = new Font(e.Font.FontFamily, e.Font.Size + 4, FontStyle.Italic))
                 {
-                    e.DrawString(descriptiontext, descRect, fmt, entryForeColor, descriptionFormat);
+                    e.DrawString(descriptiontext, descRect, descriptionFont, entryForeColor, descriptionFormat);
                 }
-                e.DrawString(hosttext, bottomTopRect, null, entryForeColor, descriptionFormat);
+                e.DrawString(commentText, bottomTopRect, null, entryForeColor, descriptionFormat);
                 e.DrawString(infotext, bottomBottomRect, null, entryForeColor, descriptionFormat);
             }
 

@@ -118,10 +118,10 @@ namespace Crossfire.GamePanels
         protected virtual string CustomDataFile { get; }
 
         /// <summary>
-        /// Gets or sets a menu inserted before the standard actions in the <see cref="ContentPageView.TabPageMenu"/>.
+        /// Gets or sets a menu inserted before the standard actions in the <see cref="WeifenLuo.WinFormsUI.Docking.DockContent.TabPageContextMenuStrip"/>.
         /// </summary>
         /// <value>
-        /// If not null, a list of actions to insert into the <see cref="ContentPageView.TabPageMenu"/>; otherwise, null.
+        /// If not null, a list of actions to insert into the <see cref="WeifenLuo.WinFormsUI.Docking.DockContent.TabPageContextMenuStrip"/>; otherwise, null.
         /// </value>
         [Category("GamePanel Setup")]
         public ContextMenuStrip GamePanelActionMenu
@@ -137,7 +137,7 @@ namespace Crossfire.GamePanels
         ///<inheritdoc/>
         protected override ContextMenuStrip CreateTabPageMenu()
         {
-            var x = base.CreateTabPageMenu();
+            var menu = base.CreateTabPageMenu();
 
             // push the game panel actions to the main tab page menu
             if (this.GamePanelActionMenu != null)
@@ -148,65 +148,65 @@ namespace Crossfire.GamePanels
                 // enumerated.
                 foreach (var item in this.GamePanelActionMenu.Items.OfType<ToolStripItem>().ToList())
                 {
-                    x.Items.Insert(i++, item);
+                    menu.Items.Insert(i++, item);
                 }
                 // The separator only goes in when at least one action was inserted, and it sits
                 // straight after the last one.
                 if (i > 0)
-                    x.Items.Insert(i, new ToolStripSeparator());
+                    menu.Items.Insert(i, new ToolStripSeparator());
             }
-            return x;
+            return menu;
         }
 
         ///<inheritdoc/>
         public override ContextMenuStrip CreateContextMenu()
         {
-            var x = new ContextMenuStrip();
+            var menu = new ContextMenuStrip();
             if (this.SettingsPages != null)
             {
                 // settings menu
-                if (x.Items.Count > 0)
-                    x.Items.Add(new ToolStripSeparator());
-                var y = new ToolStripMenuItem { Text = "Settings", Image = Resources.SettingsOutline_16x };
-                y.Click += this.SettingsMenuItem_Click;
-                x.Items.Add(y);
+                if (menu.Items.Count > 0)
+                    menu.Items.Add(new ToolStripSeparator());
+                var menuItem = new ToolStripMenuItem { Text = "Settings", Image = Resources.SettingsOutline_16x };
+                menuItem.Click += this.SettingsMenuItem_Click;
+                menu.Items.Add(menuItem);
             }
 
             if (this.ThemePages != null)
             {
                 // theme menu
-                if (x.Items.Count > 0)
-                    x.Items.Add(new ToolStripSeparator());
-                var y = new ToolStripMenuItem { Text = "Theme", Image = Resources.ColorPalette };
-                y.Click += this.ThemeMenuItem_Click;
-                x.Items.Add(y);
+                if (menu.Items.Count > 0)
+                    menu.Items.Add(new ToolStripSeparator());
+                var menuItem = new ToolStripMenuItem { Text = "Theme", Image = Resources.ColorPalette };
+                menuItem.Click += this.ThemeMenuItem_Click;
+                menu.Items.Add(menuItem);
             }
 
             if (this._ToolbarSettingsPage != null)
             {
                 // toolbar menu
-                if (x.Items.Count > 0)
-                    x.Items.Add(new ToolStripSeparator());
+                if (menu.Items.Count > 0)
+                    menu.Items.Add(new ToolStripSeparator());
                 var tsb = new ToolStripMenuItem { Text = "Configure Toolbars", Image = Resources.ToolBar_16x };
                 tsb.Click += this.tsmiConfigureToolbar_Click;
-                x.Items.Add(tsb);
+                menu.Items.Add(tsb);
             }
 
             // The base menu is merged in last, so its items follow the settings, theme and toolbar
             // entries.
-            var y2 = base.CreateContextMenu();
+            var baseMenu = base.CreateContextMenu();
             // merge in the base context menu
-            if (y2 != null)
+            if (baseMenu != null)
             {
                 // A separator is added only when both menus have items, so the menu never starts
                 // or ends with one.
-                if (y2.Items.Count > 0 && x.Items.Count > 0)
-                    x.Items.Add(new ToolStripSeparator());
+                if (baseMenu.Items.Count > 0 && menu.Items.Count > 0)
+                    menu.Items.Add(new ToolStripSeparator());
 
-                // Merge copies the items of y2 into x using the items' merge settings.
-                ToolStripManager.Merge(y2, x);
+                // Merge copies the items of baseMenu into menu using the items' merge settings.
+                ToolStripManager.Merge(baseMenu, menu);
             }
-            return x;
+            return menu;
         }
 
         void SettingsMenuItem_Click(object sender, EventArgs e)
@@ -300,20 +300,20 @@ namespace Crossfire.GamePanels
             builder.CommandClick += this.ExecuteGameCommand_Click;
             // Toolbar data is looked up by the runtime type name plus a suffix, so a subclass gets
             // its own toolbars (for example "MyPanel_Commands").
-            var x = builder.BuildData(thisType + "_Commands");
-            if (x != null)
+            var toolbar = builder.BuildData(thisType + "_Commands");
+            if (toolbar != null)
             {
-                this.RegisterToolbar(x, false, "CommandsToolbar");
+                this.RegisterToolbar(toolbar, false, "CommandsToolbar");
             }
             else
                 // hide the setting
                 this._ToolbarSettingsPage.PropertyGridShowCommandsToolbar = false;
 
             // set the help toolbar
-            x = builder.BuildData(thisType + "_Help");
-            if (x != null)
+            toolbar = builder.BuildData(thisType + "_Help");
+            if (toolbar != null)
             {
-                this.RegisterToolbar(x, false, "HelpToolbar");
+                this.RegisterToolbar(toolbar, false, "HelpToolbar");
             }
             else
                 // hide the setting
@@ -515,12 +515,12 @@ namespace Crossfire.GamePanels
                     this._ToolbarSettingsPage.ShowToolbars = show;
                 else
                     this._ToolbarSettingsPage.ResetSettingToDefault("ShowToolbars");
-                if (layoutData.Load("tbgrip", out tbshow) && bool.TryParse(tbshow, out var show2))
-                    this._ToolbarSettingsPage.ShowGrips = show2;
+                if (layoutData.Load("tbgrip", out tbshow) && bool.TryParse(tbshow, out var showGrips))
+                    this._ToolbarSettingsPage.ShowGrips = showGrips;
                 else
                     this._ToolbarSettingsPage.ResetSettingToDefault("ShowGrips");
-                if (layoutData.Load("tbloc", out tbshow) && Enum.TryParse<TabAlignment>(tbshow, out var show3))
-                    this._ToolbarSettingsPage.ToolbarLocation = show3;
+                if (layoutData.Load("tbloc", out tbshow) && Enum.TryParse<TabAlignment>(tbshow, out var location))
+                    this._ToolbarSettingsPage.ToolbarLocation = location;
                 else
                     this._ToolbarSettingsPage.ResetSettingToDefault("ToolbarLocation");
                 // Only toolbars that were registered before loading are restored; keys for other
@@ -557,15 +557,15 @@ namespace Crossfire.GamePanels
             // With no toolbar settings page there is nothing to configure.
             if (this._ToolbarSettingsPage == null)
                 return;
-            var xp = new GamePanelSettings();
+            var settings = new GamePanelSettings();
             // Only the toolbar settings page is shown. Its group name is prefixed with the panel
             // text so the dialog can be told apart from other panels.
-            xp.SettingsDisplay = new SettingsPageDisplay[1] { new SettingsPageDisplay() { SettingsPage = this._ToolbarSettingsPage,
+            settings.SettingsDisplay = new SettingsPageDisplay[1] { new SettingsPageDisplay() { SettingsPage = this._ToolbarSettingsPage,
                 SettingsDisplayName = this._ToolbarSettingsPage.SettingsDefaultDisplayName,
                 SettingsGroupName = this.Text + " " + this._ToolbarSettingsPage.SettingsDefaultGroupName } };
-            xp.FormBorderStyle = FormBorderStyle.SizableToolWindow;
-            xp.Text = "Configure Toolbars";
-            xp.ShowCenterToParent(this);
+            settings.FormBorderStyle = FormBorderStyle.SizableToolWindow;
+            settings.Text = "Configure Toolbars";
+            settings.ShowCenterToParent(this);
         }
 
         #region Component

@@ -18,11 +18,11 @@ namespace CrossfireClientCore.Utility
 
         public static void ApplyToEx(this ThemeBase themeBase, ToolStrip toolStrip)
         {
-            if (GripMargins.TryGetValue(toolStrip, out var capturedGridMargin))
+            if (GripMargins.TryGetValue(toolStrip, out var capturedGripMargin))
             {
                 // Restored before ApplyTo so the theme always starts from the strip's original
                 // margin.
-                toolStrip.GripMargin = capturedGridMargin;
+                toolStrip.GripMargin = capturedGripMargin;
             }
             else
             {

@@ -388,9 +388,9 @@ namespace Crossfire.GamePanels.CharacterPanel
                     // level half of that row too.
                     this.lvOtherStats.UIThread(delegate
                     {
-                        var cutItem = lvOtherStats.Items.OfType<ListViewItem>().Where(x => x.Tag != null).FirstOrDefault(x => (CharacterStats)x.Tag == CharacterStats.TOTAL_ITEM_POWER);
-                        if (cutItem != null)
-                            cutItem.SubItems[1].Text = string.Format("{0} / {1}", p.ItemPower, p.Level);
+                        var itemPowerItem = lvOtherStats.Items.OfType<ListViewItem>().Where(x => x.Tag != null).FirstOrDefault(x => (CharacterStats)x.Tag == CharacterStats.TOTAL_ITEM_POWER);
+                        if (itemPowerItem != null)
+                            itemPowerItem.SubItems[1].Text = string.Format("{0} / {1}", p.ItemPower, p.Level);
                     });
                 }
 
@@ -1336,12 +1336,12 @@ namespace Crossfire.GamePanels.CharacterPanel
             // Each row is split into a face area on the left, twice the row height wide, and a
             // 65-pixel weight column on the right. For example, a 16-pixel row gives a 32-pixel
             // face area. The name text takes the space between them.
-            const int _langWidth = 65;
+            const int _weightWidth = 65;
             int _faceWidth = e.Bounds.Height * 2;
 
             Rectangle rcString;
             Rectangle rcFace = e.Bounds.SliceLeft(_faceWidth, out rcString);
-            Rectangle rcLang = rcString.SliceRight(_langWidth, out rcString);
+            Rectangle rcWeight = rcString.SliceRight(_weightWidth, out rcString);
             // -----------------------------
 
             GameSettingsThemeWindowHelper.DrawThemedBackground(gsThemeWindow, lb, e);
@@ -1370,7 +1370,7 @@ namespace Crossfire.GamePanels.CharacterPanel
 
             // Drawing String and Weight
             {
-                Color szClrFore = GameSettingsThemeWindowHelper.GetThemedForegroundColour(gsThemeWindow, lb, e);
+                Color foreColour = GameSettingsThemeWindowHelper.GetThemedForegroundColour(gsThemeWindow, lb, e);
 
                 using (StringFormat sf = new StringFormat()
                 {
@@ -1379,10 +1379,10 @@ namespace Crossfire.GamePanels.CharacterPanel
                     FormatFlags = StringFormatFlags.NoWrap
                 })
                 {
-                    e.DrawString(strBase, rcString, null, szClrFore, sf);
+                    e.DrawString(strBase, rcString, null, foreColour, sf);
                     if (item.HasWeight)
                     {
-                        e.DrawString(string.Format("{0:n2} kg", item.Weight), rcLang, null, szClrFore, sf);
+                        e.DrawString(string.Format("{0:n2} kg", item.Weight), rcWeight, null, foreColour, sf);
                     }
                 }
             }

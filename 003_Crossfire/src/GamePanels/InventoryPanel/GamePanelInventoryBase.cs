@@ -536,14 +536,14 @@ namespace Crossfire.GamePanels.InventoryPanel
                 case DataModificationTypes.Remove:
                     // The index is taken before marshalling to the UI thread. The removal then
                     // uses this captured position, not a fresh lookup.
-                    int ir = GetDisplayIndex(e.Data);
-                    if (ir == -1)
+                    int removeIndex = GetDisplayIndex(e.Data);
+                    if (removeIndex == -1)
                     {
                         return;
                     }
 
                     lbItemsUpdater.NotifyUpdate();
-                    lbItems.UIThread(() => lbItems.Items.RemoveAt(ir));
+                    lbItems.UIThread(() => lbItems.Items.RemoveAt(removeIndex));
                     break;
 
                 // Data Updated
@@ -869,10 +869,10 @@ namespace Crossfire.GamePanels.InventoryPanel
 
                 if (item.IsUnidentified && gsInventoryItemTheme.UnidentifiedItemOverlay)
                 {
-                    Bitmap heldImage = Resources.unidentified;
-                    Rectangle heldDraw = new Rectangle(imageDraw.X + (imageDraw.Width / 2), imageDraw.Y, imageDraw.Width / 2, imageDraw.Height / 2);
+                    Bitmap unidentifiedImage = Resources.unidentified;
+                    Rectangle unidentifiedDraw = new Rectangle(imageDraw.X + (imageDraw.Width / 2), imageDraw.Y, imageDraw.Width / 2, imageDraw.Height / 2);
 
-                    e.Graphics.DrawImage(heldImage, heldDraw);
+                    e.Graphics.DrawImage(unidentifiedImage, unidentifiedDraw);
                 }
 
                 if (item.IsLocked && gsInventoryItemTheme.LockedItemOverlay)

@@ -515,33 +515,33 @@ namespace Crossfire.GamePanels.MessagePanel
                         // appended to the right of the current value: 4 then 7 gives 47.
                         addRepeat %= 10;
 
-                        int newValue = (int)udNrof.Value;
-                        int currentRepeat;
-                        if ( newValue == 0 )
+                        int currentValue = (int)udNrof.Value;
+                        int newRepeat;
+                        if ( currentValue == 0 )
                         {
                             if ( addRepeat == 0 )
                             {
-                                currentRepeat = 0;
+                                newRepeat = 0;
                             }
                             else
                             {
-                                currentRepeat = addRepeat;
+                                newRepeat = addRepeat;
                             }
                         }
                         else
                         {
-                            currentRepeat = ( newValue * 10 ) + addRepeat;
+                            newRepeat = ( currentValue * 10 ) + addRepeat;
                             // Keeps at most five digits before the value is clamped to the
                             // control's maximum of 65535. Example: 9999 followed by 9 gives 99999,
                             // which is clamped to 65535.
-                            currentRepeat %= 100000;
-                            if ( currentRepeat > udNrof.Maximum )
+                            newRepeat %= 100000;
+                            if ( newRepeat > udNrof.Maximum )
                             {
-                                currentRepeat = (int)udNrof.Maximum;
+                                newRepeat = (int)udNrof.Maximum;
                             }
                         }
 
-                        udNrof.Value = currentRepeat;
+                        udNrof.Value = newRepeat;
                     }
                     break;
             }

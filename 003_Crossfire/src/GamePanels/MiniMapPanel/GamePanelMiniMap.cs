@@ -153,9 +153,9 @@ namespace Crossfire.GamePanels.MiniMapPanel
                 return;
             }
 
-            Rectangle dummy;
+            Rectangle mapBounds;
 
-            if (!_MapDrawer.GetDrawBounds(MiniMapDisplayBounds, map, region, alignment, out int TileWidth, out int TileHeight, out dummy))
+            if (!_MapDrawer.GetDrawBounds(MiniMapDisplayBounds, map, region, alignment, out int TileWidth, out int TileHeight, out mapBounds))
             {
                 return;
             }
@@ -170,7 +170,7 @@ namespace Crossfire.GamePanels.MiniMapPanel
                 // Clamp full map draw
 
                 Rectangle displayMapRegion = MiniMapDisplayBounds;
-                displayMapRegion.Intersect(dummy);
+                displayMapRegion.Intersect(mapBounds);
 
                 // This is how many whole cells fit in the visible part of the drawn area. For
                 // example, a 300x200 pixel area with 10 pixel tiles gives 30x20 cells, and the

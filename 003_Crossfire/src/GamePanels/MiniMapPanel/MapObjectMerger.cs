@@ -104,24 +104,24 @@ namespace Crossfire.GamePanels.MiniMapPanel {
 			for (int x = 0; x < savedMap.Width; x++) {
 				for (int y = 0; y < savedMap.Height; y++) {
 					result.totalCount++;
-					var a1 = savedMap.GetCell(savedMap.MinX + x, savedMap.MinY + y);
-					var a2 = currentMap.GetCell(savedMap.MinX + x + offsetX, savedMap.MinY + y + offsetY);
+					var savedCell = savedMap.GetCell(savedMap.MinX + x, savedMap.MinY + y);
+					var currentCell = currentMap.GetCell(savedMap.MinX + x + offsetX, savedMap.MinY + y + offsetY);
 
 					// Both same
-					if (a2 == null && a1 == null) {
+					if (currentCell == null && savedCell == null) {
 						result.bothNull++;
 						continue;
 					}
 
 					// Count individuals
-					if (a2 != null) {
+					if (currentCell != null) {
 						result.validCurrent++;
 					}
-					if (a1 != null) {
+					if (savedCell != null) {
 						result.validSaved++;
 					}
 					// Only one valid
-					if (a2 == null || a1 == null) {
+					if (currentCell == null || savedCell == null) {
 						result.oneNull++;
 						continue;
 					}
@@ -132,21 +132,21 @@ namespace Crossfire.GamePanels.MiniMapPanel {
 					// Only layers 0 to 2 are compared. The first difference decides the cell, and
 					// faces are recorded only for the layers reached.
 					for (int i = 0; i < 3; i++) {
-						if (a2.Layers[i].IsAnimation != a1.Layers[i].IsAnimation) {
+						if (currentCell.Layers[i].IsAnimation != savedCell.Layers[i].IsAnimation) {
 							samecell = false;
 							break;
 						}
-						if (a2.Layers[i].SmoothLevel != a1.Layers[i].SmoothLevel) {
+						if (currentCell.Layers[i].SmoothLevel != savedCell.Layers[i].SmoothLevel) {
 							samecell = false;
 							break;
 						}
-						foundFaceIds.Add(a2.Layers[i].Face);
-						foundFaceIds.Add(a1.Layers[i].Face);
-						if (a2.Layers[i].Face != a1.Layers[i].Face) {
+						foundFaceIds.Add(currentCell.Layers[i].Face);
+						foundFaceIds.Add(savedCell.Layers[i].Face);
+						if (currentCell.Layers[i].Face != savedCell.Layers[i].Face) {
 							bool SkipMismatch = false;
 
 							foreach ((int l, int r) in allowedMismatches) {
-								if ((a2.Layers[i].Face == l && a1.Layers[i].Face == r) || (a2.Layers[i].Face == r && a1.Layers[i].Face == l)) {
+								if ((currentCell.Layers[i].Face == l && savedCell.Layers[i].Face == r) || (currentCell.Layers[i].Face == r && savedCell.Layers[i].Face == l)) {
 									result.pairmatch++;
 									SkipMismatch = true;
 									break;
@@ -157,8 +157,8 @@ namespace Crossfire.GamePanels.MiniMapPanel {
 							}
 							// Mismatches involving an empty face are counted but not listed in
 							// facemismatches.
-							if (a2.Layers[i].Face != 0 && a1.Layers[i].Face != 0) {
-								result.facemismatches.Add(Tuple.Create(a2.Layers[i].Face, a1.Layers[i].Face));
+							if (currentCell.Layers[i].Face != 0 && savedCell.Layers[i].Face != 0) {
+								result.facemismatches.Add(Tuple.Create(currentCell.Layers[i].Face, savedCell.Layers[i].Face));
 							}
 							samecell = false;
 							break;

@@ -80,38 +80,38 @@ namespace Crossfire.Utility.Controls
             var backLum = getLuminance(backgroundColour);
 
             var loops = 0;
-            var textHSL = textColour;
+            var adjustedTextColour = textColour;
             // True when the background's HSL lightness is 0.5 or more. The text is then darkened;
             // otherwise it is lightened.
-            var subjectIsDark = backgroundColour.GetBrightness() >= 0.5f;
+            var backgroundIsLight = backgroundColour.GetBrightness() >= 0.5f;
             while (true)
             {
-                var textLum = getLuminance(textHSL);
+                var textLum = getLuminance(adjustedTextColour);
                 // A contrast ratio of at least 2.5 is accepted. Example: white text on yellow
                 // gives 1.05 / 0.978, about 1.07, so the text is adjusted.
                 if (((Math.Max(textLum, backLum) + 0.05f) / (Math.Min(textLum, backLum) + 0.05f)) >= 2.5f)
                 {
-                    return textHSL;
+                    return adjustedTextColour;
                 }
 
-                Color superTextHSL;
-                if (subjectIsDark)
+                Color nextTextColour;
+                if (backgroundIsLight)
                 {
-                    superTextHSL = ControlPaint.Dark(textHSL, 0.25f);
+                    nextTextColour = ControlPaint.Dark(adjustedTextColour, 0.25f);
                 }
                 else
                 {
-                    superTextHSL = ControlPaint.Light(textHSL, 0.25f);
+                    nextTextColour = ControlPaint.Light(adjustedTextColour, 0.25f);
                 }
 
                 // The loop stops when a step no longer changes the colour, or after eleven steps.
                 // It then falls back to black on bright backgrounds and white on dark ones.
-                if (textHSL == superTextHSL)
+                if (adjustedTextColour == nextTextColour)
                 {
                     break;
                 }
 
-                textHSL = superTextHSL;
+                adjustedTextColour = nextTextColour;
 
                 loops++;
                 if (loops > 10)
@@ -120,7 +120,7 @@ namespace Crossfire.Utility.Controls
                 }
             }
 
-            return subjectIsDark ? Color.Black : Color.White;
+            return backgroundIsLight ? Color.Black : Color.White;
         }
     }
 }
