@@ -99,9 +99,7 @@ namespace Common.Settings
 					{
 						foreach (var element in SettingsRootElement.Elements("Setting"))
 						{
-							if (!_Settings.SettingPages.Any(p =>
-									(string)element.Attribute(xsi + "type") == p.GetType().Name &&
-									(string)element.Attribute("SettingsID") == p.SettingsID))
+							if (!_Settings.SettingPages.Any(p => IsSettingElement(element, p.GetType(), p.SettingsID)))
 								doc.Root.Add(new XElement(element));
 						}
 					}
@@ -146,11 +144,7 @@ namespace Common.Settings
 
 				try
 				{
-					// A page is matched by its xsi:type, which is the type name without namespace,
-					// together with its SettingsID.
-					var settingElement = rootElement.Descendants("Setting").FirstOrDefault(x =>
-							(string)x.Attribute(xsi + "type") == settingsType.Name &&
-							(string)x.Attribute("SettingsID") == settingsPage.SettingsID);
+					var settingElement = rootElement.Descendants("Setting").FirstOrDefault(x => IsSettingElement(x, settingsType, settingsPage.SettingsID));
 
 					if (settingElement == null)
 						continue;
@@ -208,9 +202,7 @@ namespace Common.Settings
 
 			try
 			{
-				var settingElement = SettingsRootElement.Descendants("Setting").FirstOrDefault(x =>
-						(string)x.Attribute(xsi + "type") == typeof(T).Name &&
-						(string)x.Attribute("SettingsID") == SettingsID);
+				var settingElement = SettingsRootElement.Descendants("Setting").FirstOrDefault(x => IsSettingElement(x, typeof(T), SettingsID));
 
 				if (settingElement == null)
 					return default(T);
@@ -370,6 +362,16 @@ namespace Common.Settings
 		}
 
 		static XNamespace xsi = "http://www.w3.org/2001/XMLSchema-instance";
+
+		/// <summary>
+		/// A page is matched by its xsi:type, which is the type name without namespace, together
+		/// with its SettingsID.
+		/// </summary>
+		static bool IsSettingElement(XElement element, Type settingsType, string settingsID)
+		{
+			return (string)element.Attribute(xsi + "type") == settingsType.Name &&
+				(string)element.Attribute("SettingsID") == settingsID;
+		}
 	}
 
 	/// <summary>
