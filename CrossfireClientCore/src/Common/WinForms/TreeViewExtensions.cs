@@ -29,9 +29,7 @@ namespace Common.WinForms
 
             if (!foreColor.HasValue)
             {
-                // Falls back to the system window text color when there is no node and no tree.
-                var nodeForeColor = e.Node?.ForeColor;
-                foreColor = nodeForeColor.HasValue && !nodeForeColor.Value.IsEmpty ? nodeForeColor : (e.Node?.TreeView?.ForeColor ?? SystemColors.WindowText);
+                foreColor = e.NodeForeColor();
             }
 
             using (var brush = new SolidBrush(foreColor.Value))
@@ -59,8 +57,7 @@ namespace Common.WinForms
 
             if (!foreColor.HasValue)
             {
-                var nodeForeColor = e.Node?.ForeColor;
-                foreColor = nodeForeColor.HasValue && !nodeForeColor.Value.IsEmpty ? nodeForeColor : (e.Node?.TreeView?.ForeColor ?? SystemColors.WindowText);
+                foreColor = e.NodeForeColor();
             }
 
             if (!backColor.HasValue)
@@ -75,6 +72,20 @@ namespace Common.WinForms
             }
 
             TextRenderer.DrawText(e.Graphics, text, font, bounds.Value, foreColor.Value, backColor.Value, formatFlags.Value);
+        }
+
+        /// <summary>
+        /// The node's own color, else its tree's (a node whose color was never set has the empty
+        /// color), else the system window text color when there is no node and no tree.
+        /// </summary>
+        private static Color NodeForeColor(this DrawTreeNodeEventArgs e)
+        {
+            if (e.Node != null && !e.Node.ForeColor.IsEmpty)
+            {
+                return e.Node.ForeColor;
+            }
+
+            return e.Node?.TreeView?.ForeColor ?? SystemColors.WindowText;
         }
 
         public static void DrawBackground(this DrawTreeNodeEventArgs e, Color backColor)
