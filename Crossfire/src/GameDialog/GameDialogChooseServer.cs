@@ -141,38 +141,36 @@ namespace Crossfire.GameDialog
                             this.gdStatus.Close();
                             this.gdStatus = null;
                         }
-                    }));
 
-                    // this connection is succeed so add it to the recent list.
-                    if (!string.IsNullOrWhiteSpace(this.gameInstance.Connection.Host))
-                    {
-                        // A recent entry matches on both host and port, so the same host on two
-                        // ports is kept as two separate entries.
-                        var recentServerInfo = _recentServerList.Servers.FirstOrDefault(x =>
-                            x.Host == this.gameInstance.Connection.Host && x.Port == this.gameInstance.Connection.Port);
+                        // this connection is succeed so add it to the recent list.
+                        if (!string.IsNullOrWhiteSpace(this.gameInstance.Connection.Host))
+                        {
+                            // A recent entry matches on both host and port, so the same host on two
+                            // ports is kept as two separate entries.
+                            var recentServerInfo = _recentServerList.Servers.FirstOrDefault(x =>
+                                x.Host == this.gameInstance.Connection.Host && x.Port == this.gameInstance.Connection.Port);
 
-                        if (recentServerInfo != null)
-                        {
-                            // A known server is only reordered, so a description the user renamed
-                            // survives reconnecting.
-                            _recentServerList.MoveRecentToTop(recentServerInfo);
-                        }
-                        else if (recentServerInfo == null)
-                        {
-                            // A new entry takes the raw host as its description until the user
-                            // renames it.
-                            _recentServerList.AddRecent(new RecentServerInfo()
+                            if (recentServerInfo != null)
                             {
-                                Description = this.gameInstance.Connection.Host,
-                                Host = this.gameInstance.Connection.Host,
-                                Port = this.gameInstance.Connection.Port,
-                            });
+                                // A known server is only reordered, so a description the user renamed
+                                // survives reconnecting.
+                                _recentServerList.MoveRecentToTop(recentServerInfo);
+                            }
+                            else if (recentServerInfo == null)
+                            {
+                                // A new entry takes the raw host as its description until the user
+                                // renames it.
+                                _recentServerList.AddRecent(new RecentServerInfo()
+                                {
+                                    Description = this.gameInstance.Connection.Host,
+                                    Host = this.gameInstance.Connection.Host,
+                                    Port = this.gameInstance.Connection.Port,
+                                });
+                            }
                         }
-                    }
 
-                    // This line is outside the UIThread marshal, so it runs on whatever thread
-                    // raised the status event. Setting it closes this dialog with OK.
-                    this.DialogResult = DialogResult.OK;
+                        this.DialogResult = DialogResult.OK;
+                    }));
                     break;
             }
         }
